@@ -204,7 +204,7 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
         {
             // uid, requestId and latestOnly are inserted verbatim and unencoded. latestOnly is a
             // string, so its exact form is up to the caller.
-            string tempUrl = url + string.Format("/UDP/QueryUDPFirmwareUpdateStatusByRequestId?uid={0}&requestId={1}&latetOnly={2}", uid, requestId, latestOnly) +
+            string tempUrl = url + string.Format("/UDP/QueryUDPFirmwareUpdateStatusByRequestId?uid={0}&requestId={1}&latestOnly={2}", uid, requestId, latestOnly) +
                 '&' + "format=" + Format;
 
             Request request = new Request(tempUrl, "GET");
