@@ -49,8 +49,8 @@ namespace Renvenor.BRAVEBEX.AppSecurity.Auth
         public event EventHandler OnSessionTimeOut;
         public event EventHandler OnASServerOffline;
         public event EventHandler OnASServerOfflineRestore;
-        public event Action OnUserLogin;
-        public event Action OnUserLogout;
+        public event EventHandler OnUserLogin;
+        public event EventHandler OnUserLogout;
 
         /// <summary>
         /// True when the database behind the service cannot be opened.
@@ -185,7 +185,7 @@ namespace Renvenor.BRAVEBEX.AppSecurity.Auth
         {
             if (EndSession())
             {
-                OnUserLogout?.Invoke();
+                OnUserLogout?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -245,7 +245,7 @@ namespace Renvenor.BRAVEBEX.AppSecurity.Auth
             SessionID = id;
             IsAuthenticated = true;
             KeepSessionAlive();
-            OnUserLogin?.Invoke();
+            OnUserLogin?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
