@@ -7,7 +7,7 @@ using System.IO;
 using System.Xml.XPath;
 using Renvenor.BRAVEBEX.Common.GUI;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 using Renvenor.BRAVEBEX.Common;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost

@@ -5,7 +5,7 @@ using Renvenor.BRAVEBEX.AppSecurity.Auth;
 using Renvenor.BRAVEBEX.Common;
 using Renvenor.BRAVEBEX.Common.GUI;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 using Renvenor.BRAVEBEX.ViewOptions;
 using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 

@@ -10,7 +10,7 @@ using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using Renvenor.BRAVEBEX.ViewOptions;
 using System.Text.RegularExpressions;
 using Renvenor.BRAVEBEX.Common;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost

@@ -1,5 +1,5 @@
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {

@@ -16,7 +16,7 @@ using Renvenor.BRAVEBEX.ViewOptions.ViewCommunicationsStatus;
 using System.Data;
 using System.Configuration;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {

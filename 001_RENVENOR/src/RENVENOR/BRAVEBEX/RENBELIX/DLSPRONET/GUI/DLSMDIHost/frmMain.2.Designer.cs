@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Renvenor.BRAVEBEX.Common;
 using Renvenor.BRAVEBEX.Common.GUI;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {
     partial class frmMain

@@ -20,7 +20,7 @@ using Renvenor.BRAVEBEX.Options.Accounts;
 using Renvenor.BRAVEBEX.ViewOptions;
 using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {

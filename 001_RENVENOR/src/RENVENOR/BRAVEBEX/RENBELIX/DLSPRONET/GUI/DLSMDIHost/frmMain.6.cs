@@ -16,7 +16,7 @@ using Renvenor.BRAVEBEX.Flash;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Controllers.WizardController.CommissioningLogging;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL.DLSPRODataFactory.StrongTypedDataSet;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.TranslationsGUI;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.Devices;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost

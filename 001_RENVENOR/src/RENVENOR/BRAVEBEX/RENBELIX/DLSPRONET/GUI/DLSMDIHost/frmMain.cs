@@ -15,7 +15,7 @@ using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.BatchProgramming;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.WizardController;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 using Timer = System.Windows.Forms.Timer;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost

@@ -10,7 +10,7 @@ using Renvenor.BRAVEBEX.Common.GUI;
 using Renvenor.BRAVEBEX.AppSecurity.Auth;
 using Renvenor.BRAVEBEX.Common;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using Renvenor.BRAVEBEX.Options.Accounts;
 using Renvenor.BRAVEBEX.UserManagerInterface;

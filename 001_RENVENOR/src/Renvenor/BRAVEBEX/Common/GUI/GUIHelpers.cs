@@ -1,0 +1,149 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Renvenor.BRAVEBEX.Common.GUI
+{
+    /// <summary>
+    /// Small helpers shared by the program's windows.
+    /// </summary>
+    public static class GUIHelpers
+    {
+        /// <summary>
+        /// Set when the program closes; background threads wait on it and stop.
+        /// </summary>
+        public static readonly ManualResetEvent StopEvent = new ManualResetEvent(false);
+
+        /// <summary>
+        /// Where the main window was last placed, kept for the windows that open over it.
+        /// </summary>
+        public static Point MainFormLocation { get; set; }
+
+        public static Size MainFormSize { get; set; }
+
+        /// <summary>
+        /// Logs that a feature was used, named by the caller or by the calling method.
+        /// </summary>
+        public static void FeatureUsageLog([CallerMemberName] string feature = "")
+        {
+            Log.Info("Feature used: " + feature);
+        }
+
+        /// <summary>
+        /// Logs an exception with what the program was doing; also callable as ex.LogException(context).
+        /// </summary>
+        public static void LogException(this Exception ex, string context)
+        {
+            Log.Error("Error " + context, ex);
+        }
+
+        public static void LogException(string message)
+        {
+            Log.Error(message);
+        }
+
+        /// <summary>
+        /// The width in pixels of the text in the font.
+        /// </summary>
+        public static int GetStringWidth(string text, Font font)
+        {
+            return TextRenderer.MeasureText(text ?? "", font).Width;
+        }
+
+        /// <summary>
+        /// Sizes the control to its text.
+        /// </summary>
+        public static void AutoSizeControl(Control control)
+        {
+            Size size = TextRenderer.MeasureText(control.Text ?? "", control.Font);
+            control.Size = new Size(size.Width + control.Padding.Horizontal + 4, size.Height + control.Padding.Vertical);
+        }
+
+        /// <summary>
+        /// The bottom edge of the lowest visible child of the control, 0 when it has none.
+        /// </summary>
+        public static int FindLowestControl(Control parent)
+        {
+            int lowest = 0;
+            foreach (Control child in parent.Controls)
+            {
+                if (child.Visible)
+                {
+                    lowest = Math.Max(lowest, child.Bottom);
+                }
+            }
+            return lowest;
+        }
+
+        /// <summary>
+        /// The menu texts with an access key each ("&amp;" before a letter), no two alike where the
+        /// letters allow, in the same order.
+        /// </summary>
+        public static ArrayList CreateHotkeys(ArrayList texts)
+        {
+            ArrayList result = new ArrayList();
+            HashSet<char> used = new HashSet<char>();
+            foreach (object item in texts)
+            {
+                string text = item.ToString().Replace("&", "");
+                int index = text.Length;
+                for (int i = text.Length - 1; i >= 0; i--)
+                {
+                    if (char.IsLetterOrDigit(text[i]) && !used.Contains(char.ToUpperInvariant(text[i])))
+                    {
+                        index = i;
+                    }
+                }
+                if (index < text.Length)
+                {
+                    used.Add(char.ToUpperInvariant(text[index]));
+                    text = text.Insert(index, "&");
+                }
+                result.Add(text);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Writes the table, with its schema, as XML to the file.
+        /// </summary>
+        public static void SaveExportedTable(DataTable table, string path)
+        {
+            if (string.IsNullOrEmpty(table.TableName))
+            {
+                table.TableName = "Table";
+            }
+            table.WriteXml(path, XmlWriteMode.WriteSchema);
+        }
+
+        /// <summary>
+        /// Copies the program's log files into this machine's folder under the shared folder that
+        /// ServerClientLogFileSharedPath names; unless silent, says where they went.
+        /// </summary>
+        public static void CopyLogFileToServer(bool silent)
+        {
+            string sharedPath = ConfigurationManager.AppSettings["ServerClientLogFileSharedPath"];
+            if (string.IsNullOrEmpty(sharedPath))
+            {
+                throw new ConfigurationErrorsException("ServerClientLogFileSharedPath is not set");
+            }
+            string target = Path.Combine(sharedPath, Environment.MachineName);
+            Directory.CreateDirectory(target);
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(Log.LogFile)))
+            {
+                File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
+            }
+            if (!silent)
+            {
+                RENBELIXMessageBox.Show("The log files were copied to " + target, -1, DialogResult.OK);
+            }
+        }
+    }
+}
