@@ -145,5 +145,38 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                 RENBELIXMessageBox.Show("The log files were copied to " + target, -1, DialogResult.OK);
             }
         }
+
+        /// <summary>
+        /// Places and sizes the window as the operator left it, from the preferences
+        /// keyPrefix + Left, Top, Width and Height; a value never saved leaves the window as it is.
+        /// </summary>
+        public static void GetWindowSizePostitionFromPreferences(Form form, string keyPrefix, string userIdentity)
+        {
+            object left = Preference.Get(keyPrefix + "Left", typeof(int), userIdentity);
+            object top = Preference.Get(keyPrefix + "Top", typeof(int), userIdentity);
+            object width = Preference.Get(keyPrefix + "Width", typeof(int), userIdentity);
+            object height = Preference.Get(keyPrefix + "Height", typeof(int), userIdentity);
+
+            if (left != null && top != null)
+            {
+                form.Location = new Point((int)left, (int)top);
+            }
+            if (width != null && height != null)
+            {
+                form.Size = new Size((int)width, (int)height);
+            }
+        }
+
+        /// <summary>
+        /// Saves the window's place and size for the operator under keyPrefix + Left, Top, Width
+        /// and Height.
+        /// </summary>
+        public static void SetWindowSizePostitionToPreferences(Form form, string keyPrefix, string userIdentity)
+        {
+            Preference.Set(keyPrefix + "Left", form.Left, userIdentity);
+            Preference.Set(keyPrefix + "Top", form.Top, userIdentity);
+            Preference.Set(keyPrefix + "Width", form.Width, userIdentity);
+            Preference.Set(keyPrefix + "Height", form.Height, userIdentity);
+        }
     }
 }
