@@ -9,25 +9,17 @@ namespace Renvenor.BRAVEBEX.Devices
 {
     /// <summary>
     /// Lists the panel types the program supports: one definition file (*.device.xml) each in the
-    /// Archives folder beside the program.
+    /// archives folder.
     /// </summary>
     public class DeviceManager
     {
-        /// <summary>
-        /// The folder that holds the device definition files.
-        /// </summary>
-        public static string ArchivesFolder
-        {
-            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Archives"); }
-        }
-
         /// <summary>
         /// Every supported panel, with its linkable child devices, ordered by file name.
         /// </summary>
         public List<Device> GetSupportedDevices()
         {
             List<Device> devices = new List<Device>();
-            string[] files = Directory.GetFiles(ArchivesFolder, "*.device.xml");
+            string[] files = Directory.GetFiles(ConfigurationHelper.ArchivesPath, "*.device.xml");
             Array.Sort(files, StringComparer.OrdinalIgnoreCase);
             foreach (string file in files)
             {

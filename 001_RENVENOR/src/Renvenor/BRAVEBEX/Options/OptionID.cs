@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
-using Renvenor.BRAVEBEX.Devices;
+using Renvenor.BRAVEBEX.Common;
 
 namespace Renvenor.BRAVEBEX.Options
 {
@@ -50,7 +50,7 @@ namespace Renvenor.BRAVEBEX.Options
                 if (knownOptions == null)
                 {
                     Dictionary<Guid, string> options = new Dictionary<Guid, string>();
-                    foreach (string file in Directory.GetFiles(DeviceManager.ArchivesFolder, "*.device.xml"))
+                    foreach (string file in Directory.GetFiles(ConfigurationHelper.ArchivesPath, "*.device.xml"))
                     {
                         foreach (XElement option in XDocument.Load(file).Descendants())
                         {

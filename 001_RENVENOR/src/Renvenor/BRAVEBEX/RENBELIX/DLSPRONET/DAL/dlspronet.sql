@@ -65,23 +65,45 @@ CREATE TABLE LookupData (
     Value TEXT
 );
 
+-- Account groups form a tree under the root group (ParentID 0).
 CREATE TABLE AccountGroups (
     GroupID INTEGER PRIMARY KEY,
-    Name TEXT NOT NULL UNIQUE COLLATE NOCASE
+    ParentID INTEGER NOT NULL DEFAULT 0,
+    Name TEXT NOT NULL UNIQUE COLLATE NOCASE,
+    Description TEXT
 );
+INSERT INTO AccountGroups (GroupID, ParentID, Name, Description) VALUES (1, 0, 'Accounts', 'All accounts');
 CREATE TABLE Accounts (
     AccountID INTEGER PRIMARY KEY,
     Name TEXT NOT NULL UNIQUE COLLATE NOCASE,
     GroupID INTEGER REFERENCES AccountGroups(GroupID),
     Deleted INTEGER NOT NULL DEFAULT 0,
     Created DATETIME NOT NULL,
-    Modified DATETIME NOT NULL
+    Modified DATETIME NOT NULL,
+    CreatedBy TEXT,
+    ModifiedBy TEXT,
+    Revision INTEGER NOT NULL DEFAULT 0,
+    -- The operator who has the account open now, else NULL.
+    OpenedBy TEXT
 );
+CREATE TABLE AccountContacts (
+    AccountID INTEGER NOT NULL REFERENCES Accounts(AccountID),
+    CustomerAccountName TEXT
+);
+-- The panels of an account, by the type, version and variant of their definition file.
 CREATE TABLE AccountDevices (
     DeviceID INTEGER PRIMARY KEY,
     AccountID INTEGER NOT NULL REFERENCES Accounts(AccountID),
     DeviceType TEXT NOT NULL,
-    Data BLOB
+    DeviceVersion TEXT NOT NULL,
+    DeviceVariant TEXT NOT NULL
+);
+-- Section text edited per panel type and option; a NULL Section clears the option's section.
+CREATE TABLE SectionNumbers (
+    DeviceType TEXT NOT NULL,
+    OptionID TEXT NOT NULL,
+    Section TEXT,
+    PRIMARY KEY (DeviceType, OptionID)
 );
 -- Accounts each operator opened lately.
 CREATE TABLE RecentAccounts (
@@ -108,8 +130,8 @@ CREATE TABLE CommunicationJobs (
     AccountID INTEGER NOT NULL REFERENCES Accounts(AccountID),
     UserName TEXT,
     JobType TEXT NOT NULL,
-    Status INTEGER NOT NULL,
-    Progress INTEGER NOT NULL DEFAULT 0,
+    CurrentState INTEGER NOT NULL,
+    ExceptionHappened INTEGER NOT NULL DEFAULT 0,
     Message TEXT,
     Created DATETIME NOT NULL,
     Updated DATETIME NOT NULL
