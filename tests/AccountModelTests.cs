@@ -6,12 +6,14 @@ using System.Linq;
 using System.Threading;
 using accountController;
 using Renvenor.BRAVEBEX.Common;
+using System.Windows.Forms;
 using Renvenor.BRAVEBEX.Devices;
+using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls.Variants;
 using Renvenor.BRAVEBEX.Options;
 using Renvenor.BRAVEBEX.Options.Accounts;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL.DLSPRODataFactory.StrongTypedDataSet;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 using Renvenor.BRAVEBEX.ViewOptions;
 using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using Renvenor.BRAVEBEX.ViewOptions.ViewCommunicationsStatus;
@@ -183,6 +185,26 @@ namespace DLSPro.Tests
             Assert.Equal("[015]", accounts.GetAccount(panel.Owner.AccountID).AccountDevices[0].ViewDevice.GetViewOption(entryDelay).SectionInfo);
             ViewOptionSectionNumbersHelper.SetSectionInfo(panel.ViewDevice, entryDelay, null);
             Assert.False(ViewOptionSectionNumbersHelper.GetAllSectionInfo(panel.ViewDevice).ContainsKey(entryDelay));
+        }
+
+        [Fact]
+        public void SectionNumbersEditorShowsAndDeletesTheSelectedSection()
+        {
+            ViewAccountDevice panel = AddAccount("Yard", true).AccountDevices[0];
+            ViewOption entryDelay = panel.ViewDevice.GetViewOption(new OptionID("f9d9326b-c2c3-4acd-b2c4-14ec30964f39"));
+            using (SectionNumbersEditor editor = new SectionNumbersEditor())
+            {
+                editor.Show();
+                VariantController.SelectViewOption(panel, entryDelay);
+                ListView list = (ListView)editor.Controls.Find("listView1", true)[0];
+                Assert.Equal(5, list.Items.Count);
+                Assert.Same(entryDelay, list.SelectedItems[0].Tag);
+                Assert.Equal("[005]", editor.Controls.Find("textBox1", true)[0].Text);
+                ((Button)editor.Controls.Find("delete", true)[0]).PerformClick();
+                Assert.Equal("", list.SelectedItems[0].SubItems[1].Text);
+                Assert.False(ViewOptionSectionNumbersHelper.GetAllSectionInfo(panel.ViewDevice).ContainsKey(entryDelay.OptionID));
+                editor.Close();
+            }
         }
 
         [Fact]

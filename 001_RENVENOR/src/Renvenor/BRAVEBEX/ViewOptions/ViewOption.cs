@@ -2,7 +2,7 @@ using System;
 using System.Xml.Linq;
 using Renvenor.BRAVEBEX.Options;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 
 namespace Renvenor.BRAVEBEX.ViewOptions
 {
@@ -26,7 +26,7 @@ namespace Renvenor.BRAVEBEX.ViewOptions
             string args = (string)element.Attribute("Args");
             phraseArgs = string.IsNullOrEmpty(args) ? new string[0] : args.Split(',');
             DefaultValue = Value = (string)element.Attribute("Default");
-            DefaultSection = SectionInfo = (string)element.Attribute("Section");
+            DefaultSection = SectionInfo = (string)element.Attribute("Section") ?? "";
         }
 
         public OptionID OptionID { get; private set; }
@@ -35,7 +35,7 @@ namespace Renvenor.BRAVEBEX.ViewOptions
         public string Value { get; set; }
 
         /// <summary>
-        /// Where the option sits on the panel; {0} and {1} stand for '-' and '&amp;'.
+        /// Where the option sits on the panel, "" if nowhere; {0} and {1} stand for '-' and '&amp;'.
         /// </summary>
         public string SectionInfo { get; set; }
 

@@ -25,7 +25,7 @@ namespace Renvenor.BRAVEBEX.ViewOptions
             Dictionary<OptionID, string> sections = new Dictionary<OptionID, string>();
             foreach (ViewOption option in device.GetViewOptions())
             {
-                if (!(option is ViewOptionGroup) && option.DefaultSection != null)
+                if (!(option is ViewOptionGroup) && option.DefaultSection != "")
                 {
                     sections[option.OptionID] = option.DefaultSection;
                 }
@@ -66,16 +66,17 @@ namespace Renvenor.BRAVEBEX.ViewOptions
             foreach (ViewOption option in device.GetViewOptions())
             {
                 string section;
-                option.SectionInfo = sections.TryGetValue(option.OptionID, out section) ? section : null;
+                option.SectionInfo = sections.TryGetValue(option.OptionID, out section) ? section : "";
             }
         }
 
         /// <summary>
-        /// Writes the options and section text of every supported panel, in the given language, to
-        /// Sections\&lt;language id&gt;\&lt;definition name&gt;.sections.xml in the archives folder.
+        /// Writes the options and section text of every supported panel, in the given language (else
+        /// English), to Sections\&lt;language id&gt;\&lt;definition&gt;.sections.xml in the archives folder.
         /// </summary>
         public static void ExportAllBins(Language language)
         {
+            language = language ?? GPL.BaseLanguage;
             string folder = Path.Combine(ConfigurationHelper.ArchivesPath, "Sections", language.LanguageID.ToString());
             Directory.CreateDirectory(folder);
             foreach (Device device in new DeviceManager().GetSupportedDevices())

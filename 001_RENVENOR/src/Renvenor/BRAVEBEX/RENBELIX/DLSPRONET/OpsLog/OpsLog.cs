@@ -4,7 +4,7 @@ using Renvenor.BRAVEBEX.AppSecurity.Auth;
 using Renvenor.BRAVEBEX.Common;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 
 namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.OpsLog
 {
