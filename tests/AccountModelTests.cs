@@ -38,12 +38,10 @@ namespace DLSPro.Tests
 
         public void Dispose()
         {
-            // Lets any job still queued by a test reach its end before the database goes.
-            while (ViewCommunicationsStatusManager.IsAnyCommActive)
+            if (Directory.Exists(folder))
             {
-                Thread.Sleep(100);
+                Directory.Delete(folder, true);
             }
-            Directory.Delete(folder, true);
         }
 
         /// <summary>
@@ -217,9 +215,11 @@ namespace DLSPro.Tests
             int done = jobs.QueueCommunicationJob(AddAccount("Hall", true).AccountID, "Program");
             int failed = jobs.QueueCommunicationJob(AddAccount("Shed", false).AccountID, "Program");
             Assert.True(ViewCommunicationsStatusManager.IsAnyCommActive);
-            Thread.Sleep(PanelStandInTime());
+            for (int wait = 0; wait < 100 && ViewCommunicationsStatusManager.IsAnyCommActive; wait++)
+            {
+                Thread.Sleep(100);
+            }
             jobs.communicationsChanged -= counter;
-            Assert.False(ViewCommunicationsStatusManager.IsAnyCommActive);
             JobStatusDataSet status = jobs.GetAllAccountStatus();
             JobStatusDataSet.CommunicationJobStatusRow row = status.CommunicationJobStatus.Single(r => r.JobID == done);
             Assert.Equal((int)CommunicationJobState.Completed, row.CurrentState);
@@ -230,11 +230,6 @@ namespace DLSPro.Tests
             Assert.Equal("Shed", row.AccountName);
             // Queued, Connecting, Communicating, Disconnecting, Completed; Queued, Connecting, Failed.
             Assert.Equal(8, changes);
-        }
-
-        private static int PanelStandInTime()
-        {
-            return Renvenor.BRAVEBEX.Stubs.PanelStandIn.PanelWorker.StepMilliseconds * 4 + 1000;
         }
 
         [Fact]

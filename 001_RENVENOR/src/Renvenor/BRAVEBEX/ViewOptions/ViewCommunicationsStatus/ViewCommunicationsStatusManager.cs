@@ -37,6 +37,21 @@ namespace Renvenor.BRAVEBEX.ViewOptions.ViewCommunicationsStatus
         /// </summary>
         public event CommunicationsChanged communicationsChanged;
 
+        private ViewCommunicationsStatusManager()
+        {
+            try
+            {
+                // The panels' worker runs inside the program, so no job left unfinished by an
+                // earlier run is still being worked: each ends as failed.
+                DLSProDatabase.Execute("UPDATE CommunicationJobs SET CurrentState = @p0, ExceptionHappened = 1, Message = @p1 WHERE CurrentState < @p2",
+                    (int)CommunicationJobState.Failed, "Interrupted: the program closed", (int)CommunicationJobState.Completed);
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Ending the communication jobs of an earlier run", ex);
+            }
+        }
+
         public static ViewCommunicationsStatusManager Instance
         {
             get { return instance; }
