@@ -311,6 +311,15 @@ namespace Renvenor.BRAVEBEX.Translations
             tooManyModemsConfiguredMessageNetworkMode = 1292,
             tooManyModemsConfiguredMessageStandAloneMode = 1293,
             tooManyPCLinkModemsConfiguredMessage = 1294,
+            OptionColumn = 1400,
+            ValueColumn = 1401,
+            SectionColumn = 1402,
+            AccountName = 1403,
+            AccountGroup = 1404,
+            PanelType = 1405,
+            phr_Rename = 1406,
+            JobColumn = 1407,
+            StateColumn = 1408,
         }
     }
 }
