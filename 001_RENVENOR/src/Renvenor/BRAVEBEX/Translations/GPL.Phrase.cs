@@ -320,6 +320,7 @@ namespace Renvenor.BRAVEBEX.Translations
             phr_Rename = 1406,
             JobColumn = 1407,
             StateColumn = 1408,
+            CloseTab = 1409,
         }
     }
 }

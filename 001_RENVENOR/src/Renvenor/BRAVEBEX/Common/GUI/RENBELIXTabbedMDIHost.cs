@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Renvenor.BRAVEBEX.Translations;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 
 namespace Renvenor.BRAVEBEX.Common.GUI
 {
     /// <summary>
     /// The main window's tab host: each child form sits on its own tab, with its icon and title.
-    /// A tab goes when its form closes.
+    /// A tab goes when its form closes; its context menu closes it.
     /// </summary>
     public class RENBELIXTabbedMDIHost : UserControl
     {
@@ -17,6 +19,11 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         {
             tabControl.Dock = DockStyle.Fill;
             tabControl.ImageList = new ImageList { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(16, 16) };
+            tabControl.ContextMenuStrip = new ContextMenuStrip();
+            ToolStripItem close = tabControl.ContextMenuStrip.Items.Add("", null, delegate { CloseSelected(); });
+            // Captioned on opening: the host is made before the operator's language is loaded.
+            tabControl.ContextMenuStrip.Opening += delegate { close.Text = LanguageController.GetTranslatedPhrase(Phrase.CloseTab); };
+            tabControl.MouseDown += (sender, e) => SelectTabAt(e.Location);
             Controls.Add(tabControl);
         }
 
@@ -113,13 +120,32 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             }
             if (e.KeyCode == Keys.F4)
             {
-                ((Form)tabControl.SelectedTab.Tag).Close();
+                CloseSelected();
             }
             else
             {
                 tabControl.SelectedIndex = (tabControl.SelectedIndex + (e.Shift ? count - 1 : 1)) % count;
             }
             return true;
+        }
+
+        private void CloseSelected()
+        {
+            if (tabControl.SelectedTab != null)
+            {
+                ((Form)tabControl.SelectedTab.Tag).Close();
+            }
+        }
+
+        private void SelectTabAt(Point location)
+        {
+            for (int i = 0; i < tabControl.TabCount; i++)
+            {
+                if (tabControl.GetTabRect(i).Contains(location))
+                {
+                    tabControl.SelectedIndex = i;
+                }
+            }
         }
 
         private TabPage FindPage(Form form)

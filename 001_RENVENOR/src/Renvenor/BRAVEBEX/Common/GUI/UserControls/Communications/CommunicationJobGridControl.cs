@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Renvenor.BRAVEBEX.Options.Accounts;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL.DLSPRODataFactory.StrongTypedDataSet;
 using Renvenor.BRAVEBEX.Translations;
 using Renvenor.BRAVEBEX.ViewOptions;
@@ -11,7 +12,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI.UserControls.Communications
 {
     /// <summary>
     /// The communication jobs, newest first, refreshed whenever one is queued or changes state.
-    /// A double-click on a job opens its account through openAccountDelegate.
+    /// A double-click on a job opens its account through openAccountDelegate, unless the account
+    /// has been deleted since.
     /// </summary>
     public class CommunicationJobGridControl : UserControl
     {
@@ -67,7 +69,14 @@ namespace Renvenor.BRAVEBEX.Common.GUI.UserControls.Communications
         {
             if (e.RowIndex >= 0 && openAccountDelegate != null)
             {
-                openAccountDelegate((int)grid.Rows[e.RowIndex].Tag, null, null);
+                try
+                {
+                    openAccountDelegate((int)grid.Rows[e.RowIndex].Tag, null, null);
+                }
+                catch (AccountDoesNotExistException)
+                {
+                    RENBELIXMessageBox.Show(LanguageController.currentLanguage, Phrase.AccountDoesNotExist, -1, DialogResult.OK);
+                }
             }
         }
 

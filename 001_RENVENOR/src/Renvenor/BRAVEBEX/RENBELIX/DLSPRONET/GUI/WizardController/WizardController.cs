@@ -26,7 +26,10 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.WizardController
         {
             if (wizardName == LanguageController.GetTranslatedPhrase(Phrase.AccountGroupMaintenance))
             {
-                new AccountGroupMaintenanceWizard().ShowDialog();
+                using (AccountGroupMaintenanceWizard wizard = new AccountGroupMaintenanceWizard())
+                {
+                    wizard.ShowDialog();
+                }
             }
             else
             {

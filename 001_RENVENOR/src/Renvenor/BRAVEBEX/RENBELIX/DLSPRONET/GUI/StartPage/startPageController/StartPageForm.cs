@@ -20,7 +20,13 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.StartPage.startPageController
         {
             FlowLayoutPanel page = new FlowLayoutPanel { Dock = DockStyle.Fill, Padding = new Padding(10) };
             FlowLayoutPanel tasks = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, Dock = DockStyle.Fill };
-            tasks.Controls.Add(Link(LanguageController.GetTranslatedPhrase(Phrase.NewAccountMenu), delegate { new CreateNewAccountBasicForm().ShowDialog(); }));
+            tasks.Controls.Add(Link(LanguageController.GetTranslatedPhrase(Phrase.NewAccountMenu), delegate
+            {
+                using (CreateNewAccountBasicForm form = new CreateNewAccountBasicForm())
+                {
+                    form.ShowDialog();
+                }
+            }));
             string groups = LanguageController.GetTranslatedPhrase(Phrase.AccountGroupMaintenance);
             tasks.Controls.Add(Link(groups, delegate { WizardController.WizardController.StartWizard(groups); }));
             Panels = new List<GroupBox> { Panel(Phrase.Accounts, tasks), Panel(Phrase.RecentAccounts, recent) };
