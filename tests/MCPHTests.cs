@@ -1,11 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost;
 using Renvenor.BRAVEBEX.Common.MCPHServiceConfiguration;
 using Renvenor.BRAVEBEX.Communications.MCPH;
+using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls.MCPHClient;
+using Renvenor.BRAVEBEX.Translations;
+using Phrase = Renvenor.BRAVEBEX.Translations.GPL.Phrase;
 using Xunit;
 
 namespace DLSPro.Tests
@@ -64,6 +71,64 @@ namespace DLSPro.Tests
             return MCPHConfig.DeserializeFromString(File.ReadAllText(file)).m_mcphCommList.GetCommunicationDevice(type);
         }
 
+        /// <summary>
+        /// Runs the action, closing each message box that opens meanwhile; returns their texts.
+        /// </summary>
+        private static List<string> MessagesWhile(Form dialog, Action action)
+        {
+            List<string> texts = new List<string>();
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                closer.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != dialog).ToList())
+                    {
+                        texts.Add(box.Controls[0].Controls.OfType<Label>().First().Text);
+                        box.Close();
+                    }
+                };
+                closer.Start();
+                action();
+            }
+            return texts;
+        }
+
+        [Fact]
+        public void ModemManagerDialogRefusesBadPortLimitsAndSendsTheDevices()
+        {
+            string archives = Path.Combine(Application.StartupPath, "Archives");
+            Directory.CreateDirectory(archives);
+            foreach (string template in Directory.GetFiles(Path.Combine(binFolder, "DLSPro", "Archives")))
+            {
+                File.Copy(template, Path.Combine(archives, Path.GetFileName(template)), true);
+            }
+            using (frmMCPHConfig dialog = new frmMCPHConfig())
+            {
+                Assert.Empty(MessagesWhile(dialog, dialog.Show));
+                ListBox devices = (ListBox)dialog.Controls.Find("lstCommList", true).Single();
+                ToolStrip tools = (ToolStrip)dialog.Controls.Find("toolStrip1", true).Single();
+                Button ok = (Button)dialog.Controls.Find("btnOK", true).Single();
+                Assert.Equal(new[] { "PCLINK (COM1)" }, devices.Items.Cast<object>().Select(d => d.ToString()));
+
+                ((ToolStripComboBox)tools.Items["toolModemTypes"]).SelectedItem = "PCLINK";
+                tools.Items["toolAdd"].PerformClick();
+                Assert.Equal(new[] { LanguageController.GetTranslatedPhrase(Phrase.tooManyPCLinkModemsConfiguredMessage) }, MessagesWhile(dialog, ok.PerformClick));
+
+                tools.Items["toolRemove"].PerformClick();
+                ((ComboBox)dialog.Controls.Find("cboTypes", true).Single()).SelectedItem = "MODEM";
+                Assert.Equal(new[] { LanguageController.GetTranslatedPhrase(Phrase.connectionFromLocationToDLSPRO) }, MessagesWhile(dialog, ok.PerformClick));
+                Assert.Single(ReadService().m_mcphCommList.CMCPHPCLinkComm);
+
+                ((ToolStripComboBox)tools.Items["toolModemTypes"]).SelectedItem = "PCLINK";
+                tools.Items["toolAdd"].PerformClick();
+                Control pcLinkEditor = dialog.Controls.Find("modemPropertiesLayout", true).Single().Controls.OfType<DSCPCLinkConfigurationControl>().Single();
+                pcLinkEditor.Controls[0].Controls.OfType<ComboBox>().First().Text = "COM4";
+                Assert.Empty(MessagesWhile(dialog, ok.PerformClick));
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+            Assert.Equal(new[] { "MODEM (COM2)", "PCLINK (COM4)" }, ReadService().m_mcphCommList.AllTypes.Select(c => c.ToString()));
+        }
+
         [Fact]
         public void ChangedSettingsAreSentAndReadBack()
         {
@@ -100,6 +165,44 @@ namespace DLSPro.Tests
         {
             controller.Port = FreePort();
             Assert.Throws<SocketException>(() => controller.ReadSettings());
+        }
+    }
+
+    /// <summary>
+    /// The USB serial port watch over the System.Management stand-in's device list file.
+    /// </summary>
+    public class SerialPortWatcherTests
+    {
+        [Fact]
+        public void AddedPortOfASupportedManufacturerIsReported()
+        {
+            string deviceList = Path.Combine(Path.GetTempPath(), "dlspro-serialdevices-" + Guid.NewGuid() + ".txt");
+            Environment.SetEnvironmentVariable("DLSPRO_SERIAL_DEVICES", deviceList);
+            List<SerialPortWatcher.PortChangedEventArgs> added = new List<SerialPortWatcher.PortChangedEventArgs>();
+            EventHandler handler = (sender, e) => added.Add((SerialPortWatcher.PortChangedEventArgs)e);
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
+            {
+                SerialPortWatcher.comportAdded += handler;
+                SerialPortWatcher.MonitorForNewPorts(true);
+                // The unsupported manufacturer comes first, so it would be the one reported.
+                File.WriteAllText(deviceList, "Generic Serial (COM6);Acme;ACPI\\PNP0501\\1\nUSB Serial Port (COM5);FTDI;FTDIBUS\\VID_0403+PID_6001\\A1\n");
+                for (DateTime end = DateTime.Now.AddSeconds(10); added.Count == 0 && DateTime.Now < end; Thread.Sleep(50))
+                {
+                    Application.DoEvents();
+                }
+            }
+            finally
+            {
+                SerialPortWatcher.comportAdded -= handler;
+                SynchronizationContext.SetSynchronizationContext(previous);
+                File.Delete(deviceList);
+            }
+            SerialPortWatcher.PortChangedEventArgs port = added.First();
+            Assert.Equal("COM5", port.ComportName);
+            Assert.Equal("FTDI", port.Manufacturer);
+            Assert.DoesNotContain(added, a => a.ComportName == "COM6");
         }
     }
 }

@@ -205,8 +205,10 @@ namespace accountController {
 
       foreach (ListViewItem lvi in listView1.SelectedItems) {
         ViewOption vo = lvi.Tag as ViewOption;
-        if (vo != null)
+        if (vo != null) {
           ViewOptionSectionNumbersHelper.SetSectionInfo(VariantController.lastSelectedViewAccountDevice.ViewDevice, vo.OptionID, null);
+          vo.SectionInfo = "";
+        }
       }
       RefreshSelected();
       addUpdate.Enabled =

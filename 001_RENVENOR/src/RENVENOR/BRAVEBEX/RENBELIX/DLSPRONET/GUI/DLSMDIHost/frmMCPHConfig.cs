@@ -16,7 +16,7 @@ using Renvenor.BRAVEBEX.ViewOptions.ViewCommunicationsStatus;
 using System.Data;
 using System.Configuration;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Translations.GPL;
+using static Renvenor.BRAVEBEX.Translations.GPL;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {
@@ -338,6 +338,34 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 				cboTypes.SelectedItem = ((MCPHComm)lstCommList.SelectedItem).m_strModemType;
 			}
 			UpdateGUI();
+		}
+
+		/// <summary>
+		/// Shows the device being edited in the editor of its kind, a modem or a PC-Link, and keeps
+		/// the serial port configuration in step with it. The editors are created on first use.
+		/// </summary>
+		private void UpdateGUI()
+		{
+			if (modemConfigControl == null)
+			{
+				modemConfigControl = new RENBELIXModemConfigurationControl();
+				modemConfigControl.PropertiesChanged += modemConfigControl_PropertiesChanged;
+				pcLinkConfigControl = new DSCPCLinkConfigurationControl();
+				pcLinkConfigControl.PropertyChanged += pcLinkConfigControl_PropertyChanged;
+				modemPropertiesLayout.Controls.Add(modemConfigControl);
+				modemPropertiesLayout.Controls.Add(pcLinkConfigControl);
+			}
+			config = mcphCommBeingEdited == null ? null : new SerialPortConfig(mcphCommBeingEdited);
+			modemConfigControl.Visible = mcphCommBeingEdited is ModemMCPHComm;
+			pcLinkConfigControl.Visible = mcphCommBeingEdited is PCLinkMCPHComm;
+			if (mcphCommBeingEdited is ModemMCPHComm)
+			{
+				modemConfigControl.McphComm = mcphCommBeingEdited;
+			}
+			else if (mcphCommBeingEdited is PCLinkMCPHComm)
+			{
+				pcLinkConfigControl.McphComm = mcphCommBeingEdited;
+			}
 		}
 
 		/// <summary>
