@@ -311,6 +311,8 @@ namespace Renvenor.BRAVEBEX.Translations
             tooManyModemsConfiguredMessageNetworkMode = 1292,
             tooManyModemsConfiguredMessageStandAloneMode = 1293,
             tooManyPCLinkModemsConfiguredMessage = 1294,
+            Accept = 1295,
+            Decline = 1296,
         }
     }
 }
