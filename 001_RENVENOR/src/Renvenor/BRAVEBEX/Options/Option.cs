@@ -8,11 +8,11 @@ namespace Renvenor.BRAVEBEX.Options
         /// <summary>
         /// The version of the binary layout.
         /// </summary>
-        public static ushort SerializationVersion = 1;
+        public const ushort SerializationVersion = 1;
 
         /// <summary>
         /// The name of that version.
         /// </summary>
-        public static string SerializationFileVersion = "DLSPro 1.0";
+        public const string SerializationFileVersion = "DLSPro 1.0";
     }
 }
