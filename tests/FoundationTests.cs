@@ -80,7 +80,7 @@ namespace DLSPro.Tests
         [Fact]
         public void ListsTheInstalledPackagesOfTheUpdatesFolder()
         {
-            string updates = Path.Combine(Application.StartupPath, "..", "Updates");
+            string updates = Path.Combine(Application.StartupPath, "Updates");
             Directory.CreateDirectory(updates);
             try
             {

@@ -311,6 +311,8 @@ namespace Renvenor.BRAVEBEX.Translations
             tooManyModemsConfiguredMessageNetworkMode = 1292,
             tooManyModemsConfiguredMessageStandAloneMode = 1293,
             tooManyPCLinkModemsConfiguredMessage = 1294,
+            InstallUpdate = 1295,
+            IgnoreUpdate = 1296,
         }
     }
 }

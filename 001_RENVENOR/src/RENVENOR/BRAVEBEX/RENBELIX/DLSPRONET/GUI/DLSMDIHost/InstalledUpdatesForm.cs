@@ -129,8 +129,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
       dt.Columns.Add("file");
 
       string startupPath = Path.GetFullPath(Application.StartupPath);
-      // Updates live in a sibling folder of the startup folder, one level up.
-      var ourPath = Path.Combine(startupPath + @"\..", @"Updates");
+      // Updates live in the Updates folder of the startup folder, where the updater installs them.
+      var ourPath = Path.Combine(startupPath, @"Updates");
 
       if (Directory.Exists(ourPath))
       {
