@@ -313,6 +313,8 @@ namespace Renvenor.BRAVEBEX.Translations
             tooManyPCLinkModemsConfiguredMessage = 1294,
             Accept = 1295,
             Decline = 1296,
+            InstallUpdate = 1297,
+            IgnoreUpdate = 1298,
         }
     }
 }
