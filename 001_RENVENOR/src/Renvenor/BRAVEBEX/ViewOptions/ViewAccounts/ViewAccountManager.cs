@@ -179,13 +179,14 @@ namespace Renvenor.BRAVEBEX.ViewOptions.ViewAccounts
         #region Lookup data
 
         /// <summary>
-        /// The value stored under the name; isEmpty is true (and value null) when none is stored.
+        /// The value stored under the name; isEmpty is true when none or an empty one is stored
+        /// (an options page saves "" for "no value").
         /// </summary>
         public void RetrieveLookupData(string name, out string value, out bool isEmpty)
         {
             DataTable rows = DLSProDatabase.Query("SELECT Value FROM LookupData WHERE Name = @p0", name);
-            isEmpty = rows.Rows.Count == 0;
-            value = isEmpty ? null : rows.Rows[0][0] as string;
+            value = rows.Rows.Count == 0 ? null : rows.Rows[0][0] as string;
+            isEmpty = string.IsNullOrEmpty(value);
         }
 
         public void InsertUpdateLookupData(string name, string value)

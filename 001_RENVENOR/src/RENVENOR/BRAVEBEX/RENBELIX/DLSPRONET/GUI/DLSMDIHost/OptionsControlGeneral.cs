@@ -7,7 +7,6 @@ using Renvenor.BRAVEBEX.ViewOptions;
 using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using Renvenor.BRAVEBEX.UserManager;
 using Renvenor.BRAVEBEX.Translations;
-using Renvenor.BRAVEBEX.Common.DataExchange;
 using Renvenor.BRAVEBEX.Common.GUI;
 using System.Configuration;
 using Phrase = Renvenor.BRAVEBEX.Translations.GPL.Phrase;
@@ -410,13 +409,12 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
         private void OptionsControlGeneral_Load(object sender, EventArgs e)
         {
-            pageSize.Text = LanguageController.GetTranslatedPhrase(Phrase.NumberOfItemsPerPage);
+            label4.Text = LanguageController.GetTranslatedPhrase(Phrase.NumberOfItemsPerPage);
             toolBarsCheckbox.Text = LanguageController.GetTranslatedPhrase(Phrase.ToolBars);
             quickLaunchCheckbox.Text = LanguageController.GetTranslatedPhrase(Phrase.QuickLaunch);
             label1.Text = LanguageController.GetTranslatedPhrase(Phrase.ViewSettings);
             label2.Text = LanguageController.GetTranslatedPhrase(Phrase.GeneralConfigurationInformation);
             label3.Text = LanguageController.GetTranslatedPhrase(Phrase.AccountSearch);
-            label4.Text = LanguageController.GetTranslatedPhrase(Phrase.PasswordLength);
             label5.Text = String.Format("{0} ({1})",LanguageController.GetTranslatedPhrase(Phrase.Passwords),LanguageController.GetTranslatedPhrase(Phrase.PasswordToolTip));
             strongPasswords.Text = LanguageController.GetTranslatedPhrase(Phrase.StrongPasswords);
             passwordsExpire.Text = LanguageController.GetTranslatedPhrase(Phrase.PasswordsExpire);

@@ -96,11 +96,11 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             AddStandardDaysEntries(cmbScheduleFrequncy);
             AddStandardDaysEntries(cmbZoneActivityThreshold);
 
-            autoApprove.Items.Add(LanguageController.GetTranslatedPhrase(Phrase.ON));
             autoApprove.Items.Add(LanguageController.GetTranslatedPhrase(Phrase.OFF));
+            autoApprove.Items.Add(LanguageController.GetTranslatedPhrase(Phrase.ON));
 
-            autoExport.Items.Add(LanguageController.GetTranslatedPhrase(Phrase.ON));
             autoExport.Items.Add(LanguageController.GetTranslatedPhrase(Phrase.OFF));
+            autoExport.Items.Add(LanguageController.GetTranslatedPhrase(Phrase.ON));
 
             browse.Text = LanguageController.GetTranslatedPhrase(Phrase.Browse);
 
@@ -391,6 +391,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
         private bool IsIntegrationServiceRunning()
         {
+            // Mono cannot list services off Windows (GetServices is not implemented), and the
+            // Windows service cannot run there.
+            if (Environment.OSVersion.Platform == PlatformID.Unix) return false;
             // The service name is lowercased before comparing, so any casing of the installed name
             // matches. A service that is not installed gives null, which counts as not running.
             var dllsProIntegration = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName.ToLower() == "dlspro integration service");
