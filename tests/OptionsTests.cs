@@ -102,17 +102,71 @@ namespace DLSPro.Tests
         {
             Preference.Set("toolbarVisible", true);
             using (OptionsForm form = ShowOptions())
+            using (AnswerMessageBoxes())
             {
                 CheckBox toolbar = Find<CheckBox>(form, "toolBarsCheckbox");
                 Assert.True(toolbar.Checked);
-                // Answers Yes in the reset prompt.
-                Timer yes = new Timer { Interval = 200 };
-                yes.Tick += delegate { yes.Stop(); Application.OpenForms.Cast<Form>().Last().DialogResult = DialogResult.Yes; };
-                yes.Start();
                 Click(Find<Button>(form, "resetPreferences"));
                 Assert.False(toolbar.Checked);
             }
             Assert.Null(Preference.Get("toolbarVisible", typeof(bool), null));
+        }
+        /// <summary>
+        /// Answers Yes (or, where there is no Yes, the default) in each message box that opens
+        /// while the timer runs.
+        /// </summary>
+        private static Timer AnswerMessageBoxes()
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().Last();
+                if (box.Modal)
+                {
+                    box.DialogResult = DialogResult.Yes;
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void BackupIsWrittenBySQLiteUtilAndRestored()
+        {
+            string backups = Path.Combine(folder, "backups");
+            ViewAccountManager.GetInstance().InsertUpdateLookupData("GlobalDAC1", "1234");
+            using (BackupOptions form = new BackupOptions())
+            using (AnswerMessageBoxes())
+            {
+                form.Show();
+                form.Controls[0].Controls.OfType<TextBox>().Single().Text = backups;
+                Click(form.Controls[0].Controls.OfType<FlowLayoutPanel>().Single().Controls[0]);
+                string backup = Directory.GetFiles(backups, "DLS_dlspronet_*.zip").Single();
+
+                ViewAccountManager.GetInstance().InsertUpdateLookupData("GlobalDAC1", "9999");
+                form.Restore(backup);
+            }
+            Assert.Equal("1234", Lookup("GlobalDAC1"));
+        }
+
+        [Fact]
+        public void BackupOptionsSaveTheAutomaticBackupPreferences()
+        {
+            string backups = Path.Combine(folder, "auto");
+            using (BackupOptions form = new BackupOptions())
+            {
+                form.Show();
+                Control layout = form.Controls[0];
+                layout.Controls.OfType<TextBox>().Single().Text = backups;
+                layout.Controls.OfType<CheckBox>().First().Checked = true;
+                layout.Controls.OfType<NumericUpDown>().Single().Value = 7;
+                Click(form.AcceptButton as Button);
+            }
+            Assert.True(Directory.Exists(backups));
+            Assert.Equal(true, Preference.Get("AutobackupEnabled", typeof(bool), "admin"));
+            Assert.Equal(7, Preference.Get("AutobackupInterval", typeof(int), "admin"));
+            Assert.Equal(backups, Preference.Get("AutobackupPath", typeof(string), "admin"));
+            Assert.Equal(0, Preference.Get("AutobackupContinual", typeof(int), "admin"));
         }
     }
 }

@@ -311,6 +311,18 @@ namespace Renvenor.BRAVEBEX.Translations
             tooManyModemsConfiguredMessageNetworkMode = 1292,
             tooManyModemsConfiguredMessageStandAloneMode = 1293,
             tooManyPCLinkModemsConfiguredMessage = 1294,
+            // Backup and restore, communications routing table
+            AutomaticBackup,
+            BackupDone,
+            BackupFolder,
+            BackupIntervalDays,
+            BackupKeepEvery,
+            BackupNow,
+            BackupRestoreFailed,
+            CommunicationDevice,
+            RestoreBackup,
+            RestoreDone,
+            RestoreQuestion,
         }
     }
 }
