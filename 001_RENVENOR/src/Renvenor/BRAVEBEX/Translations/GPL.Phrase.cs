@@ -311,6 +311,10 @@ namespace Renvenor.BRAVEBEX.Translations
             tooManyModemsConfiguredMessageNetworkMode = 1292,
             tooManyModemsConfiguredMessageStandAloneMode = 1293,
             tooManyPCLinkModemsConfiguredMessage = 1294,
+            Accept = 1295,
+            Decline = 1296,
+            InstallUpdate = 1297,
+            IgnoreUpdate = 1298,
             // Backup and restore, communications routing table
             AutomaticBackup,
             BackupDone,

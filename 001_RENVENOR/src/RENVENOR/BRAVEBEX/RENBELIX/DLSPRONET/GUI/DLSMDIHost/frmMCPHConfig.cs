@@ -341,6 +341,34 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 		}
 
 		/// <summary>
+		/// Shows the device being edited in the editor of its kind, a modem or a PC-Link, and keeps
+		/// the serial port configuration in step with it. The editors are created on first use.
+		/// </summary>
+		private void UpdateGUI()
+		{
+			if (modemConfigControl == null)
+			{
+				modemConfigControl = new RENBELIXModemConfigurationControl();
+				modemConfigControl.PropertiesChanged += modemConfigControl_PropertiesChanged;
+				pcLinkConfigControl = new DSCPCLinkConfigurationControl();
+				pcLinkConfigControl.PropertyChanged += pcLinkConfigControl_PropertyChanged;
+				modemPropertiesLayout.Controls.Add(modemConfigControl);
+				modemPropertiesLayout.Controls.Add(pcLinkConfigControl);
+			}
+			config = mcphCommBeingEdited == null ? null : new SerialPortConfig(mcphCommBeingEdited);
+			modemConfigControl.Visible = mcphCommBeingEdited is ModemMCPHComm;
+			pcLinkConfigControl.Visible = mcphCommBeingEdited is PCLinkMCPHComm;
+			if (mcphCommBeingEdited is ModemMCPHComm)
+			{
+				modemConfigControl.McphComm = mcphCommBeingEdited;
+			}
+			else if (mcphCommBeingEdited is PCLinkMCPHComm)
+			{
+				pcLinkConfigControl.McphComm = mcphCommBeingEdited;
+			}
+		}
+
+		/// <summary>
 		/// When a new modem is added, we have to read some information from
 		/// its associated configuration stored in the Archives directory.
 		/// </summary>
