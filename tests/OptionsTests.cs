@@ -1,10 +1,17 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Reflection;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost;
+using Renvenor.BRAVEBEX.AppSecurity.Auth;
 using Renvenor.BRAVEBEX.Common;
+using Renvenor.BRAVEBEX.Communications.MCPH;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL;
 using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using Xunit;
@@ -71,7 +78,7 @@ namespace DLSPro.Tests
                 Click(form.AcceptButton as Button);
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
-            Assert.Equal(true, Preference.Get("toolbarVisible", typeof(bool), null));
+            Assert.Equal(true, Preference.Get("toolbarVisible", typeof(bool), Authen.GetInstance.LocalUserIdentity));
             Assert.Equal("True", Lookup("PasswordsExpire"));
             Assert.Equal(1L, DLSProDatabase.Scalar("SELECT PasswordExpires FROM Operators WHERE UserName = 'admin'"));
         }
@@ -109,7 +116,7 @@ namespace DLSPro.Tests
                 Click(Find<Button>(form, "resetPreferences"));
                 Assert.False(toolbar.Checked);
             }
-            Assert.Null(Preference.Get("toolbarVisible", typeof(bool), null));
+            Assert.Null(Preference.Get("toolbarVisible", typeof(bool), Authen.GetInstance.LocalUserIdentity));
         }
         /// <summary>
         /// Answers Yes (or, where there is no Yes, the default) in each message box that opens
@@ -167,6 +174,59 @@ namespace DLSPro.Tests
             Assert.Equal(7, Preference.Get("AutobackupInterval", typeof(int), "admin"));
             Assert.Equal(backups, Preference.Get("AutobackupPath", typeof(string), "admin"));
             Assert.Equal(0, Preference.Get("AutobackupContinual", typeof(int), "admin"));
+        }
+        [Fact]
+        public void RoutingTableIsSavedAndReadBack()
+        {
+            ViewAccountManager accounts = ViewAccountManager.GetInstance();
+            accounts.AddAccount(new ViewAccount { AccountName = "Mill", GroupID = ViewAccountGroupManager.RootGroup.GroupID });
+            accounts.AddAccount(new ViewAccount { AccountName = "Shop", GroupID = ViewAccountGroupManager.RootGroup.GroupID });
+            // Stands in for the MCPH service: answers each request with two devices.
+            TcpListener mcph = new TcpListener(IPAddress.Loopback, 0);
+            mcph.Start();
+            MCPHController.GetInstance().Port = ((IPEndPoint)mcph.LocalEndpoint).Port;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using (TcpClient client = mcph.AcceptTcpClient())
+                        {
+                            new StreamReader(client.GetStream()).ReadToEnd();
+                            byte[] answer = Encoding.UTF8.GetBytes("<ROOT><CMCPHService><m_mcphCommList><CMCPHPCLinkComm><m_strCommDeviceName>COM1</m_strCommDeviceName></CMCPHPCLinkComm>" +
+                                "<CMCPHModemComm><m_strCommDeviceName>COM2</m_strCommDeviceName></CMCPHModemComm></m_mcphCommList></CMCPHService></ROOT>");
+                            client.GetStream().Write(answer, 0, answer.Length);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // The listener stopped.
+                }
+            }) { IsBackground = true }.Start();
+            try
+            {
+                using (CommunicationsRoutingTableForm form = new CommunicationsRoutingTableForm())
+                {
+                    form.Show();
+                    DataGridView grid = form.Controls.OfType<DataGridView>().Single();
+                    Assert.Equal(new object[] { "", "COM1", "COM2" }, ((DataGridViewComboBoxColumn)grid.Columns[1]).Items.Cast<object>());
+                    grid.Rows[1].Cells[1].Value = "COM2";
+                    Click(form.AcceptButton as Button);
+                }
+                Assert.Equal("COM2", DLSProDatabase.Scalar("SELECT r.CommDevice FROM CommunicationRouting r JOIN Accounts a ON a.AccountID = r.AccountID WHERE a.Name = 'Shop'"));
+                using (CommunicationsRoutingTableForm form = new CommunicationsRoutingTableForm())
+                {
+                    form.Show();
+                    DataGridView grid = form.Controls.OfType<DataGridView>().Single();
+                    Assert.Equal(new object[] { "", "COM2" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+                }
+            }
+            finally
+            {
+                mcph.Stop();
+            }
         }
     }
 }

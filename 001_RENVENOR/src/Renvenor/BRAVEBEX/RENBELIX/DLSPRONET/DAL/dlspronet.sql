@@ -136,3 +136,10 @@ CREATE TABLE CommunicationJobs (
     Created DATETIME NOT NULL,
     Updated DATETIME NOT NULL
 );
+
+-- Communications routing table: the communication device (its MCPH device name, e.g. COM1) that
+-- serves an account; an account without a row may use any device.
+CREATE TABLE CommunicationRouting (
+    AccountID INTEGER PRIMARY KEY REFERENCES Accounts(AccountID),
+    CommDevice TEXT NOT NULL
+);

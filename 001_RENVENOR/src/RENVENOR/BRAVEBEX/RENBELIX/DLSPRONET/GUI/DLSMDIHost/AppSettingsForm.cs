@@ -491,7 +491,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 					{
 						tempString.AppendLine(userInfo.UserName);
 						tempString.AppendLine(userInfo.MachineName);
-						tempString.Append(userInfo.LoginTime.ToString());
+						tempString.AppendLine(userInfo.LoginTime.ToString());
 						break;
 					}
 				}
