@@ -311,6 +311,22 @@ namespace Renvenor.BRAVEBEX.Translations
             tooManyModemsConfiguredMessageNetworkMode = 1292,
             tooManyModemsConfiguredMessageStandAloneMode = 1293,
             tooManyPCLinkModemsConfiguredMessage = 1294,
+            OperatorWord = 1800,
+            ComputerWord = 1801,
+            LoginTime = 1802,
+            TimeWord = 1803,
+            MessageWord = 1804,
+            RoleWord = 1805,
+            LockedWord = 1806,
+            ResetPassword = 1807,
+            LockUnlock = 1808,
+            SetRole = 1809,
+            OldPassword = 1810,
+            OperatorExists = 1811,
+            CannotChangeCurrentOperator = 1812,
+            UseLanguage = 1813,
+            DownloadLanguage = 1814,
+            LanguageUsedFromNextStart = 1815,
         }
     }
 }

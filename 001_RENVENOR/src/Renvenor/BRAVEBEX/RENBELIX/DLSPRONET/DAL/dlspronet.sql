@@ -23,7 +23,7 @@ INSERT INTO RolePermissions (RoleID, Permission) VALUES (2, 'ImportExport');
 
 -- Operators. UserType: 0 normal user, 1 system user. PasswordHash holds salt and salted SHA-256
 -- hash (PasswordHash.Create); PasswordExpires turns on expiry PasswordExpiryDays after
--- PasswordChanged.
+-- PasswordChanged. LanguageID is the LanguageID of a language file (1: English.lang).
 CREATE TABLE Operators (
     OperatorID INTEGER PRIMARY KEY,
     UserName TEXT NOT NULL UNIQUE COLLATE NOCASE,
@@ -33,7 +33,7 @@ CREATE TABLE Operators (
     PasswordExpires INTEGER NOT NULL DEFAULT 0,
     PasswordExpiryDays INTEGER NOT NULL DEFAULT 90,
     PasswordChanged DATETIME NOT NULL,
-    LanguageID INTEGER NOT NULL DEFAULT 1033,
+    LanguageID INTEGER NOT NULL DEFAULT 1,
     UserType INTEGER NOT NULL DEFAULT 0
 );
 -- Earlier passwords, so that a password is not used again.
