@@ -311,6 +311,10 @@ namespace Renvenor.BRAVEBEX.Translations
             tooManyModemsConfiguredMessageNetworkMode = 1292,
             tooManyModemsConfiguredMessageStandAloneMode = 1293,
             tooManyPCLinkModemsConfiguredMessage = 1294,
+            OpenedBy = 1295,
+            RestoreAccounts = 1296,
+            PurgeAccounts = 1297,
+            ImportedAccountsFormat = 1298,
         }
     }
 }
