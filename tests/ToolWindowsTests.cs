@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Renvenor.BRAVEBEX.Common.GUI;
+using AccountController = Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.accountController;
+using Account = Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.Account;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.AdminTool;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.BatchProgramming;
@@ -56,15 +59,21 @@ namespace DLSPro.Tests
         }
 
         [Fact]
-        public void OpenAccountsListFollowsTheAccountsOpenNow()
+        public void OpenAccountsListFollowsTheAccountsOpenNowAndOpensOneOnDoubleClick()
         {
+            RENBELIXTabbedMDIHost tabs = RENBELIXTabbedMDIHost.GetInstance();
+            AccountController.CreateMDIController(tabs);
             int shop = AddAccount("Shop");
             AddAccount("Bank");
             accounts.SetAccountOpen(shop, true);
             OpenAccountUserControl control = Show(new OpenAccountUserControl());
+            host.Controls.Add(tabs);
             control.Init(GPL.BaseLanguage);
+            control.accounts.Items[0].Selected = true;
+            control.accounts_DoubleClick(null, EventArgs.Empty);
+            Assert.Equal(shop, tabs.Forms.OfType<Account>().Single().ViewAccount.AccountID);
             Assert.Equal(new[] { "Shop" }, control.accounts.Items.Cast<ListViewItem>().Select(i => i.Text));
-            accounts.SetAccountOpen(shop, false);
+            tabs.CloseAllForms();
             Assert.Empty(control.accounts.Items);
         }
 

@@ -31,7 +31,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.AdminTool
         /// </summary>
         public void Init(Language language, bool readOnly, bool allowPurge)
         {
-            accounts.Columns.Add(language.GetTranslatedPhrase(Phrase.Accounts), 250);
+            accounts.Columns.Add(language.GetTranslatedPhrase(Phrase.AccountName), 250);
             restore.Text = language.GetTranslatedPhrase(Phrase.RestoreAccounts);
             purge.Text = language.GetTranslatedPhrase(Phrase.PurgeAccounts);
             restore.Enabled = !readOnly;
