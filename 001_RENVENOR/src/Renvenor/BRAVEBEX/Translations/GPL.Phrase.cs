@@ -353,6 +353,10 @@ namespace Renvenor.BRAVEBEX.Translations
             UseLanguage = 1813,
             DownloadLanguage = 1814,
             LanguageUsedFromNextStart = 1815,
+            OpenedBy = 1600,
+            RestoreAccounts = 1601,
+            PurgeAccounts = 1602,
+            ImportedAccountsFormat = 1603,
         }
     }
 }
