@@ -32,6 +32,7 @@ namespace DLSPro.Tests
             DLSProDatabase.DatabasePath = Path.Combine(folder, "dlspronet.db");
             AuthTests.SetAppSetting("HardwareKey", HardwareKey.GetHardwareKey());
             keptLoginConfig = File.Exists(loginConfig) ? File.ReadAllBytes(loginConfig) : null;
+            File.Delete(loginConfig);
             closer.Tick += delegate
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())

@@ -11,11 +11,9 @@ using System.Data;
 using System.Net.Sockets;
 using System.ComponentModel;
 using Renvenor.BRAVEBEX.Common;
-using Renvenor.BRAVEBEX.MCPHClient;
 using Renvenor.BRAVEBEX.Common.GUI;
 using Renvenor.BRAVEBEX.Common.GUI.UserControls;
 using Renvenor.BRAVEBEX.Common.GUI.UserControls.Communications;
-using Renvenor.BRAVEBEX.Common.GUI.PleaseWait;
 using Renvenor.BRAVEBEX.Communications.MCPH;
 using Renvenor.BRAVEBEX.Translations;
 using static Renvenor.BRAVEBEX.Translations.GPL;
@@ -25,30 +23,20 @@ using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls.Windows7Integration;
 using UMI = Renvenor.BRAVEBEX.UserManagerInterface;
-using Renvenor.BRAVEBEX.Graph;
 using Microsoft.Win32;
 using Renvenor.BRAVEBEX.Options.Accounts;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.RENBELIXCommunications;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.OpsLog;
-using Renvenor.BRAVEBEX.COMMON;
 using Renvenor.BRAVEBEX.DeviceOptions;
-using Renvenor.BRAVEBEX.Common.GUI.ClientAutoUpdate;
 using Renvenor.BRAVEBEX.AppSecurity.SecurityEntities;
 using Renvenor.BRAVEBEX.Flash.FlashWizard;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL.DLSPRODataFactory.StrongTypedDataSet;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Controllers.WizardController;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.TranslationsGUI;
-using Renvenor.BRAVEBEX.Common.GUI.PermissionsGUI;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.BatchProgramming;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.M.GUI;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.Devices;
 using Renvenor.BRAVEBEX.Devices;
-using Renvenor.BRAVEBEX.StatisticsView;
 
 
 
 using Renvenor.BRAVEBEX.Common.MCPHServiceConfiguration;
-using Renvenor.BRAVEBEX.ViewOptions.UserPrivilege;
 using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using Renvenor.BRAVEBEX.ViewOptions;
 
@@ -68,7 +56,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             RENBELIXPleaseWaitController.InitializeParent(this);
 
             RENBELIXMessageBox.InitializeParent(this);
-            accountController.CreateMDIController(this.mdiManager);
+            Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.accountController.CreateMDIController(this.mdiManager);
             this.dls2002ImportToolstripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.DLS2002DLSImport);
             this. recycleBinToolstripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.RecycleBin);
 
@@ -259,7 +247,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             }
 
 
-            CommunicationJobGridControl.openAccountDelegate = new CommunicationJobGridControl.OpenAccount(accountController.OpenAccountForm);
+            CommunicationJobGridControl.openAccountDelegate = new CommunicationJobGridControl.OpenAccount(Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.accountController.OpenAccountForm);
 
             ShowSQLiteBackupRestoreMenuItem();
 
@@ -612,7 +600,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         private void AutoDetectTempPanelDirect()
         {
             ViewAccount currentAccount = CreateTempAccount();
-            accountController.OpenAccountForAutoDetect(currentAccount.AccountName, currentAccount.AccountID);
+            Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.accountController.OpenAccountForAutoDetect(currentAccount.AccountName, currentAccount.AccountID);
         }
 
         private ViewAccount CreateTempAccount()

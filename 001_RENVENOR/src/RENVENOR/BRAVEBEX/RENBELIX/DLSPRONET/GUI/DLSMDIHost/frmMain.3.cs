@@ -18,33 +18,15 @@ using static Renvenor.BRAVEBEX.Translations.GPL;
 using Renvenor.BRAVEBEX.AppSecurity.Auth;
 using Renvenor.BRAVEBEX.Common;
 using Renvenor.BRAVEBEX.Common.GUI;
-using Renvenor.BRAVEBEX.Communications.MCPHClient;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.Controllers;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.Controllers.Account;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.Controllers.Comms.Configuration;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL.DLSPRODataset;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL.DLSPRODataset.DataTableAdapters;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL.DLSPRODataset.StrongTypedDataSet;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.Domain;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.NotificationWindowController;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.StartPage;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls.ColtControl;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls.ControllerUIControl;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls.MixedSystem;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls.Windows7Integration;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Wizards.TemplateWizard.WizardViews.ActionView;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Wizards.TemplateWizard.WizardViews.DetectorView;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Wizards.TemplateWizard.WizardViews.ModuleView;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Wizards.TemplateWizard.WizardViews.SoftwareModuleView;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.Menu;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.OpsLog;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Wizards.TemplateWizard.WizardViews.TouchView;
 
 using DevComponents.DotNetBar;
 using Renvenor.BRAVEBEX.UserManagerInterface;
-using RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.com_mgmt;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {

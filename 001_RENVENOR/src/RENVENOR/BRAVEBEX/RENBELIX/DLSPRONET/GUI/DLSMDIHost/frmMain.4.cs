@@ -21,6 +21,7 @@ using Renvenor.BRAVEBEX.ViewOptions;
 using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using Renvenor.BRAVEBEX.Translations;
 using static Renvenor.BRAVEBEX.Translations.GPL;
+using NotificationWindowController = Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.NotificationWindowController;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {

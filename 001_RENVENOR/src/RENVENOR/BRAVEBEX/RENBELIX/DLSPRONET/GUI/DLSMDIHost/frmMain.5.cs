@@ -18,7 +18,6 @@ using Renvenor.BRAVEBEX.AppSecurity.Auth;
 using Renvenor.BRAVEBEX.AppSecurity.SecurityEntities;
 using Renvenor.BRAVEBEX.Common;
 using Renvenor.BRAVEBEX.Common.GUI;
-using Renvenor.BRAVEBEX.COMMON;
 using Renvenor.BRAVEBEX.Options;
 using Renvenor.BRAVEBEX.Translations;
 using static Renvenor.BRAVEBEX.Translations.GPL;
@@ -32,12 +31,12 @@ using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserManagerGUI.UserManagerGUI;
 using Renvenor.BRAVEBEX.RENBELIX.RENBELIXProNET.GUI.StartPageDashboard;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.AdminTool;
 using System.Drawing.Printing;
-using Renvenor.BRAVEBEX.Common.GUI.PermissionsGUI;
 using Microsoft.Win32;
 using Renvenor.BRAVEBEX.Devices;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.OpsLog;
-using RENVENOR.BRAVEBEX.FlashWizard;
 using System.Text.RegularExpressions;
+using ViewAccounts = Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
+using StartPagePanels = Renvenor.BRAVEBEX.RENBELIX.DLSProNet.Plugins.StartPagePanels;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost 
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Renvenor.BRAVEBEX.Common.GUI;
 using DevComponents.DotNetBar;
-using Renvenor.BRAVEBEX.COMMON;
 using System.Drawing;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.StartPage.startPageController;
 using RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost;
@@ -11,13 +10,9 @@ using Renvenor.BRAVEBEX.RENBELIX.DLSProNet.Plugins.StartPagePanels;
 using System.IO;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Controllers.WizardController;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Controllers.WizardController.DeviceDiscovery;
 using Renvenor.BRAVEBEX.Flash;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.Controllers.WizardController.CommissioningLogging;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL.DLSPRODataFactory.StrongTypedDataSet;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.TranslationsGUI;
 using static Renvenor.BRAVEBEX.Translations.GPL;
-using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.Devices;
 
 namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {

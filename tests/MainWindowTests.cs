@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Login;
+using Renvenor.BRAVEBEX.AppSecurity.Auth;
+using Renvenor.BRAVEBEX.Common.GUI;
+using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL;
+using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.StartPage.startPageController;
+using Renvenor.BRAVEBEX.Translations;
+using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
+using Renvenor.BRAVEBEX.ViewOptions.ViewCommunicationsStatus;
+using RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost;
+using Xunit;
+using Phrase = Renvenor.BRAVEBEX.Translations.GPL.Phrase;
+using Timer = System.Windows.Forms.Timer;
+
+namespace DLSPro.Tests
+{
+    /// <summary>
+    /// The main window as the program starts it: loaded behind the login dialog, which a timer fills
+    /// in with admin / 1234; every other dialog it raises is closed at once with its default answer.
+    /// </summary>
+    public class MainWindowTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        private readonly Timer answerer = new Timer { Interval = 100 };
+
+        public MainWindowTests()
+        {
+            DLSProDatabase.DatabasePath = Path.Combine(folder, "dlspronet.db");
+            AuthTests.SetAppSetting("HardwareKey", HardwareKey.GetHardwareKey());
+            answerer.Tick += delegate
+            {
+                // Only the topmost dialog is answered, and later from the message loop, so a dialog
+                // that the answer opens does not stop the timer.
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (dialog is LoginForm)
+                {
+                    Field<ComboBox>(dialog, "Cmb_Username").Text = "admin";
+                    Field<TextBox>(dialog, "TXT_Password").Text = "1234";
+                    dialog.BeginInvoke((MethodInvoker)Field<Button>(dialog, "Btn_Ok").PerformClick);
+                }
+                else if (dialog != null)
+                {
+                    dialog.BeginInvoke((MethodInvoker)dialog.Close);
+                }
+            };
+            answerer.Start();
+        }
+
+        public void Dispose()
+        {
+            answerer.Dispose();
+            Authen.GetInstance.Logout();
+            AuthTests.SetAppSetting("HardwareKey", "");
+            if (Directory.Exists(folder))
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        private static T Field<T>(Form form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        private static frmMain LoadMainWindow()
+        {
+            frmMain main = new frmMain();
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        [Fact]
+        public void LoadsBehindTheLoginWithTheStartPageAndTranslatedMenus()
+        {
+            using (frmMain main = LoadMainWindow())
+            {
+                Assert.True(Authen.GetInstance.IsAuthenticated);
+                Assert.Equal("admin", Authen.GetInstance.LocalUserIdentity);
+                TabPage start = RENBELIXTabbedMDIHost.GetInstance().TabControl.TabPages.Cast<TabPage>().Single(p => p.Tag is StartPageForm);
+                Assert.Equal(LanguageController.GetTranslatedPhrase(Phrase.StartPageDescription), start.Text);
+                Assert.Equal(LanguageController.GetTranslatedPhrase(Phrase.NewAccountMenu), Field<ToolStripMenuItem>(main, "newAccountToolStripMenuItem").Text);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void WindowPlaceIsSavedOnCloseAndRestoredOnTheNextLoad()
+        {
+            using (frmMain main = LoadMainWindow())
+            {
+                main.WindowState = FormWindowState.Normal;
+                main.Location = new System.Drawing.Point(40, 30);
+                main.Size = new System.Drawing.Size(900, 700);
+                main.Close();
+            }
+            using (frmMain main = LoadMainWindow())
+            {
+                Assert.Equal(FormWindowState.Normal, main.WindowState);
+                Assert.Equal(new System.Drawing.Point(40, 30), main.Location);
+                Assert.Equal(new System.Drawing.Size(900, 700), main.Size);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void CloseIsRefusedWhileACommunicationRuns()
+        {
+            using (frmMain main = LoadMainWindow())
+            {
+                int account = ViewAccountManager.GetInstance().AddAccount(new ViewAccount { AccountName = "Busy" });
+                ViewCommunicationsStatusManager.Instance.QueueCommunicationJob(account, "Program");
+                Assert.True(ViewCommunicationsStatusManager.IsAnyCommActive);
+                main.Close();
+                Assert.False(main.IsDisposed);
+                Assert.True(Authen.GetInstance.IsAuthenticated);
+                while (ViewCommunicationsStatusManager.IsAnyCommActive)
+                {
+                    Thread.Sleep(100);
+                }
+                main.Close();
+                Assert.True(main.IsDisposed);
+            }
+        }
+    }
+}
