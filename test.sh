@@ -4,5 +4,6 @@ set -e
 cd "$(dirname "$0")"
 dotnet build DLSPro.sln -nologo -v q
 export MONO_IOMAP=all
-run=(mono bin/tests/runner/xunit.console.exe bin/tests/DLSPro.Tests.dll -parallel none -noshadow "$@")
+cd bin/tests
+run=(mono runner/xunit.console.exe DLSPro.Tests.dll -parallel none -noshadow "$@")
 if [ -n "$DISPLAY" ]; then "${run[@]}"; else xvfb-run -a -s "-screen 0 1280x1024x24" "${run[@]}"; fi

@@ -54,11 +54,23 @@ namespace DLSPro.Tests
         public void Dispose()
         {
             answerer.Dispose();
+            // The program has one main window for its life, which never leaves these process-wide
+            // events; a later test must not reach a closed one through them.
+            Detach(typeof(Authen), Authen.GetInstance, "OnSessionIsAboutTimeOut", "OnSessionTimeOut", "OnASServerOffline", "OnASServerOfflineRestore");
+            Detach(typeof(SerialPortWatcher), null, "comportAdded", "comportRemoved", "singletonInstance");
             Authen.GetInstance.Logout();
             AuthTests.SetAppSetting("HardwareKey", "");
             if (Directory.Exists(folder))
             {
                 Directory.Delete(folder, true);
+            }
+        }
+
+        private static void Detach(Type type, object owner, params string[] fields)
+        {
+            foreach (string field in fields)
+            {
+                type.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).SetValue(owner, null);
             }
         }
 
