@@ -107,7 +107,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                 box.AutoSize = true;
                 box.AutoSizeMode = AutoSizeMode.GrowAndShrink;
                 box.StartPosition = FormStartPosition.CenterScreen;
-                FlowLayoutPanel layout = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(10) };
+                FlowLayoutPanel layout = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoSize = true, Padding = new Padding(10) };
                 layout.Controls.Add(new Label { Text = text, AutoSize = true, MaximumSize = new System.Drawing.Size(450, 0), Margin = new Padding(3, 3, 3, 12) });
                 if (checkBox != null)
                 {

@@ -58,6 +58,8 @@ CREATE TABLE Preferences (
     Value TEXT,
     PRIMARY KEY (UserName, Name)
 );
+-- The quick launch panel shows until the operator turns it off in the options.
+INSERT INTO Preferences (UserName, Name, Value) VALUES ('', 'quickLaunchVisible', 'True');
 
 -- Settings shared by every operator (options pages).
 CREATE TABLE LookupData (
