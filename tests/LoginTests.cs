@@ -60,7 +60,7 @@ namespace DLSPro.Tests
             }
         }
 
-        private static T Field<T>(Form form, string name)
+        internal static T Field<T>(Form form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }

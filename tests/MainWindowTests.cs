@@ -39,9 +39,9 @@ namespace DLSPro.Tests
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 if (dialog is LoginForm)
                 {
-                    Field<ComboBox>(dialog, "Cmb_Username").Text = "admin";
-                    Field<TextBox>(dialog, "TXT_Password").Text = "1234";
-                    dialog.BeginInvoke((MethodInvoker)Field<Button>(dialog, "Btn_Ok").PerformClick);
+                    LoginTests.Field<ComboBox>(dialog, "Cmb_Username").Text = "admin";
+                    LoginTests.Field<TextBox>(dialog, "TXT_Password").Text = "1234";
+                    dialog.BeginInvoke((MethodInvoker)LoginTests.Field<Button>(dialog, "Btn_Ok").PerformClick);
                 }
                 else if (dialog != null)
                 {
@@ -74,11 +74,6 @@ namespace DLSPro.Tests
             }
         }
 
-        private static T Field<T>(Form form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
         private static frmMain LoadMainWindow()
         {
             frmMain main = new frmMain();
@@ -96,7 +91,7 @@ namespace DLSPro.Tests
                 Assert.Equal("admin", Authen.GetInstance.LocalUserIdentity);
                 TabPage start = RENBELIXTabbedMDIHost.GetInstance().TabControl.TabPages.Cast<TabPage>().Single(p => p.Tag is StartPageForm);
                 Assert.Equal(LanguageController.GetTranslatedPhrase(Phrase.StartPageDescription), start.Text);
-                Assert.Equal(LanguageController.GetTranslatedPhrase(Phrase.NewAccountMenu), Field<ToolStripMenuItem>(main, "newAccountToolStripMenuItem").Text);
+                Assert.Equal(LanguageController.GetTranslatedPhrase(Phrase.NewAccountMenu), LoginTests.Field<ToolStripMenuItem>(main, "newAccountToolStripMenuItem").Text);
                 main.Close();
             }
         }
