@@ -109,6 +109,23 @@ namespace DLSPro.Tests
         }
 
         [Fact]
+        public void ExpiredPasswordAndOtherMachinesKeyEndTheDialogAsCancelDoes()
+        {
+            new UserManagerController().EnablePasswordExpiresForAllNormalUsers(90);
+            DLSProDatabase.Execute("UPDATE Operators SET PasswordChanged = @p0", DateTime.Now.AddDays(-91));
+            using (LoginForm form = Login("admin", "1234"))
+            {
+                Assert.Equal(DialogResult.Cancel, form.DialogResult);
+            }
+            AuthTests.SetAppSetting("HardwareKey", "0123");
+            using (LoginForm form = Login("admin", "1234"))
+            {
+                Assert.Equal(DialogResult.Cancel, form.DialogResult);
+            }
+            Assert.False(Authen.GetInstance.IsAuthenticated);
+        }
+
+        [Fact]
         public void RememberedNamesAreReadBackAndOldOnesDropped()
         {
             UserNameList list = new UserNameList();

@@ -579,7 +579,8 @@ namespace Login
         /// <summary>
         /// Copies the typed credentials into the user object and signs in. Only Success (with
         /// package permission), the three-failure limit and the connection-error paths set a
-        /// DialogResult that closes the dialog. Expired and HashNotOK end the whole application.
+        /// DialogResult that closes the dialog. Expired and HashNotOK close it with Cancel, which
+        /// ends the whole application.
         /// Every other result leaves the form open for another attempt.
         /// </summary>
         private void Btn_OK_Click(object sender, System.EventArgs e)
@@ -686,7 +687,7 @@ namespace Login
                                 {
                                     RENBELIXMessageBox.Show("Your password has expired.  Please contact your Administrator", -1, DialogResult.OK);
                                 }
-                                Application.Exit();
+                                this.DialogResult = DialogResult.Cancel;
                                 break;
 
                             // InsufficientPrivilages
@@ -775,7 +776,7 @@ namespace Login
                                 {
                                     RENBELIXMessageBox.Show("ERROR.  The computer hardware for this installation does not match the hardware at install time.  It appears that the installation has been tampered with.\r\n\r\nDLS will now close.", -1, DialogResult.OK);
                                 }
-                                Application.Exit();
+                                this.DialogResult = DialogResult.Cancel;
                                 break;
 
                             // Other errors
