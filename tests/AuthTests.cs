@@ -131,6 +131,41 @@ namespace DLSPro.Tests
         }
 
         [Fact]
+        public void DatabaseGoingAwayAndComingBackIsToldOnceEach()
+        {
+            string events = "";
+            EventHandler offline = (s, e) => events += "offline ";
+            EventHandler restored = (s, e) => events += "restored";
+            auth.OnASServerOffline += offline;
+            auth.OnASServerOfflineRestore += restored;
+            string db = DLSProDatabase.DatabasePath;
+            try
+            {
+                auth.Login("admin", "1234");
+                File.Move(db, db + ".away");
+                File.WriteAllText(db, "not a database");
+                Thread.Sleep(Authen.ServerCheckInterval * 5 / 2);
+                Assert.True(auth.ASServerOffline);
+                Assert.Equal("offline ", events);
+                File.Delete(db);
+                File.Move(db + ".away", db);
+                Thread.Sleep(Authen.ServerCheckInterval * 5 / 2);
+                Assert.False(auth.ASServerOffline);
+                Assert.Equal("offline restored", events);
+            }
+            finally
+            {
+                auth.OnASServerOffline -= offline;
+                auth.OnASServerOfflineRestore -= restored;
+                if (File.Exists(db + ".away"))
+                {
+                    File.Delete(db);
+                    File.Move(db + ".away", db);
+                }
+            }
+        }
+
+        [Fact]
         public void RolesGrantAdministratorsAllOthersTheirPermissions()
         {
             DLSProDatabase.Execute("INSERT INTO Operators (UserName, PasswordHash, RoleID, PasswordChanged) VALUES (@p0, @p1, 2, @p2)",

@@ -26,14 +26,22 @@ namespace Renvenor.BRAVEBEX.AppSecurity.Auth
     /// Authentication of operators. In the stand-alone, single-process installation the
     /// authentication service runs inside the program, over the operators and sessions tables of
     /// the database. A session lapses unless it is kept alive: OnSessionIsAboutTimeOut is raised
-    /// when nine tenths of SessionTimeout have passed, OnSessionTimeOut when all of it has.
+    /// when nine tenths of SessionTimeout have passed, OnSessionTimeOut when all of it has. While
+    /// an operator is logged in the database is checked again every ServerCheckInterval:
+    /// OnASServerOffline is raised when it stops answering, OnASServerOfflineRestore when it answers again.
     /// </summary>
     public class Authen
     {
         private static readonly Authen instance = new Authen();
         private readonly object sessionLock = new object();
         private Timer sessionTimer;
+        private Timer serverCheckTimer;
         private bool aboutToTimeOut;
+
+        /// <summary>
+        /// Milliseconds between two checks of the database while an operator is logged in.
+        /// </summary>
+        internal const int ServerCheckInterval = 3000;
 
         /// <summary>
         /// How long a session lasts without KeepSessionAlive.
@@ -77,16 +85,48 @@ namespace Renvenor.BRAVEBEX.AppSecurity.Auth
 
         public void Initialize(AuthenMode mode)
         {
+            ASServerOffline = !ServerAnswers();
+        }
+
+        /// <summary>
+        /// True when the database behind the service can be opened and read.
+        /// </summary>
+        private static bool ServerAnswers()
+        {
             try
             {
                 DLSProDatabase.Scalar("SELECT COUNT(*) FROM Operators");
-                ASServerOffline = false;
+                return true;
             }
             catch (Exception ex)
             {
                 Log.Error("msg='authentication database cannot be opened'", ex);
-                ASServerOffline = true;
+                return false;
             }
+        }
+
+        /// <summary>
+        /// Checks the database again and raises OnASServerOffline or OnASServerOfflineRestore once
+        /// when its state changes; the next check is armed when this one has finished.
+        /// </summary>
+        private void ServerCheckTick(object state)
+        {
+            bool offline = !ServerAnswers();
+            EventHandler changed = null;
+            lock (sessionLock)
+            {
+                if (SessionID == null)
+                {
+                    return;
+                }
+                if (offline != ASServerOffline)
+                {
+                    ASServerOffline = offline;
+                    changed = offline ? OnASServerOffline : OnASServerOfflineRestore;
+                }
+                serverCheckTimer.Change(ServerCheckInterval, Timeout.Infinite);
+            }
+            changed?.Invoke(this, EventArgs.Empty);
         }
 
         public string GetAuthServerName()
@@ -245,6 +285,14 @@ namespace Renvenor.BRAVEBEX.AppSecurity.Auth
             SessionID = id;
             IsAuthenticated = true;
             KeepSessionAlive();
+            lock (sessionLock)
+            {
+                if (serverCheckTimer == null)
+                {
+                    serverCheckTimer = new Timer(ServerCheckTick);
+                }
+                serverCheckTimer.Change(ServerCheckInterval, Timeout.Infinite);
+            }
             OnUserLogin?.Invoke(this, EventArgs.Empty);
         }
 
@@ -260,6 +308,7 @@ namespace Renvenor.BRAVEBEX.AppSecurity.Auth
                     return false;
                 }
                 sessionTimer?.Change(Timeout.Infinite, Timeout.Infinite);
+                serverCheckTimer?.Change(Timeout.Infinite, Timeout.Infinite);
                 DLSProDatabase.Execute("DELETE FROM Sessions WHERE SessionID = @p0", SessionID);
                 SessionID = null;
                 IsAuthenticated = false;
