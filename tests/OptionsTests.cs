@@ -119,10 +119,9 @@ namespace DLSPro.Tests
             Assert.Null(Preference.Get("toolbarVisible", typeof(bool), Authen.GetInstance.LocalUserIdentity));
         }
         /// <summary>
-        /// Answers Yes (or, where there is no Yes, the default) in each message box that opens
-        /// while the timer runs.
+        /// Answers Yes, or the answer given, in each message box that opens while the timer runs.
         /// </summary>
-        private static Timer AnswerMessageBoxes()
+        internal static Timer AnswerMessageBoxes(DialogResult answer = DialogResult.Yes)
         {
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += delegate
@@ -130,7 +129,7 @@ namespace DLSPro.Tests
                 Form box = Application.OpenForms.Cast<Form>().Last();
                 if (box.Modal)
                 {
-                    box.DialogResult = DialogResult.Yes;
+                    box.DialogResult = answer;
                 }
             };
             timer.Start();

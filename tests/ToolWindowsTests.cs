@@ -78,11 +78,26 @@ namespace DLSPro.Tests
         }
 
         [Fact]
-        public void RecycleBinRestoresAndPurges()
+        public void AccountsDeletedFromTheirTabsAreRestoredAndPurgedInTheRecycleBin()
         {
-            accounts.DeleteAccount(AddAccount("Shop"));
-            int bank = AddAccount("Bank");
-            accounts.DeleteAccount(bank);
+            RENBELIXTabbedMDIHost tabs = Show(RENBELIXTabbedMDIHost.GetInstance());
+            AccountController.CreateMDIController(tabs);
+            int shop = AddAccount("Shop"), bank = AddAccount("Bank");
+            ToolStripItem delete = tabs.TabControl.ContextMenuStrip.Items[1];
+            AccountController.OpenAccountForm(shop, null, null);
+            using (OptionsTests.AnswerMessageBoxes(DialogResult.No))
+            {
+                delete.PerformClick();
+            }
+            Assert.Single(tabs.Forms);
+            using (OptionsTests.AnswerMessageBoxes())
+            {
+                delete.PerformClick();
+                AccountController.OpenAccountForm(bank, null, null);
+                delete.PerformClick();
+            }
+            Assert.Empty(tabs.Forms);
+            Assert.Empty(accounts.GetAccountsList().Rows);
             RemoveAccountUserControl control = Show(new RemoveAccountUserControl());
             control.Init(GPL.BaseLanguage, false, true);
             control.accounts.Items.Cast<ListViewItem>().Single(i => i.Text == "Shop").Selected = true;

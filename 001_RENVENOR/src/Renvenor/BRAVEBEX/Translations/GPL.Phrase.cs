@@ -337,6 +337,8 @@ namespace Renvenor.BRAVEBEX.Translations
             JobColumn = 1407,
             StateColumn = 1408,
             CloseTab = 1409,
+            DeleteAccount = 1410,
+            DeleteAccountQuestion = 1411,
             OperatorWord = 1800,
             ComputerWord = 1801,
             LoginTime = 1802,

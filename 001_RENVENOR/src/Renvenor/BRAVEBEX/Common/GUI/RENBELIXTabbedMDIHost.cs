@@ -1,14 +1,17 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET;
 using Renvenor.BRAVEBEX.Translations;
+using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using static Renvenor.BRAVEBEX.Translations.GPL;
 
 namespace Renvenor.BRAVEBEX.Common.GUI
 {
     /// <summary>
     /// The main window's tab host: each child form sits on its own tab, with its icon and title.
-    /// A tab goes when its form closes; its context menu closes it.
+    /// A tab goes when its form closes; its context menu closes it, and on an account's tab also
+    /// deletes the account.
     /// </summary>
     public class RENBELIXTabbedMDIHost : UserControl
     {
@@ -21,8 +24,14 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             tabControl.ImageList = new ImageList { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(16, 16) };
             tabControl.ContextMenuStrip = new ContextMenuStrip();
             ToolStripItem close = tabControl.ContextMenuStrip.Items.Add("", null, delegate { CloseSelected(); });
+            ToolStripItem delete = tabControl.ContextMenuStrip.Items.Add("", null, delegate { DeleteSelectedAccount(); });
             // Captioned on opening: the host is made before the operator's language is loaded.
-            tabControl.ContextMenuStrip.Opening += delegate { close.Text = LanguageController.GetTranslatedPhrase(Phrase.CloseTab); };
+            tabControl.ContextMenuStrip.Opening += delegate
+            {
+                close.Text = LanguageController.GetTranslatedPhrase(Phrase.CloseTab);
+                delete.Text = LanguageController.GetTranslatedPhrase(Phrase.DeleteAccount);
+                delete.Visible = tabControl.SelectedTab != null && tabControl.SelectedTab.Tag is Account;
+            };
             tabControl.MouseDown += (sender, e) => SelectTabAt(e.Location);
             Controls.Add(tabControl);
         }
@@ -134,6 +143,21 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             if (tabControl.SelectedTab != null)
             {
                 ((Form)tabControl.SelectedTab.Tag).Close();
+            }
+        }
+
+        /// <summary>
+        /// Moves the account on the tab shown to the recycle bin and closes its tab, once the
+        /// operator has confirmed it.
+        /// </summary>
+        private void DeleteSelectedAccount()
+        {
+            Account account = tabControl.SelectedTab == null ? null : tabControl.SelectedTab.Tag as Account;
+            if (account != null && RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.DeleteAccountQuestion, account.Text),
+                MessageBoxButtons.YesNo, -1, DialogResult.No) == DialogResult.Yes)
+            {
+                ViewAccountManager.GetInstance().DeleteAccount(account.ViewAccount.AccountID);
+                account.Close();
             }
         }
 
