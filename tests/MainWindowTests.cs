@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -112,6 +113,33 @@ namespace DLSPro.Tests
                 Assert.Equal(new System.Drawing.Point(40, 30), main.Location);
                 Assert.Equal(new System.Drawing.Size(900, 700), main.Size);
                 main.Close();
+            }
+        }
+
+        [Fact]
+        public void OnlineHelpReachesTheBrowser()
+        {
+            string opened = Path.Combine(folder, "opened-urls");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "stubs", "xdg-open") + ":" + path);
+            Environment.SetEnvironmentVariable("DLSPRO_OPENED_URLS", opened);
+            try
+            {
+                using (frmMain main = LoadMainWindow())
+                {
+                    LoginTests.Field<ToolStripMenuItem>(main, "onlineHelpToolStripMenuItem").PerformClick();
+                    main.Close();
+                }
+                for (int i = 0; i < 50 && !File.Exists(opened); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.Equal(new[] { ConfigurationManager.AppSettings["OnlineHelpURL"] }, File.ReadAllLines(opened));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("DLSPRO_OPENED_URLS", null);
             }
         }
 

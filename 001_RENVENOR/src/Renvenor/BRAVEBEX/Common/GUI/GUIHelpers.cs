@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Configuration;
 using System.Data;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -47,6 +49,22 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         public static void LogException(string message)
         {
             Log.Error(message);
+        }
+
+        /// <summary>
+        /// Opens the URL in the web browser through the shell. On Unix, where Mono's shell fails
+        /// to start a URL, xdg-open is run with it instead.
+        /// </summary>
+        public static void OpenUrl(string url)
+        {
+            try
+            {
+                Process.Start(url);
+            }
+            catch (Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                Process.Start(new ProcessStartInfo("xdg-open", url) { UseShellExecute = false });
+            }
         }
 
         /// <summary>

@@ -480,12 +480,12 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			try
 			{
 				Uri uri;
-				// Only absolute URIs are passed to Process.Start, which opens them through the
+				// Only absolute URIs are passed to GUIHelpers.OpenUrl, which opens them through the
 				// shell. A launch failure is logged as a warning and the link is not marked
 				// visited.
 				if (Uri.TryCreate(url, UriKind.Absolute, out uri))
 				{
-					System.Diagnostics.Process.Start(url);
+					GUIHelpers.OpenUrl(url);
 					lblSignUpSmsProvider.LinkVisited = true;
 				}
 			}

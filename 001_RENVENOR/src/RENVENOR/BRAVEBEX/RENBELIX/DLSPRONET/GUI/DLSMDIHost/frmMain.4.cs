@@ -641,7 +641,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         {
             try
             {
-                Process.Start(System.Configuration.ConfigurationManager.AppSettings["OnlineHelpURL"]);
+                GUIHelpers.OpenUrl(System.Configuration.ConfigurationManager.AppSettings["OnlineHelpURL"]);
             }
             catch (Exception exc)
             {
@@ -653,7 +653,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         {
             try
             {
-                Process.Start(System.Configuration.ConfigurationManager.AppSettings["OnlineSurveyURL"]);
+                GUIHelpers.OpenUrl(System.Configuration.ConfigurationManager.AppSettings["OnlineSurveyURL"]);
             }
             catch (Exception exc)
             {
