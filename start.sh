@@ -8,7 +8,7 @@ root=$PWD
 need=()
 command -v mono >/dev/null || need+=(mono-devel)
 [ -n "$DISPLAY" ] || command -v xvfb-run >/dev/null || need+=(xvfb xauth)
-python3 -c "import pyftpdlib" 2>/dev/null || need+=(python3-pyftpdlib)
+/usr/bin/python3 -c "import pyftpdlib" 2>/dev/null || need+=(python3-pyftpdlib)
 ls /usr/lib/*-linux-gnu/libsqlite3.so.0 >/dev/null 2>&1 || need+=(libsqlite3-0)
 if [ ${#need[@]} -gt 0 ]; then
   apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q "${need[@]}"

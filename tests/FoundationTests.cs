@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost;
+using Renvenor.BRAVEBEX.Common;
 using Renvenor.BRAVEBEX.Common.GUI;
 using Renvenor.BRAVEBEX.Translations;
 using Xunit;
@@ -62,6 +63,38 @@ namespace DLSPro.Tests
         public void TimeoutReturnsTheDefaultResult()
         {
             Assert.Equal(DialogResult.No, RENBELIXMessageBox.Show("Continue?", MessageBoxButtons.YesNo, 300, DialogResult.No));
+        }
+    }
+
+    public class LogFileCopyTests
+    {
+        /// <summary>
+        /// Runs in a second application domain whose config names the shared folder, since Mono
+        /// reads the settings once.
+        /// </summary>
+        [Fact]
+        public void CopyToServerTakesTheLogFilesAlone()
+        {
+            string share = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string config = share + ".config";
+            File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
+                .Replace("key=\"ServerClientLogFileSharedPath\" value=\"\"", "key=\"ServerClientLogFileSharedPath\" value=\"" + share + "\""));
+            AppDomain domain = AppDomain.CreateDomain("LogFileCopy", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                File.AppendAllText(Log.LogFile, "");
+                domain.DoCallBack(() => GUIHelpers.CopyLogFileToServer(true));
+                Assert.Equal(new[] { Path.GetFileName(Log.LogFile) }, Directory.GetFiles(Path.Combine(share, Environment.MachineName)).Select(Path.GetFileName));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(config);
+                if (Directory.Exists(share))
+                {
+                    Directory.Delete(share, true);
+                }
+            }
         }
     }
 

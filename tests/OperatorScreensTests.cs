@@ -74,7 +74,10 @@ namespace DLSPro.Tests
                 form.oldPasswordBox.Text = "1234";
                 form.newPasswordBox.Text = "5678";
                 form.confirmBox.Text = "5687";
-                form.okButton.PerformClick();
+                using (OptionsTests.AnswerMessageBoxes(DialogResult.OK))
+                {
+                    form.okButton.PerformClick();
+                }
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
                 Assert.True(Authen.GetInstance.Authenticate("admin", "1234"));
                 form.confirmBox.Text = "5678";

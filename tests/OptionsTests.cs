@@ -69,7 +69,7 @@ namespace DLSPro.Tests
         }
 
         [Fact]
-        public void OptionsFormSavesTheGeneralPageAndSwitchesPasswordExpiry()
+        public void OptionsFormSavesTheGeneralPageAndSwitchesPasswordExpiryOnAndOffKeepingTheDays()
         {
             using (OptionsForm form = ShowOptions())
             {
@@ -81,6 +81,13 @@ namespace DLSPro.Tests
             Assert.Equal(true, Preference.Get("toolbarVisible", typeof(bool), Authen.GetInstance.LocalUserIdentity));
             Assert.Equal("True", Lookup("PasswordsExpire"));
             Assert.Equal(1L, DLSProDatabase.Scalar("SELECT PasswordExpires FROM Operators WHERE UserName = 'admin'"));
+            using (OptionsForm form = ShowOptions())
+            {
+                Find<CheckBox>(form, "passwordsExpire").Checked = false;
+                Click(form.AcceptButton as Button);
+            }
+            Assert.Equal(0L, DLSProDatabase.Scalar("SELECT PasswordExpires FROM Operators WHERE UserName = 'admin'"));
+            Assert.Equal(90L, DLSProDatabase.Scalar("SELECT PasswordExpiryDays FROM Operators WHERE UserName = 'admin'"));
         }
 
         [Fact]

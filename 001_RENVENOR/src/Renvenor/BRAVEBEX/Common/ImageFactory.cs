@@ -8,7 +8,7 @@ namespace Renvenor.BRAVEBEX.Common
 {
     /// <summary>
     /// The program's images and icons by their dotted names (e.g. "Generic.Tool.png"): a manifest
-    /// resource of that name in any loaded assembly, else the blank placeholder art.
+    /// resource of that name in any loaded assembly, else the placeholder art (an empty square).
     /// </summary>
     public static class ImageFactory
     {

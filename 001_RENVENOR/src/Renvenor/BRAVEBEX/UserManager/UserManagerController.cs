@@ -15,7 +15,8 @@ namespace Renvenor.BRAVEBEX.UserManager
         /// </summary>
         public void EnablePasswordExpiresForAllNormalUsers(int days)
         {
-            SetPasswordExpires(true, days);
+            DLSProDatabase.Execute("UPDATE Operators SET PasswordChanged = CASE WHEN PasswordExpires = 0 THEN @p0 ELSE PasswordChanged END, " +
+                "PasswordExpires = 1, PasswordExpiryDays = @p1 WHERE UserType = @p2", DateTime.Now, days, (int)UserType.NormalUser);
         }
 
         /// <summary>
@@ -23,13 +24,7 @@ namespace Renvenor.BRAVEBEX.UserManager
         /// </summary>
         public void DisablePasswordExpiresForAllNormalUsers(int days)
         {
-            SetPasswordExpires(false, days);
-        }
-
-        private static void SetPasswordExpires(bool expires, int days)
-        {
-            DLSProDatabase.Execute("UPDATE Operators SET PasswordChanged = CASE WHEN PasswordExpires = 0 THEN @p0 ELSE PasswordChanged END, " +
-                "PasswordExpires = @p1, PasswordExpiryDays = @p2 WHERE UserType = @p3", DateTime.Now, expires ? 1 : 0, days, (int)UserType.NormalUser);
+            DLSProDatabase.Execute("UPDATE Operators SET PasswordExpires = 0 WHERE UserType = @p0", (int)UserType.NormalUser);
         }
     }
 }

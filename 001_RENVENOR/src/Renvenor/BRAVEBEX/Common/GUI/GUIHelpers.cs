@@ -85,11 +85,12 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         }
 
         /// <summary>
-        /// The bottom edge of the lowest visible child of the control, 0 when it has none.
+        /// The bottom edge of the lowest visible child of the control, the top of its display area
+        /// (below a panel's caption) when it has none.
         /// </summary>
         public static int FindLowestControl(Control parent)
         {
-            int lowest = 0;
+            int lowest = parent.DisplayRectangle.Top;
             foreach (Control child in parent.Controls)
             {
                 if (child.Visible)
@@ -154,7 +155,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             }
             string target = Path.Combine(sharedPath, Environment.MachineName);
             Directory.CreateDirectory(target);
-            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(Log.LogFile)))
+            string logFile = Log.LogFile;
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(logFile), Path.GetFileNameWithoutExtension(logFile) + "*" + Path.GetExtension(logFile)))
             {
                 File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
             }

@@ -18,7 +18,6 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.OperatorPermissions
         internal readonly TextBox newPasswordBox = new TextBox { UseSystemPasswordChar = true, Width = 180 };
         internal readonly TextBox confirmBox = new TextBox { UseSystemPasswordChar = true, Width = 180 };
         internal readonly Button okButton = new Button { Text = LanguageController.GetTranslatedPhrase(Phrase.OK) };
-        private readonly ErrorProvider passwordError = new ErrorProvider();
 
         public ChangePasswordForm()
         {
@@ -36,7 +35,6 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.OperatorPermissions
             layout.Controls.AddRange(new Control[] { OperatorPermissionForm.NewLabel(Phrase.OldPassword), oldPasswordBox,
                 OperatorPermissionForm.NewLabel(Phrase.STRING_NEW_PW), newPasswordBox, OperatorPermissionForm.NewLabel(Phrase.STRING_CONFIRM), confirmBox, okButton, cancelButton });
             Controls.Add(layout);
-            passwordError.ContainerControl = this;
         }
 
         /// <summary>
@@ -45,9 +43,9 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.OperatorPermissions
         /// </summary>
         private void OkClick(object sender, EventArgs e)
         {
-            passwordError.SetError(confirmBox, newPasswordBox.Text == confirmBox.Text ? "" : LanguageController.GetTranslatedPhrase(Phrase.NO_PASSWORD_MATCH));
             if (newPasswordBox.Text != confirmBox.Text)
             {
+                RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.NO_PASSWORD_MATCH), -1, DialogResult.OK);
                 return;
             }
             Authen auth = Authen.GetInstance;

@@ -13,7 +13,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls.MCPHClient
     /// </summary>
     public abstract class MCPHCommEditorControl : UserControl
     {
-        private readonly TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
+        private readonly TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2 };
         private readonly Dictionary<ComboBox, string> fieldNames = new Dictionary<ComboBox, string>();
         private MCPHComm mcphComm;
         private bool showing;
@@ -49,8 +49,11 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.UserControls.MCPHClient
             box.Items.AddRange(choices);
             box.TextChanged += Field_TextChanged;
             fieldNames.Add(box, fieldName);
-            table.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left });
-            table.Controls.Add(box);
+            // Each field on a row of its own: the caption, then its box.
+            int row = table.RowCount++;
+            table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            table.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
+            table.Controls.Add(box, 1, row);
         }
 
         /// <summary>
