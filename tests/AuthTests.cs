@@ -9,7 +9,6 @@ using Renvenor.BRAVEBEX.AppSecurity.Auth;
 using Renvenor.BRAVEBEX.Common;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSPronetStartup;
-using Renvenor.BRAVEBEX.UserManager;
 using Renvenor.BRAVEBEX.ViewOptions;
 using RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost;
 using Xunit;
@@ -84,8 +83,7 @@ namespace DLSPro.Tests
         [Fact]
         public void ExpiredPasswordIsRefused()
         {
-            new UserManagerController().EnablePasswordExpiresForAllNormalUsers(90);
-            DLSProDatabase.Execute("UPDATE Operators SET PasswordChanged = @p0", DateTime.Now.AddDays(-91));
+            LoginTests.PasswordsChangedDaysAgo(91);
             Assert.Equal(AuthenticationResult.Expired, auth.Login("admin", "1234"));
         }
 

@@ -66,6 +66,15 @@ namespace DLSPro.Tests
         }
 
         /// <summary>
+        /// Passwords expire after 90 days, and each was changed the given number of days ago.
+        /// </summary>
+        internal static void PasswordsChangedDaysAgo(int days)
+        {
+            new UserManagerController().EnablePasswordExpiresForAllNormalUsers(90);
+            DLSProDatabase.Execute("UPDATE Operators SET PasswordChanged = @p0", DateTime.Now.AddDays(-days));
+        }
+
+        /// <summary>
         /// Shows the login dialog, types the name and password and presses OK as often as asked.
         /// </summary>
         private LoginForm Login(string userName, string password, int presses = 1)
@@ -84,8 +93,7 @@ namespace DLSPro.Tests
         [Fact]
         public void AdminLogsInIsOfferedThePasswordChangeAndIsRemembered()
         {
-            new UserManagerController().EnablePasswordExpiresForAllNormalUsers(90);
-            DLSProDatabase.Execute("UPDATE Operators SET PasswordChanged = @p0", DateTime.Now.AddDays(-80));
+            PasswordsChangedDaysAgo(80);
             using (LoginForm form = Login("Admin", "1234"))
             {
                 Assert.Equal(DialogResult.OK, form.DialogResult);
@@ -111,8 +119,7 @@ namespace DLSPro.Tests
         [Fact]
         public void ExpiredPasswordAndOtherMachinesKeyEndTheDialogAsCancelDoes()
         {
-            new UserManagerController().EnablePasswordExpiresForAllNormalUsers(90);
-            DLSProDatabase.Execute("UPDATE Operators SET PasswordChanged = @p0", DateTime.Now.AddDays(-91));
+            PasswordsChangedDaysAgo(91);
             using (LoginForm form = Login("admin", "1234"))
             {
                 Assert.Equal(DialogResult.Cancel, form.DialogResult);
