@@ -30,7 +30,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             {
                 close.Text = LanguageController.GetTranslatedPhrase(Phrase.CloseTab);
                 delete.Text = LanguageController.GetTranslatedPhrase(Phrase.DeleteAccount);
-                delete.Visible = tabControl.SelectedTab != null && tabControl.SelectedTab.Tag is Account;
+                delete.Visible = SelectedAccount != null;
             };
             tabControl.MouseDown += (sender, e) => SelectTabAt(e.Location);
             Controls.Add(tabControl);
@@ -147,12 +147,20 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         }
 
         /// <summary>
+        /// The account on the tab shown; null when that tab holds no account.
+        /// </summary>
+        private Account SelectedAccount
+        {
+            get { return tabControl.SelectedTab == null ? null : tabControl.SelectedTab.Tag as Account; }
+        }
+
+        /// <summary>
         /// Moves the account on the tab shown to the recycle bin and closes its tab, once the
         /// operator has confirmed it.
         /// </summary>
         private void DeleteSelectedAccount()
         {
-            Account account = tabControl.SelectedTab == null ? null : tabControl.SelectedTab.Tag as Account;
+            Account account = SelectedAccount;
             if (account != null && RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.DeleteAccountQuestion, account.Text),
                 MessageBoxButtons.YesNo, -1, DialogResult.No) == DialogResult.Yes)
             {
