@@ -119,6 +119,7 @@ namespace DLSPro.Tests
             Assert.Equal("S3", info.UDPSystemSubscriber.SIM);
             Assert.Equal(2, info.UDPPacketPayloadDevice.ModuleFrameList.Count);
             Assert.True(info.UDPPacketPayloadDevice.LastBlockReceived);
+            Assert.False(new UDPPacketPayloadDevice { NumOfBlocks = "3", BlockNum = "1" }.LastBlockReceived);
         }
 
         [Fact]

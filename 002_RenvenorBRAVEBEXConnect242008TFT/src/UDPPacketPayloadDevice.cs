@@ -79,7 +79,7 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
 
         /// <summary>
         /// This property is computed, not stored. It has no DataMember, so it is never serialized
-        /// and always depends on NumOfBlocks.
+        /// and always depends on NumOfBlocks and BlockNum.
         /// </summary>
         public bool LastBlockReceived
         {
@@ -89,9 +89,11 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
                 // property then reports false.
                 int numOfBlocks = 0;
                 int.TryParse(NumOfBlocks, out numOfBlocks);
-                // The result is true for any positive count, for example "1" or "12", and false
-                // for "0" or negative values.
-                return (numOfBlocks > 0);
+                int blockNum = 0;
+                int.TryParse(BlockNum, out blockNum);
+                // Blocks are numbered from 1, so the last one carries the block count: "3" of "3"
+                // is the last block, "1" of "3" is not.
+                return (numOfBlocks > 0 && blockNum == numOfBlocks);
             }
         }
     }
