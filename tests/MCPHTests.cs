@@ -174,35 +174,46 @@ namespace DLSPro.Tests
     public class SerialPortWatcherTests
     {
         [Fact]
-        public void AddedPortOfASupportedManufacturerIsReported()
+        public void EachAddedAndRemovedPortOfASupportedManufacturerIsReported()
         {
             string deviceList = Path.Combine(Path.GetTempPath(), "dlspro-serialdevices-" + Guid.NewGuid() + ".txt");
             Environment.SetEnvironmentVariable("DLSPRO_SERIAL_DEVICES", deviceList);
             List<SerialPortWatcher.PortChangedEventArgs> added = new List<SerialPortWatcher.PortChangedEventArgs>();
-            EventHandler handler = (sender, e) => added.Add((SerialPortWatcher.PortChangedEventArgs)e);
+            List<SerialPortWatcher.PortChangedEventArgs> removed = new List<SerialPortWatcher.PortChangedEventArgs>();
+            EventHandler addHandler = (sender, e) => added.Add((SerialPortWatcher.PortChangedEventArgs)e);
+            EventHandler removeHandler = (sender, e) => removed.Add((SerialPortWatcher.PortChangedEventArgs)e);
             SynchronizationContext previous = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             try
             {
-                SerialPortWatcher.comportAdded += handler;
+                SerialPortWatcher.comportAdded += addHandler;
+                SerialPortWatcher.comportRemoved += removeHandler;
                 SerialPortWatcher.MonitorForNewPorts(true);
-                // The unsupported manufacturer comes first, so it would be the one reported.
-                File.WriteAllText(deviceList, "Generic Serial (COM6);Acme;ACPI\\PNP0501\\1\nUSB Serial Port (COM5);FTDI;FTDIBUS\\VID_0403+PID_6001\\A1\n");
-                for (DateTime end = DateTime.Now.AddSeconds(10); added.Count == 0 && DateTime.Now < end; Thread.Sleep(50))
+                // The unsupported manufacturer comes first, so it would be the one reported; a
+                // two-port adapter adds COM5 and COM7 in one change.
+                File.WriteAllText(deviceList, "Generic Serial (COM6);Acme;ACPI\\PNP0501\\1\nUSB Serial Port (COM5);FTDI;FTDIBUS\\VID_0403+PID_6001\\A1\n" +
+                    "USB Serial Port (COM7);FTDI;FTDIBUS\\VID_0403+PID_6001\\A2\n");
+                for (DateTime end = DateTime.Now.AddSeconds(10); added.Count < 2 && DateTime.Now < end; Thread.Sleep(50))
+                {
+                    Application.DoEvents();
+                }
+                // The adapter is unplugged: both of its ports go in one change.
+                File.WriteAllText(deviceList, "Generic Serial (COM6);Acme;ACPI\\PNP0501\\1\n");
+                for (DateTime end = DateTime.Now.AddSeconds(10); removed.Count < 2 && DateTime.Now < end; Thread.Sleep(50))
                 {
                     Application.DoEvents();
                 }
             }
             finally
             {
-                SerialPortWatcher.comportAdded -= handler;
+                SerialPortWatcher.comportAdded -= addHandler;
+                SerialPortWatcher.comportRemoved -= removeHandler;
                 SynchronizationContext.SetSynchronizationContext(previous);
                 File.Delete(deviceList);
             }
-            SerialPortWatcher.PortChangedEventArgs port = added.First();
-            Assert.Equal("COM5", port.ComportName);
-            Assert.Equal("FTDI", port.Manufacturer);
-            Assert.DoesNotContain(added, a => a.ComportName == "COM6");
+            Assert.Equal(new[] { "COM5", "COM7" }, added.Select(a => a.ComportName).OrderBy(n => n));
+            Assert.All(added, a => Assert.Equal("FTDI", a.Manufacturer));
+            Assert.Equal(new[] { "COM5", "COM7" }, removed.Select(a => a.ComportName).OrderBy(n => n));
         }
     }
 }

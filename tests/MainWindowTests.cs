@@ -22,12 +22,14 @@ namespace DLSPro.Tests
 {
     /// <summary>
     /// The main window as the program starts it: loaded behind the login dialog, which a timer fills
-    /// in with admin / 1234; every other dialog it raises is closed at once with its default answer.
+    /// in with admin / 1234 unless a test names another operator; every other dialog it raises is
+    /// closed at once with its default answer.
     /// </summary>
     public class MainWindowTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         private readonly Timer answerer = new Timer { Interval = 100 };
+        private string userName = "admin", password = "1234";
 
         public MainWindowTests()
         {
@@ -40,8 +42,8 @@ namespace DLSPro.Tests
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 if (dialog is LoginForm)
                 {
-                    LoginTests.Field<ComboBox>(dialog, "Cmb_Username").Text = "admin";
-                    LoginTests.Field<TextBox>(dialog, "TXT_Password").Text = "1234";
+                    LoginTests.Field<ComboBox>(dialog, "Cmb_Username").Text = userName;
+                    LoginTests.Field<TextBox>(dialog, "TXT_Password").Text = password;
                     dialog.BeginInvoke((MethodInvoker)LoginTests.Field<Button>(dialog, "Btn_Ok").PerformClick);
                 }
                 else if (dialog != null)
@@ -94,6 +96,40 @@ namespace DLSPro.Tests
                 Assert.Equal(LanguageController.GetTranslatedPhrase(Phrase.StartPageDescription), start.Text);
                 Assert.Equal(LanguageController.GetTranslatedPhrase(Phrase.NewAccountMenu), LoginTests.Field<ToolStripMenuItem>(main, "newAccountToolStripMenuItem").Text);
                 main.Close();
+            }
+        }
+
+        [Fact]
+        public void PCLinkConfigurationNeedsTheModemManagerRoleAsWellAsTheInstalledTool()
+        {
+            string mcph = Path.Combine(Directory.GetParent(Application.StartupPath).FullName, "MCPH", "MCPH.exe");
+            bool installed = File.Exists(mcph);
+            Directory.CreateDirectory(Path.GetDirectoryName(mcph));
+            File.AppendAllText(mcph, "");
+            try
+            {
+                using (frmMain main = LoadMainWindow())
+                {
+                    Assert.True(LoginTests.Field<ToolStripMenuItem>(main, "configurePCLinkToolStripMenuItem").Available);
+                    main.Close();
+                }
+                DLSProDatabase.Execute("INSERT INTO Operators (UserName, PasswordHash, RoleID, PasswordChanged) VALUES (@p0, @p1, 2, @p2)",
+                    "op", PasswordHash.Create("pw"), DateTime.Now);
+                userName = "op";
+                password = "pw";
+                using (frmMain main = LoadMainWindow())
+                {
+                    Assert.Equal("op", Authen.GetInstance.LocalUserIdentity);
+                    Assert.False(LoginTests.Field<ToolStripMenuItem>(main, "configurePCLinkToolStripMenuItem").Available);
+                    main.Close();
+                }
+            }
+            finally
+            {
+                if (!installed)
+                {
+                    File.Delete(mcph);
+                }
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -13,6 +14,8 @@ using Renvenor.BRAVEBEX.AppSecurity.Auth;
 using Renvenor.BRAVEBEX.Common;
 using Renvenor.BRAVEBEX.Communications.MCPH;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.DAL;
+using Renvenor.BRAVEBEX.Translations;
+using Phrase = Renvenor.BRAVEBEX.Translations.GPL.Phrase;
 using Renvenor.BRAVEBEX.ViewOptions.ViewAccounts;
 using Xunit;
 
@@ -109,6 +112,34 @@ namespace DLSPro.Tests
             }
             Assert.Equal("1A2b", Lookup("GlobalDAC1"));
             Assert.Equal("1", Lookup("DACSyncOption"));
+        }
+
+        [Fact]
+        public void RRIPageSavesAutomaticApprovalAndExportAsTheyAreShown()
+        {
+            using (OptionsForm form = ShowOptions())
+            {
+                Click(form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<OptionsGroupLabel>()).First(l => l.Text == LanguageController.GetTranslatedPhrase(Phrase.OptionsControlRRI)));
+                Find<ComboBox>(form, "autoApprove").SelectedItem = LanguageController.GetTranslatedPhrase(Phrase.ON);
+                Find<ComboBox>(form, "autoExport").SelectedItem = LanguageController.GetTranslatedPhrase(Phrase.OFF);
+                Assert.True(Find<TextBox>(form, "automaticComments").Enabled);
+                Click(form.AcceptButton as Button);
+            }
+            Assert.Equal("True", Lookup("AutomaticRSMapprovalEnabled"));
+            Assert.Equal("False", Lookup("AutomaticRSMexportEnabled"));
+        }
+
+        [Fact]
+        public void SelectedGroupLabelPaintsWhenCollapsedToOnePixel()
+        {
+            using (OptionsForm form = ShowOptions())
+            using (Bitmap bitmap = new Bitmap(100, 1))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                OptionsGroupLabel label = form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<OptionsGroupLabel>()).First(l => l.Selected);
+                label.Height = 1;
+                typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(label, new object[] { new PaintEventArgs(graphics, label.ClientRectangle) });
+            }
         }
 
         [Fact]

@@ -1,21 +1,22 @@
 using System.Runtime.InteropServices;
+using RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost;
 using Xunit;
 
 namespace DLSPro.Tests
 {
     public class User32Tests
     {
-        // Declared as the main window declares it.
-        [DllImport("user32.dll", EntryPoint = "RegisterWindowMessageA", ExactSpelling = true, SetLastError = true, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
-        private static extern int RegisterWindowMessage(string pString);
+        // Declared as a helper program that passes the name as an ANSI string declares it.
+        [DllImport("user32.dll", EntryPoint = "RegisterWindowMessageA", CharSet = CharSet.Ansi)]
+        private static extern int RegisterWindowMessageAnsi(string pString);
 
         [Fact]
-        public void RegisterWindowMessageGivesOneNumberForOneName()
+        public void MainWindowRegistersTheWholeMessageNameAsTheHelpersDo()
         {
-            int update = RegisterWindowMessage("DLSWebUpdateUI.mutex");
+            int update = frmMain.RegisterWindowMessage("DLSWebUpdateUI.mutex");
             Assert.InRange(update, 0xC000, 0xFFFF);
-            Assert.Equal(update, RegisterWindowMessage("DLSWebUpdateUI.mutex"));
-            Assert.NotEqual(update, RegisterWindowMessage("FeedbackDLSWebUpdateUI"));
+            Assert.Equal(update, RegisterWindowMessageAnsi("DLSWebUpdateUI.mutex"));
+            Assert.NotEqual(update, frmMain.RegisterWindowMessage("DLSFeedback"));
         }
     }
 }

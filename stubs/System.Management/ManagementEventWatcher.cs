@@ -4,7 +4,7 @@ using System.IO;
 
 namespace System.Management
 {
-    public class ManagementEventWatcher
+    public class ManagementEventWatcher : IDisposable
     {
         private FileSystemWatcher fileWatcher;
 
@@ -30,6 +30,11 @@ namespace System.Management
         public void Stop()
         {
             fileWatcher.Dispose();
+        }
+
+        public void Dispose()
+        {
+            fileWatcher?.Dispose();
         }
 
         private void DeviceListChanged(object sender, FileSystemEventArgs e)

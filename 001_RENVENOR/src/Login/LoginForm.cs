@@ -761,9 +761,8 @@ namespace Login
 
                             // unauthorized network
                             case AuthenticationResult.UnauthorizedNetwork:
-                                // This branch reads language without the null check that most
-                                // other branches use.
-                                RENBELIXMessageBox.Show(language.GetTranslatedPhrase(Phrase.outsideAllowedNetwork), -1, DialogResult.OK);
+                                // The message box falls back to English when language is null.
+                                RENBELIXMessageBox.Show(language, Phrase.outsideAllowedNetwork, -1, DialogResult.OK);
                                 break;
                             
                               // HashNotOK
@@ -1292,10 +1291,12 @@ namespace Login
         {
             try
             {
-                var serviceManager = new ServiceController(serviceName);
-                if (serviceManager != null)
+                using (var serviceManager = new ServiceController(serviceName))
                 {
-                    return serviceManager.Status == ServiceControllerStatus.Running;
+                    if (serviceManager != null)
+                    {
+                        return serviceManager.Status == ServiceControllerStatus.Running;
+                    }
                 }
             }
             catch (Exception ex)
@@ -1307,7 +1308,7 @@ namespace Login
 
         /// <summary>
         /// Any failure to connect, including refusal or an unreachable host, counts as not running.
-        /// A successful connect is closed at once.
+        /// The client is closed either way.
         /// </summary>
         private bool TCPIPCheck(string ip, int port)
         {
@@ -1320,6 +1321,7 @@ namespace Login
             }
             catch
             {
+                client.Close();
                 return false;
             }
         }
@@ -1426,14 +1428,24 @@ namespace Login
                 string licenseFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\RENBELIX\DLSPRO\servers.xml";
                 // Initialisation runs on a worker thread. This loop pumps messages every 10 ms, so
                 // the form keeps painting while it waits. The loop still does not return until the
-                // thread ends, and reentrant UI events can fire during DoEvents.
-                var initialize = new Thread(InitializeAuthen);
+                // thread ends, and reentrant UI events can fire during DoEvents. A failure on the
+                // worker is handed back and thrown here, so the catch below sees it.
+                Exception initializeError = null;
+                var initialize = new Thread(() =>
+                {
+                    try { InitializeAuthen(); }
+                    catch (Exception ex) { initializeError = ex; }
+                });
                 initialize.Start();
 
                 while (initialize.IsAlive)
                 {
                     Thread.Sleep(10);
                     Application.DoEvents();
+                }
+                if (initializeError != null)
+                {
+                    throw initializeError;
                 }
 
                 // Authentication is only queried when the server answered. If it is offline, the
@@ -1445,7 +1457,13 @@ namespace Login
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry("Connection error getting authentication instance\n", ex.Message, EventLogEntryType.Error);
+                try
+                {
+                    EventLog.WriteEntry("Connection error getting authentication instance\n", ex.Message, EventLogEntryType.Error);
+                }
+                catch
+                {
+                }
                 RENBELIXMessageBox.Show("Cannot contact login server!  Closing...", "Connection error", 30000, DialogResult.OK);
                 this.DialogResult = DialogResult.No;
                 return;
@@ -1504,7 +1522,13 @@ namespace Login
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry("Connection error getting authentication instance\n", ex.Message, EventLogEntryType.Error);
+                try
+                {
+                    EventLog.WriteEntry("Connection error getting authentication instance\n", ex.Message, EventLogEntryType.Error);
+                }
+                catch
+                {
+                }
                 if (language != null)
                 {
                     RENBELIXMessageBox.Show(language, Phrase.ErrorGettingAuthenticationInstance, Phrase.ConnectionError, -1, DialogResult.OK);

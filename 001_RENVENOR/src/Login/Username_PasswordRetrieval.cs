@@ -300,9 +300,16 @@ using Phrase = Renvenor.BRAVEBEX.Translations.GPL.Phrase;
 					this.DialogResult = System.Windows.Forms.DialogResult.None;
 					return;
 				}
-				if (this.oldPassword == this.ConfirmPassword.Text && this.canLoadLanguage == true)
+				if (this.oldPassword == this.ConfirmPassword.Text)
 				{			
-					RENBELIXMessageBox.Show (language.GetTranslatedPhrase (Phrase.STRING_CANNOT_CHANGE_PWORD), 60000,DialogResult.OK);
+					if (this.canLoadLanguage == true)
+					{
+						RENBELIXMessageBox.Show (language.GetTranslatedPhrase (Phrase.STRING_CANNOT_CHANGE_PWORD), 60000,DialogResult.OK);
+					}
+					else
+					{
+						RENBELIXMessageBox.Show (Renvenor.BRAVEBEX.Translations.GPL.GetPhrase (Renvenor.BRAVEBEX.Translations.GPL.Phrase.STRING_CANNOT_CHANGE_PWORD), 60000,DialogResult.OK);
+					}
 					this.DialogResult = System.Windows.Forms.DialogResult.None;
 					return;
 				}
@@ -328,6 +335,10 @@ using Phrase = Renvenor.BRAVEBEX.Translations.GPL.Phrase;
 							PasswordError.SetError (ConfirmPassword, Renvenor.BRAVEBEX.Translations.GPL.GetPhrase (Renvenor.BRAVEBEX.Translations.GPL.Phrase.NO_INVALID_NEWPWDORPOSSCHARS));
 						}
 
+					}
+					else
+					{
+						RENBELIXMessageBox.Show (language, Phrase.CouldNotAuthenticateLoginPassword, Phrase.CouldNotAuthenticate, -1, DialogResult.OK);
 					}
 				}
 				catch (Exception ex)

@@ -39,14 +39,18 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         {
             try
             {
-                // A missing key leaves notifications disabled; bool.Parse on a value other than
-                // "true" or "false" throws FormatException, which this catch does not handle.
+                // A missing key leaves notifications disabled, and so does a value other than
+                // "true" or "false", on which bool.Parse throws FormatException.
                 if (ConfigurationManager.AppSettings["ShowCommsNotfications"] != null)
                 {
                     notificationsEnabled = bool.Parse(ConfigurationManager.AppSettings["ShowCommsNotfications"]);
                 }
             }
             catch (ArgumentNullException)
+            {
+                return;
+            }
+            catch (FormatException)
             {
                 return;
             }

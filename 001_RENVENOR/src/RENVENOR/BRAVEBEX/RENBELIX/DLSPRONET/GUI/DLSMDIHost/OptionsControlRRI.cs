@@ -479,10 +479,15 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
             if (!System.IO.Directory.Exists(xmlExportPath.Text))
             {
-                // The dialog has a timeout argument and DialogResult.Yes as the default. On Yes,
-                // validation is cancelled and focus returns to the path box.
+                // The dialog has a timeout argument and DialogResult.Yes as the default. On Yes the
+                // directory is created; on No, validation is cancelled and focus returns to the
+                // path box.
                 if (RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.CreateDirectoryQuestion), 
                     MessageBoxButtons.YesNo, 60000, DialogResult.Yes) == DialogResult.Yes)
+                {
+                    System.IO.Directory.CreateDirectory(xmlExportPath.Text);
+                }
+                else
                 {
                     e.Cancel = true;
                     xmlExportPath.Focus();
@@ -509,14 +514,16 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         {
             // The dialog opens at the current path. An empty or missing path opens at the dialog's
             // default location.
-            var folderBrowserDialog = new FolderBrowserDialog { SelectedPath = xmlExportPath.Text };
-            // On Cancel the typed path is kept unchanged.
-            if (folderBrowserDialog.ShowDialog() == DialogResult.Cancel)
+            using (var folderBrowserDialog = new FolderBrowserDialog { SelectedPath = xmlExportPath.Text })
             {
-                return;
-            }
+                // On Cancel the typed path is kept unchanged.
+                if (folderBrowserDialog.ShowDialog() == DialogResult.Cancel)
+                {
+                    return;
+                }
 
-            xmlExportPath.Text = folderBrowserDialog.SelectedPath;
+                xmlExportPath.Text = folderBrowserDialog.SelectedPath;
+            }
         }
 
         #endregion

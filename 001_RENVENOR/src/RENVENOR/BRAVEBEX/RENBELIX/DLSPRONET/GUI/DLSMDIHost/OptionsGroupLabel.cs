@@ -58,8 +58,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             // rectangle while the label is collapsed.
             Rectangle rect = new Rectangle(0, 0, Math.Max(this.Width, 1), Math.Max(this.Height, 1));
             // Only the top half gets the gradient; for example, a height of 20 gives a 10-pixel
-            // band fading from gold to BackColor.
-            Rectangle halfRect = new Rectangle(0, 0, Math.Max(this.Width, 1), Math.Max(this.Height, 1) / 2);
+            // band fading from gold to BackColor. The band is at least 1 pixel high.
+            Rectangle halfRect = new Rectangle(0, 0, Math.Max(this.Width, 1), Math.Max(this.Height / 2, 1));
             if (this.selected)
             {
                 using (LinearGradientBrush brush = new LinearGradientBrush(halfRect, Color.Gold, this.BackColor, 90f, true))
@@ -87,6 +87,15 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             }
             // Called last so the text is drawn on top of the custom background and lines.
             base.OnPaint(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                boldFont.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         public Boolean Selected

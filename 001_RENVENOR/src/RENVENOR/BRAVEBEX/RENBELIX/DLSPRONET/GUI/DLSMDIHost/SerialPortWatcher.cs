@@ -52,6 +52,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         public void Dispose()
         {
             managementEventWatcher.Stop();
+            managementEventWatcher.Dispose();
         }
 
         /// <summary>
@@ -107,8 +108,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         }
         
         /// <summary>
-        /// Compares a fresh scan with the stored list and raises at most one added and one removed
-        /// event per pass, then replaces the stored list.
+        /// Compares a fresh scan with the stored list and raises an added or removed event for each
+        /// port that came or went, then replaces the stored list.
         /// </summary>
         private void CheckForNewPortsAsync()
         {
@@ -140,9 +141,6 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                                 {
                                     EventHandlerHelper.FireSafeEvent(comportAdded, this, new PortChangedEventArgs(newCOMPortInfo.ShortName, newCOMPortInfo.Description, newCOMPortInfo.Manufacturer));
                                 }
-                                // Only the first new port is reported per pass; any others become
-                                // part of the baseline without an event.
-                                break;
                             }
                         }
                     }
@@ -159,9 +157,6 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                                 {
                                     EventHandlerHelper.FireSafeEvent(comportRemoved, this, new PortChangedEventArgs(existedCOmPortInfo.ShortName, existedCOmPortInfo.Description, existedCOmPortInfo.Manufacturer));
                                 }
-                                // Only the first missing port is reported per pass, same as for
-                                // added ports.
-                                break;
                             }
                         }
                     }

@@ -254,10 +254,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			if (localMcphIpAddress != null)
 			{
 				IPAddress mcphIpAddress;
-				IPAddress.TryParse(localMcphIpAddress, out mcphIpAddress);
 				// The process check runs only when the configured address is loopback or one of
-				// this host's own addresses. When the setting is absent, no check is made.
-				if (IPAddress.IsLoopback(mcphIpAddress) || addresses.Contains(mcphIpAddress))
+				// this host's own addresses. When the setting is absent or not an address, no
+				// check is made.
+				if (IPAddress.TryParse(localMcphIpAddress, out mcphIpAddress) && (IPAddress.IsLoopback(mcphIpAddress) || addresses.Contains(mcphIpAddress)))
 				{
 					Process[] mcphProcess = Process.GetProcessesByName("MCPH");
 					if (mcphProcess.Length == 0)
@@ -457,21 +457,28 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			// Arguments are device name then type, matching {0} and {1}.
 			string filter = string.Format("m_strModemType = '{1}' and m_strCommDeviceName = '{0}' ", EscapeFilterValue(mcphCommBeingEdited.m_strCommDeviceName), EscapeFilterValue(mcphCommBeingEdited.m_strModemType));
 			RENBELIXPleaseWaitController.ShowPleaseWait(0, Phrase.phr_PleaseWaitWhileTestPerformed);
-			Status configResults = MCPHController.GetInstance().InitializeModem(filter);
-			if (configResults == Status.Success)
+			try
 			{
-				RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.MCPHConfigSendComplete), -1, DialogResult.OK);
+				Status configResults = MCPHController.GetInstance().InitializeModem(filter);
+				if (configResults == Status.Success)
+				{
+					RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.MCPHConfigSendComplete), -1, DialogResult.OK);
+				}
+				else if (filter.ToLower().Contains("pclink"))
+				{
+					RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.PCLINKModemRequiressAConnectCableToBeConnected, new string[] { mcphCommBeingEdited.m_strCommDeviceName }), -1, DialogResult.OK);
+				}
+				else
+				{
+					RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.failedToInitializeMCPH), -1, DialogResult.OK);
+				}
 			}
-			else if (filter.ToLower().Contains("pclink"))
+			finally
 			{
-				RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.PCLINKModemRequiressAConnectCableToBeConnected, new string[] { mcphCommBeingEdited.m_strCommDeviceName }), -1, DialogResult.OK);
+				// The wait box closes after the result message has been dismissed, or when the
+				// test call fails.
+				RENBELIXPleaseWaitController.ClosePleaseWait();
 			}
-			else
-			{
-				RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.failedToInitializeMCPH), -1, DialogResult.OK);
-			}
-			// The wait box closes only after the result message has been dismissed.
-			RENBELIXPleaseWaitController.ClosePleaseWait();
 		}
 
 		private void toolAdd_Click(object sender, EventArgs e)

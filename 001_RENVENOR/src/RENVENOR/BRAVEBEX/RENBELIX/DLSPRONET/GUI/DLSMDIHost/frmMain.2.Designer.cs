@@ -263,6 +263,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             int fileCount = (System.IO.Directory.GetFiles(backupPath).GetLength(0));
             System.Diagnostics.Process backupProc = System.Diagnostics.Process.Start(procStartInfo);
             backupProc.WaitForExit();
+            backupProc.Dispose();
 
             if (fileCount != (System.IO.Directory.GetFiles(backupPath).GetLength(0)))
             {
@@ -377,6 +378,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                     System.IO.File.Delete(this.fileListTemp);
                 }
                 System.IO.FileStream outStream = null;
+                System.Net.FtpWebResponse response = null;
                 try
                 {
                     outStream = new System.IO.FileStream(this.fileListTemp, System.IO.FileMode.Create);
@@ -384,7 +386,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                     request.Method = System.Net.WebRequestMethods.Ftp.DownloadFile;
                     request.UseBinary = true;
                     request.Credentials = new System.Net.NetworkCredential(this.updatesUserName, this.updatesPassword);
-                    System.Net.FtpWebResponse response = (System.Net.FtpWebResponse)request.GetResponse();
+                    response = (System.Net.FtpWebResponse)request.GetResponse();
                     Log.Info("Opening FTP connection");
                     this.UpdateLog("Opening FTP connection");
                     System.IO.Stream stream = response.GetResponseStream();
@@ -424,6 +426,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                         outStream.Close();
                         outStream.Dispose();
                         outStream = null;
+                    }
+                    if (response != null)
+                    {
+                        response.Close();
                     }
                 }
 
@@ -563,6 +569,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             this.availableUpdatesForm.Text = this.Text;
 
             this.availableUpdatesForm.ShowDialog(this);
+            this.availableUpdatesForm.Dispose();
         }
         private void UpdateReady()
         {

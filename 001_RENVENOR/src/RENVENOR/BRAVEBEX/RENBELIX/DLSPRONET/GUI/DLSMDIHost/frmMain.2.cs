@@ -302,11 +302,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             if (autoDetectEnabled)
             {
                 // Port monitoring starts only when ComportDetectSupported is true; the handlers
-                // are attached after monitoring begins, so a port reported in between is not
-                // handled.
-                SerialPortWatcher.MonitorForNewPorts(comportFilterFlag);
+                // are attached before monitoring begins, so no port reported is missed.
                 SerialPortWatcher.comportAdded += new EventHandler(SerialPortWatcher_comportAdded);
                 SerialPortWatcher.comportRemoved += new EventHandler(SerialPortWatcher_comportRemoved);
+                SerialPortWatcher.MonitorForNewPorts(comportFilterFlag);
                 
             }
 
@@ -611,9 +610,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             // in the supported list; the Cast is a no-op on a List of Device.
             Device d = sup.Cast<Device>().Where(vd => vd.BasePhraseID == 11580).First();
             // GetTempFileName creates an empty file in the temp folder and returns its path; only
-            // the file name part is used as a unique account name, and the file itself is left
-            // behind.
-            string generateUniqueName = Path.GetFileNameWithoutExtension(Path.GetTempFileName());
+            // the file name part is used as a unique account name, and the file is then deleted.
+            string tempFile = Path.GetTempFileName();
+            string generateUniqueName = Path.GetFileNameWithoutExtension(tempFile);
+            File.Delete(tempFile);
             // The thread principal is set before the group and account are created, so whatever
             // checks run in those managers see the logged-in user on this thread.
             Thread.CurrentPrincipal = (System.Security.Principal.IPrincipal)Renvenor.BRAVEBEX.AppSecurity.Auth.Authen.GetInstance.GetRENBELIXPrincipal();

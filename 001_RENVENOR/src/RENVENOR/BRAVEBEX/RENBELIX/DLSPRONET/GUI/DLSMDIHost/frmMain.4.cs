@@ -238,9 +238,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             accountGroupMaintenanceToolStripMenuItem.Visible = Renvenor.BRAVEBEX.ViewOptions.OperatorRoleHelper.AccountGroupMaintenance == Renvenor.BRAVEBEX.ViewOptions.OperatorRoleStates.OperatorRole;
 
             // The PC link tool is looked for in an MCPH folder beside the application's parent
-            // folder. Its presence replaces the role-based visibility set earlier.
+            // folder. Without it the item is hidden whatever the role allows.
             string MCPHLocation = Path.Combine(Directory.GetParent(Application.StartupPath).FullName, @"MCPH\MCPH.exe");
-            configurePCLinkToolStripMenuItem.Visible = File.Exists(MCPHLocation);
+            configurePCLinkToolStripMenuItem.Visible = configurePCLinkToolStripMenuItem.Available && File.Exists(MCPHLocation);
         }
 
         private void languageManagerToolStripMenuItem_Click(object sender, EventArgs e)
@@ -279,9 +279,6 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 RENBELIXPleaseWaitController.ShowPleaseWait(100, LanguageController.GetTranslatedPhrase(Phrase.PleaseReloadingUI));
                 mdiManager.ActivateMdiChild(frmUserManagerGUI.getChildInstance(), true);
                 RENBELIXPleaseWaitController.UpdateText(LanguageController.GetTranslatedPhrase(Phrase.FinishedLoading));
-                // Here the please-wait window is closed only on success, so if an exception is
-                // thrown it stays open.
-                RENBELIXPleaseWaitController.ClosePleaseWait();
             }
             catch (PermissionDeniedException ueSAccess)
             {
@@ -292,7 +289,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             {
                 GUIHelpers.LogException(eSomethingElse, " Accessing user manager");
             }
-            
+            finally
+            {
+                RENBELIXPleaseWaitController.ClosePleaseWait();
+            }
         }
 
         private void permissionManagerToolStripMenuItem_Click(object sender, EventArgs e)
@@ -548,9 +548,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
         private void ShowOrHideOverrideEditorOperations()
         {
-            // The path is relative, so it depends on the current working directory rather than the
-            // startup folder.
-            this.variantEditor.Visible = File.Exists("VariantEditor.exe");
+            // The editor is looked for in the startup folder, whatever the working directory.
+            this.variantEditor.Visible = File.Exists(Path.Combine(Application.StartupPath, "VariantEditor.exe"));
         }
 
         private void variantEditor_Click(object sender, EventArgs e)
@@ -714,9 +713,13 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                             exportFile.DefaultExt = "*.xml";
                             exportFile.FileName = saveToNameOnly;
                             exportFile.AddExtension = true;
-                            // Cancelling here returns straight away. The please-wait window opened
-                            // above is not closed on this path.
-                            if (exportFile.ShowDialog() == DialogResult.Cancel) return;
+                            // Cancelling here closes the please-wait window opened above and
+                            // returns straight away.
+                            if (exportFile.ShowDialog() == DialogResult.Cancel)
+                            {
+                                RENBELIXPleaseWaitController.ClosePleaseWait();
+                                return;
+                            }
                             saveToName = exportFile.FileName;
                         }
                         else

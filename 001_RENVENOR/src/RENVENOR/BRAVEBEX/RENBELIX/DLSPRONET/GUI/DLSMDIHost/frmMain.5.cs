@@ -261,7 +261,17 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                             }
                             RENBELIXPleaseWaitController.UpdateText("Checking " + fileInfo.Name);
 
-                            viewDevice = ViewAccounts.ViewDeviceLoader.LoadDeviceDirect(fileInfo.FullName);
+                            try
+                            {
+                                viewDevice = ViewAccounts.ViewDeviceLoader.LoadDeviceDirect(fileInfo.FullName);
+                            }
+                            catch (Exception)
+                            {
+                                // A file that cannot be loaded is named in the report and skipped.
+                                report.Rows.Add(new object[] { "", Path.GetFileName(baselineDevice.FileName), "Unable to load " + fileInfo.Name });
+                                report.Rows.Add(new object[] { "", "", "" });
+                                continue;
+                            }
                             //add in row for device being compared
                             report.Rows.Add(new object[] { "", Path.GetFileName(baselineDevice.FileName), Path.GetFileName(viewDevice.FileName) });
                             //go through each option from the vin being compared to the baseline
@@ -361,6 +371,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             // value is overwritten even on Cancel, so callers must check the result before using
             // it.
             value = textBox.Text;
+            form.Dispose();
             return dialogResult;
         }
         /// <summary>

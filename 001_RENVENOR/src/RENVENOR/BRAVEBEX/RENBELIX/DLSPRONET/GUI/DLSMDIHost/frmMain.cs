@@ -174,7 +174,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         public static extern int BroadcastSystemMessage(int dwFlags, ref int pdwRecipients, int uiMessage, int wParam, int lParam);
 
         // Declare the call to register our WM message
-        [DllImport("user32.dll", EntryPoint = "RegisterWindowMessageA", ExactSpelling = true, SetLastError = true, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
+        [DllImport("user32.dll", EntryPoint = "RegisterWindowMessageA", ExactSpelling = true, SetLastError = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         public static extern int RegisterWindowMessage(string pString);
 
         /// <summary>
@@ -258,7 +258,11 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             // Fixed padding on top of the widest name keeps the text clear of the drop-down arrow.
             // For example, 150 becomes 250.
             this.wizards_toolStripComboBox.Width += 100;
-            this.wizards_toolStripComboBox.SelectedIndex = 0;
+            // With no wizard left in the list there is nothing to select.
+            if (this.wizards_toolStripComboBox.Items.Count > 0)
+            {
+                this.wizards_toolStripComboBox.SelectedIndex = 0;
+            }
         }     
         #endregion
 

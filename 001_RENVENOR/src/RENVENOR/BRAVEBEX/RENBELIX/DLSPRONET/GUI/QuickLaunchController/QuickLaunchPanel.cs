@@ -319,11 +319,11 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
             if (path == null) return;
 
             string[] dirs = Directory.GetFiles(path, "*.lnk");
-            // The extra 1 skips the directory separator. For example, path "C:\Tools" (length 8)
-            // and file "C:\Tools\Calc.lnk" give "Calc.lnk", and removing the last 4 characters
-            // leaves "Calc". GetFiles returns full paths beginning with the given path, which this
-            // relies on.
-            int plength = path.Length + 1;
+            // The extra 1 skips the directory separator. For example, path "C:\Tools" or
+            // "C:\Tools\" (length 8 without the separator) and file "C:\Tools\Calc.lnk" give
+            // "Calc.lnk", and removing the last 4 characters leaves "Calc". GetFiles returns full
+            // paths beginning with the given path, which this relies on.
+            int plength = path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length + 1;
             foreach (string dir in dirs)
             {
                 string name = dir.Substring(plength, dir.Length - plength);
@@ -371,9 +371,12 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
                 wizardsCombo.Items.Add(new ImageComboBoxItem(0, str, 0));
             }
 
-            // Setting index 0 throws if no wizard is left in the list, for instance when nothing
-            // is detected or the only one is hidden.
-            wizardsCombo.SelectedIndex = 0;
+            // Nothing is selected when no wizard is left in the list, for instance when nothing is
+            // detected or the only one is hidden.
+            if (wizardsCombo.Items.Count > 0)
+            {
+                wizardsCombo.SelectedIndex = 0;
+            }
 
             Button b = new Button();
             b.Text = LanguageController.currentLanguage.GetTranslatedPhrase(Phrase.TabStartTitle);
@@ -451,7 +454,15 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
                 quickLaunchPanel.Controls.Add(userinfoPanel);
                 userinfoPanel.Dock = DockStyle.Bottom;
 
-                ProcessExtraInfo(Authen.GetInstance.LocalUserIdentity);
+                try
+                {
+                    ProcessExtraInfo(Authen.GetInstance.LocalUserIdentity);
+                }
+                catch (Exception ex)
+                {
+                    // The login date and time are still shown without the extra info.
+                    GUIHelpers.LogException(ex, "adding user extra info");
+                }
 
                 /* Label for date of login. */
                 Label dateLabel = new Label();
@@ -489,7 +500,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
                     //In case authenitcation service is not running.
                     return;
                 }
-                if (users.Length > 0)
+                if (users != null && users.Length > 0)
                 {
                     foreach (UserLoginInfo user in users)
                     {
