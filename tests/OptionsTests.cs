@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -56,6 +57,14 @@ namespace DLSPro.Tests
             Application.DoEvents();
         }
 
+        /// <summary>
+        /// The labels on the left of the options form, one for each page.
+        /// </summary>
+        private static IEnumerable<OptionsGroupLabel> GroupLabels(OptionsForm form)
+        {
+            return form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<OptionsGroupLabel>());
+        }
+
         private static string Lookup(string name)
         {
             string value; bool isEmpty;
@@ -98,7 +107,7 @@ namespace DLSPro.Tests
         {
             using (OptionsForm form = ShowOptions())
             {
-                Click(form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<OptionsGroupLabel>()).First(l => l.Text == "Synchronisation"));
+                Click(GroupLabels(form).First(l => l.Text == "Synchronisation"));
                 Find<ComboBox>(form, "comboDACSyncOption").SelectedIndex = 1;
                 TextBox code = Find<TextBox>(form, "txtDownloadingAccessCode");
                 code.Text = "12G4";
@@ -119,7 +128,7 @@ namespace DLSPro.Tests
         {
             using (OptionsForm form = ShowOptions())
             {
-                Click(form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<OptionsGroupLabel>()).First(l => l.Text == LanguageController.GetTranslatedPhrase(Phrase.OptionsControlRRI)));
+                Click(GroupLabels(form).First(l => l.Text == LanguageController.GetTranslatedPhrase(Phrase.OptionsControlRRI)));
                 Find<ComboBox>(form, "autoApprove").SelectedItem = LanguageController.GetTranslatedPhrase(Phrase.ON);
                 Find<ComboBox>(form, "autoExport").SelectedItem = LanguageController.GetTranslatedPhrase(Phrase.OFF);
                 Assert.True(Find<TextBox>(form, "automaticComments").Enabled);
@@ -136,7 +145,7 @@ namespace DLSPro.Tests
             using (Bitmap bitmap = new Bitmap(100, 1))
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
-                OptionsGroupLabel label = form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<OptionsGroupLabel>()).First(l => l.Selected);
+                OptionsGroupLabel label = GroupLabels(form).First(l => l.Selected);
                 label.Height = 1;
                 typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(label, new object[] { new PaintEventArgs(graphics, label.ClientRectangle) });
             }
