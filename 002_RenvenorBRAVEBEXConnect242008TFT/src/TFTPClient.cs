@@ -61,18 +61,14 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
         {
             string tempUrl = string.Format("{0}/GetServerDateTime?format={1}", url, Format);
 
-            // The braces below are an ordinary block, not an object initializer. Credentials are
-            // set there before Execute is called.
-            Request request = new Request(tempUrl, "GET");
+            Request request = new Request(tempUrl, "GET")
             {
-                request.Credentials = credential;
-            }
+                Credentials = credential
+            };
 
             // The non-generic Execute returns object. The direct cast throws InvalidCastException
             // if that is not a string, and a null result is returned as null.
-            Object response = request.Execute();
-
-            return (String)response;
+            return (String)request.Execute();
         }
 
         /// <summary>
@@ -84,16 +80,14 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
         {
             string tempUrl = string.Format("{0}/GetTFTPServerInfo?format={1}", url, Format);
 
-            Request request = new Request(tempUrl, "GET");
+            Request request = new Request(tempUrl, "GET")
             {
-                request.Credentials = credential;
-            }
+                Credentials = credential
+            };
 
             // Here the URL is passed to Execute<T> again, although the constructor already
             // received it.
-            TFTPServerInfoTransactionStatus response = (TFTPServerInfoTransactionStatus)request.Execute<TFTPServerInfoTransactionStatus>(tempUrl);
-
-            return response;
+            return request.Execute<TFTPServerInfoTransactionStatus>(tempUrl);
         }
 
 
@@ -113,13 +107,11 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
 
             // serviceRequest is sent as the POST body under the member names languageId, uid and
             // inputDeviceList.
-            FirmwareUpdatesTransactionStatus response = (FirmwareUpdatesTransactionStatus)new Request
+            return new Request
             {
                 Credentials = credential
             }
             .Execute<FirmwareUpdatesTransactionStatus>(tempUrl, serviceRequest, "POST");
-
-            return response;
         }
 
         /// <summary>
@@ -133,13 +125,11 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
             // which one happens.
             string tempUrl = string.Format("{0}/TFTP/Request/StatusChange?format={1}", url, Format);
 
-            TFTPTransactionStatus response = (TFTPTransactionStatus)new Request
+            return new Request
                 {
                     Credentials = credential
                 }
             .Execute<TFTPTransactionStatus>(tempUrl, historyRequest, "PUT");
-
-            return response;
         }
 
         /// <summary>
@@ -157,13 +147,11 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
             // (DELETE). Only the POST method marks this call as creating a session.
             string tempUrl = url + "/Firmware/Session?format=" + Format;
 
-            FirmwareUpdateSessionTransactionStatus response = (FirmwareUpdateSessionTransactionStatus)new Request
+            return new Request
             {
                 Credentials = credential
             }
             .Execute<FirmwareUpdateSessionTransactionStatus>(tempUrl, serviceRequest, "POST");
-
-            return response;
         }
 
         /// <summary>
@@ -182,14 +170,12 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
             string tempUrl = url + string.Format("/Firmware/Session?requestIds={0}", requestIds) +
                 '&' + "format=" + Format;
 
-            Request request = new Request(tempUrl, "GET");
+            Request request = new Request(tempUrl, "GET")
             {
-                request.Credentials = credential;
-            }
+                Credentials = credential
+            };
 
-            TFTPHistoryAPI response = (TFTPHistoryAPI)request.Execute<TFTPHistoryAPI>();
-
-            return response;
+            return request.Execute<TFTPHistoryAPI>();
         }
 
         /// <summary>
@@ -207,14 +193,12 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
             string tempUrl = url + string.Format("/UDP/QueryUDPFirmwareUpdateStatusByRequestId?uid={0}&requestId={1}&latestOnly={2}", uid, requestId, latestOnly) +
                 '&' + "format=" + Format;
 
-            Request request = new Request(tempUrl, "GET");
+            Request request = new Request(tempUrl, "GET")
             {
-                request.Credentials = credential;
-            }
+                Credentials = credential
+            };
 
-            UDPFirmwareUpdateStatusTransactionStatus response = (UDPFirmwareUpdateStatusTransactionStatus)request.Execute<UDPFirmwareUpdateStatusTransactionStatus>();
-
-            return response;
+            return request.Execute<UDPFirmwareUpdateStatusTransactionStatus>();
         }
 
         /// <summary>
@@ -228,14 +212,12 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
             // query early.
             string tempUrl = url + string.Format("/UDP/QueryUDPSystemInfo/{0}", uid) + "?format=" + Format;
 
-            Request request = new Request(tempUrl, "GET");
+            Request request = new Request(tempUrl, "GET")
             {
-                request.Credentials = credential;
-            }
+                Credentials = credential
+            };
 
-            UDPSystemInfoTransactionStatus response = (UDPSystemInfoTransactionStatus)request.Execute<UDPSystemInfoTransactionStatus>();
-
-            return response;
+            return request.Execute<UDPSystemInfoTransactionStatus>();
         }
 
         /// <summary>
@@ -250,14 +232,12 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
             // creating and querying sessions.
             string tempUrl = url + string.Format("/Firmware/Session?uid={0}", uid) + "&format=" + Format;
 
-            Request request = new Request(tempUrl, "DELETE");
+            Request request = new Request(tempUrl, "DELETE")
             {
-                request.Credentials = credential;
-            }
+                Credentials = credential
+            };
 
-            FirmwareUpdateSessionTransactionStatus response = (FirmwareUpdateSessionTransactionStatus)request.Execute<FirmwareUpdateSessionTransactionStatus>();
-
-            return response;
+            return request.Execute<FirmwareUpdateSessionTransactionStatus>();
         }
 
         /// <summary>
@@ -269,14 +249,12 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
             // The slash before '?' is part of the route as called here.
             string tempUrl = url + "/Firmware/?format=" + Format;
 
-            Request request = new Request(tempUrl, "GET");
+            Request request = new Request(tempUrl, "GET")
             {
-                request.Credentials = credential;
-            }
+                Credentials = credential
+            };
 
-            FirmwareListTransactionStatus response = (FirmwareListTransactionStatus)request.Execute<FirmwareListTransactionStatus>();
-
-            return response;
+            return request.Execute<FirmwareListTransactionStatus>();
         }
 
     }
