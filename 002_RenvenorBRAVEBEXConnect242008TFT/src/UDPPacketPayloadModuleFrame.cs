@@ -156,5 +156,5 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
         {
             return MarketID + MarketApproval + CustomerID; 
         }
-    };
+    }
 }

@@ -37,11 +37,10 @@ namespace Renvenor.BRAVEBEX.Connect24_2008.TFTPClient
         /// </summary>
         public List<FirmwareDevice> GetCondensedFirmwareDeviceList()
         {
-            var deviceList = FirmwareDeviceList.
+            return FirmwareDeviceList.
                                     GroupBy(t => new { t.Type, t.Version }). // items with same type and version
                                     Select(g => g.FirstOrDefault()). // only one for each selection            
                                     ToList();
-            return (deviceList);
         }
     }
 }
