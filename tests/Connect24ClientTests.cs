@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using Renvenor.BRAVEBEX.Connect24_2008.TFTPAPILibrary;
 using Renvenor.BRAVEBEX.Connect24_2008.TFTPClient;
 using Xunit;
 
@@ -77,7 +78,7 @@ namespace DLSPro.Tests
             Assert.Equal("PANEL_1_6.bin", updates.OtherUpdate.FirmwareDeviceList.Single().FileName);
 
             FirmwareUpdatesTransactionStatus none = client.TFTPFirmwareUpdatesPost("en", "U1", new List<Device> { new Device("TFT", "2.1", null, "EU") });
-            Assert.Equal(2, none.StatusCode);
+            Assert.Equal((int)TFTPAPIStatusCode.NoUpdateForCurrentSystem, none.StatusCode);
             Assert.Null(none.RecommendedUpdate);
         }
 

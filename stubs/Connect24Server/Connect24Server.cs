@@ -9,6 +9,7 @@ using System.Net;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Text;
+using Renvenor.BRAVEBEX.Connect24_2008.TFTPAPILibrary;
 using Renvenor.BRAVEBEX.Connect24_2008.TFTPClient;
 using Renvenor.BRAVEBEX.Connect24_2008.TFTPClient.Firmwares;
 
@@ -25,8 +26,6 @@ namespace Connect24Server
 
     public class Connect24Server
     {
-        private const int Success = 1, NoUpdateForCurrentSystem = 2, InvalidParameter = 3;
-
         private readonly HttpListener listener = new HttpListener();
         private readonly ServerData data;
         private readonly Dictionary<string, List<SessionFirmwareDevice>> sessions = new Dictionary<string, List<SessionFirmwareDevice>>();
@@ -96,7 +95,7 @@ namespace Connect24Server
             if (request.Headers["Authorization"] != expected)
             {
                 code = 401;
-                return Status(new TFTPTransactionStatus(), false, InvalidParameter, "Unauthorized");
+                return Status(new TFTPTransactionStatus(), false, TFTPAPIStatusCode.InvalidParameter, "Unauthorized");
             }
 
             string route = request.HttpMethod + " " + request.Url.AbsolutePath.TrimEnd('/');
@@ -108,11 +107,11 @@ namespace Connect24Server
             }
             if (route == "GET /GetTFTPServerInfo")
             {
-                return Status(data.ServerInfo, true, Success, null);
+                return Status(data.ServerInfo, true, TFTPAPIStatusCode.Success, null);
             }
             if (route == "GET /Firmware")
             {
-                return Status(new FirmwareListTransactionStatus { FirmwareList = data.FirmwareList }, true, Success, null);
+                return Status(new FirmwareListTransactionStatus { FirmwareList = data.FirmwareList }, true, TFTPAPIStatusCode.Success, null);
             }
             if (route == "POST /TFTP/FirmwareUpdates")
             {
@@ -125,14 +124,14 @@ namespace Connect24Server
             if (route == "GET /Firmware/Session")
             {
                 string[] ids = (query["requestIds"] ?? "").Split(',');
-                return Status(new TFTPHistoryAPI { HistoryRequests = ids.Where(requests.ContainsKey).Select(id => requests[id]).ToList() }, true, Success, null);
+                return Status(new TFTPHistoryAPI { HistoryRequests = ids.Where(requests.ContainsKey).Select(id => requests[id]).ToList() }, true, TFTPAPIStatusCode.Success, null);
             }
             if (route == "DELETE /Firmware/Session" && sessions.ContainsKey(query["uid"] ?? ""))
             {
                 List<SessionFirmwareDevice> devices = sessions[query["uid"]];
                 sessions.Remove(query["uid"]);
                 devices.ForEach(d => requests.Remove(d.RequestId));
-                return Status(new FirmwareUpdateSessionTransactionStatus { SessionFirmwareDevices = devices }, true, Success, null);
+                return Status(new FirmwareUpdateSessionTransactionStatus { SessionFirmwareDevices = devices }, true, TFTPAPIStatusCode.Success, null);
             }
             if (route == "PUT /TFTP/Request/StatusChange")
             {
@@ -143,7 +142,7 @@ namespace Connect24Server
                     stored.StatusCode = change.StatusCode;
                     stored.UpdateTime = DateTime.Now.ToString("s");
                     Report(stored);
-                    return Status(new TFTPTransactionStatus(), true, Success, null);
+                    return Status(new TFTPTransactionStatus(), true, TFTPAPIStatusCode.Success, null);
                 }
             }
             if (route == "GET /UDP/QueryUDPFirmwareUpdateStatusByRequestId" && requests.ContainsKey(query["requestId"] ?? "")
@@ -158,7 +157,7 @@ namespace Connect24Server
                 {
                     UDPSystemSubscriber = new UDPSystemSubscriber { SIM = query["uid"] },
                     UDPPacketPayloadFirmwareUpdateStatusList = reports
-                }, true, Success, null);
+                }, true, TFTPAPIStatusCode.Success, null);
             }
             if (route.StartsWith("GET /UDP/QueryUDPSystemInfo/") && sessions.ContainsKey(route.Substring(28)))
             {
@@ -166,7 +165,7 @@ namespace Connect24Server
             }
 
             code = 404;
-            return Status(new TFTPTransactionStatus(), false, InvalidParameter, "Unknown route, session or request: " + route);
+            return Status(new TFTPTransactionStatus(), false, TFTPAPIStatusCode.InvalidParameter, "Unknown route, session or request: " + route);
         }
 
         /// <summary>
@@ -186,7 +185,7 @@ namespace Connect24Server
                 OtherUpdate = Package("Other", serviceRequest, offers.Where(f => f.Important == 0))
             };
             bool any = status.RecommendedUpdate != null || status.OtherUpdate != null;
-            return Status(status, true, any ? Success : NoUpdateForCurrentSystem, null);
+            return Status(status, true, any ? TFTPAPIStatusCode.Success : TFTPAPIStatusCode.NoUpdateForCurrentSystem, null);
         }
 
         private static FirmwareUpdatePackage Package(string name, TFTPFirmwareUpdateServiceRequest serviceRequest, IEnumerable<Firmware> firmwares)
@@ -213,7 +212,7 @@ namespace Connect24Server
         {
             if (string.IsNullOrEmpty(sessionRequest.uid) || sessionRequest.FirmwareDeviceList == null)
             {
-                return Status(new FirmwareUpdateSessionTransactionStatus(), false, InvalidParameter, "uid and FirmwareDeviceList are required");
+                return Status(new FirmwareUpdateSessionTransactionStatus(), false, TFTPAPIStatusCode.InvalidParameter, "uid and FirmwareDeviceList are required");
             }
             List<SessionFirmwareDevice> devices = sessionRequest.FirmwareDeviceList.Select(d => new SessionFirmwareDevice
             {
@@ -231,7 +230,7 @@ namespace Connect24Server
                 Report(requests[device.RequestId]);
             }
             sessions[sessionRequest.uid] = devices;
-            return Status(new FirmwareUpdateSessionTransactionStatus { SessionFirmwareDevices = devices }, true, Success, null);
+            return Status(new FirmwareUpdateSessionTransactionStatus { SessionFirmwareDevices = devices }, true, TFTPAPIStatusCode.Success, null);
         }
 
         private void Report(HistoryRequest request)
@@ -261,13 +260,13 @@ namespace Connect24Server
                     Header = "SYSI", NumOfBlocks = "1", BlockNum = "1", BlockID = uid,
                     NumOfModuleFrames = frames.Count.ToString(), ModuleFrameList = frames
                 }
-            }, true, Success, null);
+            }, true, TFTPAPIStatusCode.Success, null);
         }
 
-        private static T Status<T>(T status, bool ok, int code, string message) where T : TFTPTransactionStatus
+        private static T Status<T>(T status, bool ok, TFTPAPIStatusCode code, string message) where T : TFTPTransactionStatus
         {
             status.OperationStatus = ok;
-            status.StatusCode = code;
+            status.StatusCode = (int)code;
             status.StatusMessage = message;
             return status;
         }
