@@ -126,13 +126,13 @@ namespace Login
 
         public LoginForm()
         {
-            Constructor();
+            InitializeForm();
         }
 
         public LoginForm(bool demoMode)
         {
             demoOnly = demoMode;
-            Constructor();
+            InitializeForm();
         }
 
         public LoginForm(bool demoMode, bool timeOut, string timeOutUser)
@@ -140,7 +140,7 @@ namespace Login
             demoOnly = demoMode;
             timedOut = timeOut;
             this.timeOutUser = timeOutUser;
-            Constructor();
+            InitializeForm();
         }
 
         protected override void Dispose(bool disposing)
@@ -531,39 +531,39 @@ namespace Login
 
 #region Event handling; mouse related
         /// <summary>
-        /// The width and height arguments are used as the right and bottom coordinates, not as
-        /// sizes. Each corner is a three-point curve cut 6 pixels in. For example, (0, 0, 100, 50)
-        /// traces a box from (0,0) to (100,50) with rounded corners.
+        /// The right and bottom arguments are coordinates, not sizes. Each corner is a three-point
+        /// curve cut 6 pixels in. For example, (0, 0, 100, 50) traces a box from (0,0) to (100,50)
+        /// with rounded corners.
         /// </summary>
-        private System.Drawing.Drawing2D.GraphicsPath DrawBox(int x, int y, int width, int height)
+        private System.Drawing.Drawing2D.GraphicsPath DrawBox(int x, int y, int right, int bottom)
         {
             System.Drawing.Drawing2D.GraphicsPath wPath = new System.Drawing.Drawing2D.GraphicsPath();
 
-            wPath.AddLine(x+6, y, width-6, y); //top
+            wPath.AddLine(x+6, y, right-6, y); //top
 
-            System.Drawing.Point[] tcurve = new System.Drawing.Point[3];     //top right
-            tcurve[0] = new System.Drawing.Point(width-6,y);
-            tcurve[1] = new System.Drawing.Point(width-2,y+2);
-            tcurve[2] = new System.Drawing.Point(width, y+6);
-            wPath.AddCurve(tcurve);
+            System.Drawing.Point[] trcurve = new System.Drawing.Point[3];     //top right
+            trcurve[0] = new System.Drawing.Point(right-6,y);
+            trcurve[1] = new System.Drawing.Point(right-2,y+2);
+            trcurve[2] = new System.Drawing.Point(right, y+6);
+            wPath.AddCurve(trcurve);
 
-            wPath.AddLine(width, y+6, width, height-6); //right
+            wPath.AddLine(right, y+6, right, bottom-6); //right
 
             System.Drawing.Point[] brcurve = new System.Drawing.Point[3];     //bottom right
-            brcurve[0] = new System.Drawing.Point(width, height-6);
-            brcurve[1] = new System.Drawing.Point(width - 2, height - 2);
-            brcurve[2] = new System.Drawing.Point(width - 6, height);
+            brcurve[0] = new System.Drawing.Point(right, bottom-6);
+            brcurve[1] = new System.Drawing.Point(right - 2, bottom - 2);
+            brcurve[2] = new System.Drawing.Point(right - 6, bottom);
             wPath.AddCurve(brcurve);
 
-            wPath.AddLine(width - 6, height, x + 6, height); //bottom
+            wPath.AddLine(right - 6, bottom, x + 6, bottom); //bottom
 
             System.Drawing.Point[] blcurve = new System.Drawing.Point[3];     //bottom left
-            blcurve[0] = new System.Drawing.Point(x+6, height);
-            blcurve[1] = new System.Drawing.Point(x+2, height-2);
-            blcurve[2] = new System.Drawing.Point(x, height-6);
+            blcurve[0] = new System.Drawing.Point(x+6, bottom);
+            blcurve[1] = new System.Drawing.Point(x+2, bottom-2);
+            blcurve[2] = new System.Drawing.Point(x, bottom-6);
             wPath.AddCurve(blcurve);
 
-            wPath.AddLine(x, height-6, x, y+6); //left
+            wPath.AddLine(x, bottom-6, x, y+6); //left
 
             System.Drawing.Point[] tlcurve = new System.Drawing.Point[3];     //top left
             tlcurve[0] = new System.Drawing.Point(x,y+6);
@@ -606,22 +606,22 @@ namespace Login
                                     // Role state must be loaded for this identity before the
                                     // package check below. IsAdmin reads the same role state.
                                     OperatorRoleHelper.InitByName(auth.LocalUserIdentity);
-                                    string danger;
+                                    string permissionMessage;
                                     if (OperatorRoleHelper.PackageDLS == OperatorRoleStates.Disabled)
                                     {
                                         Log.Error("user " + Cmb_Username.Text + " does not have permission to use this DLS installation");
-                                        danger = "You do not have permission to use DLS in this installation";
+                                        permissionMessage = "You do not have permission to use DLS in this installation";
                                         if (language != null)
                                         {
-                                            danger = language.GetTranslatedPhrase(Phrase.YouDoNotHavePermissionDLSPro);
+                                            permissionMessage = language.GetTranslatedPhrase(Phrase.YouDoNotHavePermissionDLSPro);
                                         }
-                                        RENBELIXMessageBox.Show(danger, -1, DialogResult.OK);
+                                        RENBELIXMessageBox.Show(permissionMessage, -1, DialogResult.OK);
                                         this.DialogResult = DialogResult.Cancel;
                                         this.Close();
                                     }
                                     else
                                     {
-                                        string s;                                       
+                                        string connectionErrorMessage;                                       
                                         try
                                         {                                            
                                             // This call only proves the application service
@@ -631,12 +631,12 @@ namespace Login
                                         catch (Exception ex)
                                         {
                                             GUIHelpers.LogException(ex, "Connecting to the application service from the login form to test that it is running.");
-                                            s = "Cannot connect to the application server.   Please ensure that the DLSPRONETHost service is running and retry.\r\n\r\nThe Application Service and the Authentication Service should start when the computer is first started but the application service cannot be connected to at this time.  The first step to try to fix the problem is to try restarting your computer.";
+                                            connectionErrorMessage = "Cannot connect to the application server.   Please ensure that the DLSPRONETHost service is running and retry.\r\n\r\nThe Application Service and the Authentication Service should start when the computer is first started but the application service cannot be connected to at this time.  The first step to try to fix the problem is to try restarting your computer.";
                                             if (language != null)
                                             {
-                                                s = language.GetTranslatedPhrase(Phrase.CannotConnectApplicationServerDLSProNET);
+                                                connectionErrorMessage = language.GetTranslatedPhrase(Phrase.CannotConnectApplicationServerDLSProNET);
                                             }
-                                            RENBELIXMessageBox.Show(s, -1, DialogResult.OK);
+                                            RENBELIXMessageBox.Show(connectionErrorMessage, -1, DialogResult.OK);
                                             this.DialogResult = DialogResult.Cancel;
                                             this.Close();
                                             return;
@@ -666,8 +666,8 @@ namespace Login
                                             // No, so an unattended login still completes.
                                             if (RENBELIXMessageBox.Show(message, MessageBoxButtons.YesNo, 30000, DialogResult.No) == DialogResult.Yes)
                                             {
-                                                PasswordExpiry BD = new PasswordExpiry(user.Name, TXT_Password.Text);
-                                                BD.ShowDialog(this);
+                                                PasswordExpiry passwordExpiryForm = new PasswordExpiry(user.Name, TXT_Password.Text);
+                                                passwordExpiryForm.ShowDialog(this);
                                             }
                                         }
 
@@ -1006,8 +1006,7 @@ namespace Login
                 return;
             }
             AuthenInitialized = true;
-            Authen Auth = Authen.GetInstance;
-            Auth.Initialize(AuthenMode.Server);
+            Authen.GetInstance.Initialize(AuthenMode.Server);
             KeepSession();
         }
 
@@ -1025,7 +1024,7 @@ namespace Login
 
 #endregion
 
-        private void Constructor()
+        private void InitializeForm()
         {
             InitializeComponent();
             // In demo mode the licence text is shown modally before the form is used, and the
@@ -1425,7 +1424,7 @@ namespace Login
         {
             try
             {
-                string licenseFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\RENBELIX\DLSPRO\servers.xml";
+                string serversFile = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\RENBELIX\DLSPRO\servers.xml";
                 // Initialisation runs on a worker thread. This loop pumps messages every 10 ms, so
                 // the form keeps painting while it waits. The loop still does not return until the
                 // thread ends, and reentrant UI events can fire during DoEvents. A failure on the

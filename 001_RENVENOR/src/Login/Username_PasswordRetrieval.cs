@@ -60,11 +60,11 @@ using Phrase = Renvenor.BRAVEBEX.Translations.GPL.Phrase;
 			///<summary>
 			///Constructor for Password Expiry Form
 			///</summary>
-			public PasswordExpiry(string UserName, string oldPassword)
+			public PasswordExpiry(string userName, string oldPassword)
 			{
 				InitializeComponent();
 
-				this.userName = UserName;
+				this.userName = userName;
 				this.oldPassword = oldPassword;
 				try
 				{
@@ -766,11 +766,9 @@ using Phrase = Renvenor.BRAVEBEX.Translations.GPL.Phrase;
 				
 					byte[] buffer = new byte[file.Length];
 				
-					int length = file.Read(buffer, 0, buffer.Length);
+					file.Read(buffer, 0, buffer.Length);
 					file.Close();
-					UserNameList ProjaObject = new UserNameList(new SerializationReader(buffer));
-				
-					return ProjaObject;
+					return new UserNameList(new SerializationReader(buffer));
 				}
 			
 				
