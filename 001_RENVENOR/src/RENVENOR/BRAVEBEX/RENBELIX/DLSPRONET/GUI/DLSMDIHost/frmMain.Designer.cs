@@ -6,7 +6,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmMain));
 			this.ilIcons = new System.Windows.Forms.ImageList(this.components);
-			this.notficationTimer = new System.Windows.Forms.Timer(this.components);
+			this.notificationTimer = new System.Windows.Forms.Timer(this.components);
 			this.pnlControlBar = new System.Windows.Forms.Panel();
 			this.splitter1 = new System.Windows.Forms.Splitter();
 			this.debugToolStrip = new System.Windows.Forms.ToolStrip();
@@ -40,9 +40,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.openAccountsToolstripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.activeCommunicationsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.communicationsRoutingTableToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.recentAcToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.recentActivityToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
-			this.toolsToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+			this.toolsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.languageManagerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.dLSOperatorMaintenanceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.userManagerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -74,7 +74,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.showInstalledUpdatesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.manuallyInstallUpdateToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.sendFeedbackToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.toolStrip3 = new System.Windows.Forms.ToolStrip();
+			this.wizardToolStrip = new System.Windows.Forms.ToolStrip();
 			this.tbStartPage = new System.Windows.Forms.ToolStripButton();
 			this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
 			this.wizards_toolStripComboBox = new System.Windows.Forms.ToolStripComboBox();
@@ -86,7 +86,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.onlineSurveyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.debugToolStrip.SuspendLayout();
 			this.mainWindowMenuStrip.SuspendLayout();
-			this.toolStrip3.SuspendLayout();
+			this.wizardToolStrip.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// ilIcons
@@ -103,9 +103,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.ilIcons.Images.SetKeyName(7, "");
 			this.ilIcons.Images.SetKeyName(8, "");
 			// 
-			// notficationTimer
+			// notificationTimer
 			// 
-			this.notficationTimer.Interval = 10000;
+			this.notificationTimer.Interval = 10000;
 			// 
 			// pnlControlBar
 			// 
@@ -286,7 +286,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.mainWindowMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fileToolStripMenuItem,
             this.viewToolStripMenuItem,
-            this.toolsToolStripMenuItem1,
+            this.toolsToolStripMenuItem,
             this.debugMenuItem,
             this.windowMenuItem,
             this.helpToolStripMenuItem});
@@ -348,7 +348,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             this.openAccountsToolstripMenuItem,
             this.activeCommunicationsToolStripMenuItem,
             this.communicationsRoutingTableToolStripMenuItem,
-            this.recentAcToolStripMenuItem,
+            this.recentActivityToolStripMenuItem,
             this.toolStripSeparator4});
 			this.viewToolStripMenuItem.Name = "viewToolStripMenuItem";
 			this.viewToolStripMenuItem.Size = new System.Drawing.Size(44, 25);
@@ -417,21 +417,21 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.communicationsRoutingTableToolStripMenuItem.Visible = false;
 			this.communicationsRoutingTableToolStripMenuItem.Click += new System.EventHandler(this.communicationsRoutingTableToolStripMenuItem_Click);
 			// 
-			// recentAcToolStripMenuItem
+			// recentActivityToolStripMenuItem
 			// 
-			this.recentAcToolStripMenuItem.Name = "recentAcToolStripMenuItem";
-			this.recentAcToolStripMenuItem.Size = new System.Drawing.Size(235, 22);
-			this.recentAcToolStripMenuItem.Text = "recent activity";
-			this.recentAcToolStripMenuItem.Click += new System.EventHandler(this.recentAcToolStripMenuItem_Click);
+			this.recentActivityToolStripMenuItem.Name = "recentActivityToolStripMenuItem";
+			this.recentActivityToolStripMenuItem.Size = new System.Drawing.Size(235, 22);
+			this.recentActivityToolStripMenuItem.Text = "recent activity";
+			this.recentActivityToolStripMenuItem.Click += new System.EventHandler(this.recentActivityToolStripMenuItem_Click);
 			// 
 			// toolStripSeparator4
 			// 
 			this.toolStripSeparator4.Name = "toolStripSeparator4";
 			this.toolStripSeparator4.Size = new System.Drawing.Size(232, 6);
 			// 
-			// toolsToolStripMenuItem1
+			// toolsToolStripMenuItem
 			// 
-			this.toolsToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.toolsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.languageManagerToolStripMenuItem,
             this.dLSOperatorMaintenanceToolStripMenuItem,
             this.userManagerToolStripMenuItem,
@@ -449,10 +449,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             this.remoteInspectionToolStripMenuItem,
             this.compareMarketDefaultsToolStripMenuItem,
             this.pCLINKAutoDetectPanelToolStripMenuItem});
-			this.toolsToolStripMenuItem1.Name = "toolsToolStripMenuItem1";
-			this.toolsToolStripMenuItem1.Size = new System.Drawing.Size(47, 25);
-			this.toolsToolStripMenuItem1.Text = "Tools";
-			this.toolsToolStripMenuItem1.DropDownOpening += new System.EventHandler(this.toolsToolStripMenuItem1_DropDownOpening);
+			this.toolsToolStripMenuItem.Name = "toolsToolStripMenuItem";
+			this.toolsToolStripMenuItem.Size = new System.Drawing.Size(47, 25);
+			this.toolsToolStripMenuItem.Text = "Tools";
+			this.toolsToolStripMenuItem.DropDownOpening += new System.EventHandler(this.toolsToolStripMenuItem_DropDownOpening);
 			// 
 			// languageManagerToolStripMenuItem
 			// 
@@ -686,21 +686,21 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.sendFeedbackToolStripMenuItem.Text = "send feedback";
 			this.sendFeedbackToolStripMenuItem.Click += new System.EventHandler(this.sendFeedbackToolStripMenuItem_Click);
 			// 
-			// toolStrip3
+			// wizardToolStrip
 			// 
-			this.toolStrip3.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-			this.toolStrip3.ImageScalingSize = new System.Drawing.Size(24, 24);
-			this.toolStrip3.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.wizardToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+			this.wizardToolStrip.ImageScalingSize = new System.Drawing.Size(24, 24);
+			this.wizardToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tbStartPage,
             this.toolStripSeparator2,
             this.wizards_toolStripComboBox,
             this.wizardgo_toolStripButton1,
             this.toolStripSeparator5,
             this.variantEditor});
-			this.toolStrip3.Location = new System.Drawing.Point(0, 25);
-			this.toolStrip3.Name = "toolStrip3";
-			this.toolStrip3.Size = new System.Drawing.Size(1234, 31);
-			this.toolStrip3.TabIndex = 1;
+			this.wizardToolStrip.Location = new System.Drawing.Point(0, 25);
+			this.wizardToolStrip.Name = "wizardToolStrip";
+			this.wizardToolStrip.Size = new System.Drawing.Size(1234, 31);
+			this.wizardToolStrip.TabIndex = 1;
 			// 
 			// tbStartPage
 			// 
@@ -776,7 +776,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.BackColor = System.Drawing.Color.White;
 			this.ClientSize = new System.Drawing.Size(1509, 665);
-			this.Controls.Add(this.toolStrip3);
+			this.Controls.Add(this.wizardToolStrip);
 			this.Controls.Add(this.mainWindowMenuStrip);
 			this.Controls.Add(this.scrollArea);
 			this.Controls.Add(this.splitter1);
@@ -797,8 +797,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			this.debugToolStrip.PerformLayout();
 			this.mainWindowMenuStrip.ResumeLayout(false);
 			this.mainWindowMenuStrip.PerformLayout();
-			this.toolStrip3.ResumeLayout(false);
-			this.toolStrip3.PerformLayout();
+			this.wizardToolStrip.ResumeLayout(false);
+			this.wizardToolStrip.PerformLayout();
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

@@ -11,14 +11,14 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
         private void CheckForAvailableSurveyPrompt()
         {
-            bool showInitialPrompt = false;
-            bool surveyPromptCount = false;
-            bool.TryParse(System.Configuration.ConfigurationManager.AppSettings["ShowSurvey"], out showInitialPrompt);
-            bool.TryParse(System.Configuration.ConfigurationManager.AppSettings["ShowInitialSurveyPrompt"], out surveyPromptCount);
+            bool showSurvey = false;
+            bool showInitialSurveyPrompt = false;
+            bool.TryParse(System.Configuration.ConfigurationManager.AppSettings["ShowSurvey"], out showSurvey);
+            bool.TryParse(System.Configuration.ConfigurationManager.AppSettings["ShowInitialSurveyPrompt"], out showInitialSurveyPrompt);
 
-            if (showInitialPrompt)
+            if (showSurvey)
             {
-                if (surveyPromptCount)
+                if (showInitialSurveyPrompt)
                 {
                     object o = Preference.Get("initialSurveyPrompt", typeof(bool),
                       Renvenor.BRAVEBEX.AppSecurity.Auth.Authen.GetInstance.LocalUserIdentity);
@@ -40,10 +40,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                     {
                         o = 0;
                     }
-                    int i = (int)o;
-                    Preference.Set("initialSurveyCount", ++i);
+                    int surveyPromptCount = (int)o;
+                    Preference.Set("initialSurveyCount", ++surveyPromptCount);
 
-                    if (i >= 5)
+                    if (surveyPromptCount >= 5)
                     {
                         System.Text.StringBuilder sb = new System.Text.StringBuilder();
                         sb.AppendLine(Renvenor.BRAVEBEX.Translations.LanguageController.GetTranslatedPhrase(Renvenor.BRAVEBEX.Translations.GPL.Phrase.YourFeedbackIsVeryImportant));
@@ -108,14 +108,14 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         {
 
            
-            bool allowBackupAutobackup = false;
+            bool allowAutoBackup = false;
 
 
             System.Threading.Thread.CurrentThread.Priority = System.Threading.ThreadPriority.BelowNormal;
 
 
-            bool.TryParse(System.Configuration.ConfigurationManager.AppSettings["AllowAutoBackup"], out allowBackupAutobackup);
-            if (!allowBackupAutobackup)
+            bool.TryParse(System.Configuration.ConfigurationManager.AppSettings["AllowAutoBackup"], out allowAutoBackup);
+            if (!allowAutoBackup)
             {
                 return;
             }
@@ -202,12 +202,12 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
 
 
-            bool time = false;
+            bool addTimestamp = false;
             o = Preference.Get("AutobackupContinual", typeof(int),
                                 Renvenor.BRAVEBEX.AppSecurity.Auth.Authen.GetInstance.LocalUserIdentity);
             if (o != null)
             {
-                time = (int)o == 1 ? true : false;
+                addTimestamp = (int)o == 1;
             }
             try
             {
@@ -241,14 +241,14 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
           
 
-            string updatesMarket = System.Configuration.ConfigurationManager.AppSettings["UpdatesMarket"] ?? "DLS";
-            if (updatesMarket.Equals("IV_BNTL", StringComparison.OrdinalIgnoreCase))
+            string backupApplication = System.Configuration.ConfigurationManager.AppSettings["UpdatesMarket"] ?? "DLS";
+            if (backupApplication.Equals("IV_BNTL", StringComparison.OrdinalIgnoreCase))
             {
-                updatesMarket = "BOSS";
+                backupApplication = "BOSS";
             }
             else
             {
-                updatesMarket = "DLS";
+                backupApplication = "DLS";
             }
 
             if( System.Threading.WaitHandle.WaitAny(new System.Threading.WaitHandle[] { GUIHelpers.StopEvent }, 10000) == 0)
@@ -258,7 +258,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
             System.Diagnostics.ProcessStartInfo procStartInfo = new System.Diagnostics.ProcessStartInfo(executable);
             procStartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(executable);
-            procStartInfo.Arguments = string.Format("\"/command:backup\"  \"/application:{0}\" -compress " + (time == true ? "-timestamp" : "") + " \"/target:{1}\" ", updatesMarket, backupPath);
+            procStartInfo.Arguments = string.Format("\"/command:backup\"  \"/application:{0}\" -compress " + (addTimestamp ? "-timestamp" : "") + " \"/target:{1}\" ", backupApplication, backupPath);
             procStartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             int fileCount = (System.IO.Directory.GetFiles(backupPath).GetLength(0));
             System.Diagnostics.Process backupProc = System.Diagnostics.Process.Start(procStartInfo);
@@ -437,7 +437,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 this.UpdateLog("Loading XDocument");
                 System.Xml.Linq.XDocument loadedFileList = System.Xml.Linq.XDocument.Load(this.fileListTemp);
                 System.Collections.Generic.IEnumerable<System.Xml.Linq.XElement> updateXml =
-                    from element in loadedFileList.Descendants("Item").Cast<System.Xml.Linq.XElement>()
+                    from element in loadedFileList.Descendants("Item")
                     where
                     (from market in element.Descendants("Market") select market).Count() > 0 &&
                     (from market in element.Descendants("Market") select market).ToArray()[0].Value.ToLower() == this.updatesMarket.ToLower()
@@ -549,15 +549,15 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             RENBELIXMessageBox.Show(string.Format(Renvenor.BRAVEBEX.Translations.LanguageController.GetTranslatedPhrase(Renvenor.BRAVEBEX.Translations.GPL.Phrase.noUpdateFormat), ConfigurationHelper.MarketingName), 60000, System.Windows.Forms.DialogResult.OK);
 
         }
-        private void updateNotifyIcon1_BalloonTipClosed(object sender, EventArgs e)
+        private void updateNotifyIcon_BalloonTipClosed(object sender, EventArgs e)
         {
             try
             {
-                if (updateNotifyIcon1 != null)
+                if (updateNotifyIcon != null)
                 {
-                    updateNotifyIcon1.Dispose();
+                    updateNotifyIcon.Dispose();
                 }
-                updateNotifyIcon1 = null;
+                updateNotifyIcon = null;
             }
             catch { }
         }
@@ -575,19 +575,19 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         {
             try
             {
-                if (updateNotifyIcon1 == null)
+                if (updateNotifyIcon == null)
                 {
-                    updateNotifyIcon1 = new System.Windows.Forms.NotifyIcon(components);
-                    updateNotifyIcon1.BalloonTipClicked += new EventHandler(notifyIcon1_BalloonTipClicked);
-                    updateNotifyIcon1.DoubleClick += new EventHandler(notifyIcon1_BalloonTipClicked);
+                    updateNotifyIcon = new System.Windows.Forms.NotifyIcon(components);
+                    updateNotifyIcon.BalloonTipClicked += new EventHandler(updateNotifyIcon_BalloonTipClicked);
+                    updateNotifyIcon.DoubleClick += new EventHandler(updateNotifyIcon_BalloonTipClicked);
                 }
 
-                this.updateNotifyIcon1.Text = Renvenor.BRAVEBEX.Translations.LanguageController.GetTranslatedPhrase(Renvenor.BRAVEBEX.Translations.GPL.Phrase.UpdatesTrayIconMessage);
-                this.updateNotifyIcon1.Visible = true;
-                this.updateNotifyIcon1.Icon = this.Icon;
-                this.updateNotifyIcon1.BalloonTipText = string.Format(Renvenor.BRAVEBEX.Translations.LanguageController.GetTranslatedPhrase(Renvenor.BRAVEBEX.Translations.GPL.Phrase.UpdatesBalloonTipMessage), ConfigurationHelper.MarketingName);
-                this.updateNotifyIcon1.BalloonTipTitle = this.Text;
-                this.updateNotifyIcon1.ShowBalloonTip(5000);
+                this.updateNotifyIcon.Text = Renvenor.BRAVEBEX.Translations.LanguageController.GetTranslatedPhrase(Renvenor.BRAVEBEX.Translations.GPL.Phrase.UpdatesTrayIconMessage);
+                this.updateNotifyIcon.Visible = true;
+                this.updateNotifyIcon.Icon = this.Icon;
+                this.updateNotifyIcon.BalloonTipText = string.Format(Renvenor.BRAVEBEX.Translations.LanguageController.GetTranslatedPhrase(Renvenor.BRAVEBEX.Translations.GPL.Phrase.UpdatesBalloonTipMessage), ConfigurationHelper.MarketingName);
+                this.updateNotifyIcon.BalloonTipTitle = this.Text;
+                this.updateNotifyIcon.ShowBalloonTip(5000);
             }
             catch (Exception ex)
             {
@@ -595,7 +595,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             }
         }
 
-        private void notifyIcon1_BalloonTipClicked(object sender, EventArgs e)
+        private void updateNotifyIcon_BalloonTipClicked(object sender, EventArgs e)
         {
             ShowAvailableUpdatesForm();
         }
@@ -685,7 +685,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 visible = false;
             }
             this.toolbarVisible.Checked = visible;
-            this.toolStrip3.Visible = visible;
+            this.wizardToolStrip.Visible = visible;
 
             this.debugToolStrip.Visible = false;
             this.pCLINKAutoDetectPanelToolStripMenuItem.Visible = false;

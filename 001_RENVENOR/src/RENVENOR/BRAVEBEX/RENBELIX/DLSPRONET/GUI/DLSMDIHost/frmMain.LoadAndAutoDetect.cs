@@ -206,7 +206,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             // or false throws and aborts the rest of the load.
             if (Convert.ToBoolean(System.Configuration.ConfigurationManager.AppSettings["HideBatchProgramming"]))
             {
-                toolsToolStripMenuItem1.DropDownItems.Remove(bulkProgramming);
+                toolsToolStripMenuItem.DropDownItems.Remove(bulkProgramming);
             }
 
             //Param: Show/Hde Settings Sub Menu
@@ -265,8 +265,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 }
 
                 //check for backup (throw on new thread so the logon goes faster)
-                Thread ckUpdatesThread = new Thread(CheckForBackup);
-                ckUpdatesThread.Start();
+                Thread backupCheckThread = new Thread(CheckForBackup);
+                backupCheckThread.Start();
 
                 //setup Daily Backup timer (optional)
                 try
@@ -288,8 +288,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             this.pCLINKAutoDetectPanelToolStripMenuItem.Visible = pclinkAutoDetectEnabled;
 
 
-            bool autoDetectEnabled = false;
-            bool.TryParse(ConfigurationManager.AppSettings["ComportDetectSupported"], out autoDetectEnabled);
+            bool comportDetectSupported = false;
+            bool.TryParse(ConfigurationManager.AppSettings["ComportDetectSupported"], out comportDetectSupported);
 
             bool comportFilterFlag = true;
             // A stored preference overrides the default of filtering serial ports by manufacturer.
@@ -299,7 +299,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 comportFilterFlag = (bool)obj;
             }
 
-            if (autoDetectEnabled)
+            if (comportDetectSupported)
             {
                 // Port monitoring starts only when ComportDetectSupported is true; the handlers
                 // are attached before monitoring begins, so no port reported is missed.
@@ -326,9 +326,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
             // This repeats the caption set a few lines above.
             activeCommunicationsToolStripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.ActiveCommunications);
-            recentAcToolStripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.RecentAccounts);
+            recentActivityToolStripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.RecentAccounts);
 
-            toolsToolStripMenuItem1.Text = LanguageController.GetTranslatedPhrase(Phrase.Tools);
+            toolsToolStripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.Tools);
             languageManagerToolStripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.Language);
 
             dLSOperatorMaintenanceToolStripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.OperatorMaintenanceMenu);
@@ -400,9 +400,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             Object obj = Preference.Get("comportDetectEnabled", typeof(bool), Authen.GetInstance.LocalUserIdentity);
             if (obj != null)
             {
-                // The null check already holds here, so the conditional always takes the cast; a
-                // missing preference leaves detection on by default.
-                comportDetectEnabled = obj != null ? (bool)obj : true;
+                // A missing preference leaves detection on by default.
+                comportDetectEnabled = (bool)obj;
             }
 
             bool.TryParse(ConfigurationManager.AppSettings["AutoDetectPCLinkSupported"], out supportPCLINKAutoDetect);
@@ -410,7 +409,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             if (obj != null)
             {
                 // Same as above: with no stored preference the auto-detect prompt stays enabled.
-                autoDetectEnabled = obj != null ? (bool)obj : true;
+                autoDetectEnabled = (bool)obj;
             }
 
             SerialPortWatcher.PortChangedEventArgs arg = e as SerialPortWatcher.PortChangedEventArgs;
@@ -605,18 +604,18 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         private ViewAccount CreateTempAccount()
         {
             DeviceManager dm = new DeviceManager();
-            List<Device> sup = dm.GetSupportedDevices();
+            List<Device> supportedDevices = dm.GetSupportedDevices();
             // First throws if no supported device has base phrase 11580, so this needs that device
-            // in the supported list; the Cast is a no-op on a List of Device.
-            Device d = sup.Cast<Device>().Where(vd => vd.BasePhraseID == 11580).First();
+            // in the supported list.
+            Device d = supportedDevices.Where(vd => vd.BasePhraseID == 11580).First();
             // GetTempFileName creates an empty file in the temp folder and returns its path; only
             // the file name part is used as a unique account name, and the file is then deleted.
             string tempFile = Path.GetTempFileName();
-            string generateUniqueName = Path.GetFileNameWithoutExtension(tempFile);
+            string uniqueName = Path.GetFileNameWithoutExtension(tempFile);
             File.Delete(tempFile);
             // The thread principal is set before the group and account are created, so whatever
             // checks run in those managers see the logged-in user on this thread.
-            Thread.CurrentPrincipal = (System.Security.Principal.IPrincipal)Renvenor.BRAVEBEX.AppSecurity.Auth.Authen.GetInstance.GetRENBELIXPrincipal();
+            Thread.CurrentPrincipal = Renvenor.BRAVEBEX.AppSecurity.Auth.Authen.GetInstance.GetRENBELIXPrincipal();
 
             string tempAccountGroupName = LanguageController.GetTranslatedPhrase(Phrase.TempAccountGroupName);
 
@@ -639,8 +638,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             }
 
             Contactor contact = new Contactor();
-            contact.CustomerAccountName = generateUniqueName;
-            account.AccountName = generateUniqueName;
+            contact.CustomerAccountName = uniqueName;
+            account.AccountName = uniqueName;
             account.GroupID = group.GroupID;
             account.Contacts.Add(contact);
             account.AccountDevices.Add(device);

@@ -75,7 +75,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             frmOps.ShowDialog(this);
         }
 
-        private static bool HasBasePhraseId11580(Renvenor.BRAVEBEX.Common.Device vd)
+        private static bool IsAutoDetectPanel(Renvenor.BRAVEBEX.Common.Device vd)
 		{
 			// Matches on the raw base phrase id only; devices with any other id return false.
 			return vd.BasePhraseID == 11580;

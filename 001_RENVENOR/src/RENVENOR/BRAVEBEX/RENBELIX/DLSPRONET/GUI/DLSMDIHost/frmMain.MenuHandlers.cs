@@ -172,8 +172,6 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
         private void SetupToolsMenu()
         {
-            LanguageManager local_languageManager = new LanguageManager();
-
             // Add-on menu items are shown only when their assembly is in the startup folder, so a
             // missing add-on hides its menu item instead of failing when clicked.
             statisticsViewToolStripMenuItem.Visible = File.Exists(Path.Combine(Application.StartupPath, "Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.StatisticsUI.dll"));
@@ -365,13 +363,13 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 toolbarVisible.Checked = false;
             }
             // Turning on the main toolbar always hides the debug toolbar.
-            toolStrip3.Visible = toolbarVisible.Checked;
+            wizardToolStrip.Visible = toolbarVisible.Checked;
             debugToolStrip.Visible = false;
 
             //Save the User preference
             try
             {
-                Preference.Set("toolbarVisible", toolStrip3.Visible, Authen.GetInstance.LocalUserIdentity);
+                Preference.Set("toolbarVisible", wizardToolStrip.Visible, Authen.GetInstance.LocalUserIdentity);
             }
             catch { }
         }
@@ -429,13 +427,13 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             }
         }
 
-        private void AddRecentFile(int fileid)
+        private void AddRecentFile(int accountID)
         {
             string name; int deviceTypeID; DateTime createdDate; DateTime lastSave; string createdBy; string modifiedBy;
             Boolean isActive; Boolean isLocked; DateTime backUpDate; Byte revisionNumber;
             try
             {
-                ViewAccountManager.GetInstance().GetAccountInformation(fileid, out name, out deviceTypeID, out createdDate, out lastSave, out createdBy, out modifiedBy, out isActive, out isLocked, out backUpDate, out revisionNumber);
+                ViewAccountManager.GetInstance().GetAccountInformation(accountID, out name, out deviceTypeID, out createdDate, out lastSave, out createdBy, out modifiedBy, out isActive, out isLocked, out backUpDate, out revisionNumber);
             }
             catch (AccountDoesNotExistException)
             {
@@ -446,7 +444,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             if (accountImage == null) { accountImage = ImageFactory.getImage("Account.AccountForm.png", -1, -1); }
             recentFilesToolStripMenuItem.DropDownItems.Add(thisAccount);
             thisAccount.Click += new EventHandler(thisAccount_Click);
-            thisAccount.Tag = fileid;
+            thisAccount.Tag = accountID;
             thisAccount.Image = accountImage;
 
         }
@@ -614,9 +612,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         {
             // This sends the feedback request to other applications as a system broadcast, with
             // the flags and message ID passed in the arguments.
-            int WParam = 8; //Neither Company info, nor account info
-            int LParam = 0x00000012;
-            BroadcastSystemMessage(LParam, ref WParam, MessageID2, 0, 0);
+            int recipients = BSM_APPLICATIONS; //Neither Company info, nor account info
+            int flags = BSF_IGNORECURRENTTASK | BSF_POSTMESSAGE;
+            BroadcastSystemMessage(flags, ref recipients, FeedbackMessageID, 0, 0);
         }
 
         private void toolStripButton4_Click(object sender, EventArgs e)
@@ -695,7 +693,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 // There are three progress steps per file (loading, serializing, saving), so the
                 // bar's maximum is three times the number of selected files.
                 RENBELIXPleaseWaitController.ShowPleaseWait(DevicePartFile.FileNames.GetLength(0) * 3, "Exporting");
-                int iPlease = 0;
+                int progressStep = 0;
                 foreach(string filename in DevicePartFile.FileNames)
                 {
                     try
@@ -727,20 +725,20 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                             saveToName = saveToName.Substring(0, saveToName.LastIndexOf("."));
                             saveToName += ".xml";
                         }
-                        RENBELIXPleaseWaitController.UpdateTextAndProgress("Loading " + fname, iPlease++);
+                        RENBELIXPleaseWaitController.UpdateTextAndProgress("Loading " + fname, progressStep++);
                         ViewDevice viewDevice = ViewDeviceLoader.GetInstance().LoadDevice(fname);
                         // The communication device is loaded from the source file's folder using
                         // the type, version and variant read from the view device, so the view
                         // device must be loaded first.
                         CommunicationDevice communicationDevice = CommunicationDeviceLoader.Load(Path.GetDirectoryName(fname), viewDevice.DeviceTypeID, viewDevice.DeviceVersionID, viewDevice.DeviceVariant, false);
-                        RENBELIXPleaseWaitController.UpdateTextAndProgress("Serializing " + fname, iPlease++);
+                        RENBELIXPleaseWaitController.UpdateTextAndProgress("Serializing " + fname, progressStep++);
                         XElement x = new XElement("root");
                         viewDevice.SerializeCustom(x);
                         XDocument xmlvd = new XDocument(new XDeclaration("1.0", "utf-8", "yes"), x);
                         XElement y = new XElement("root");
                         communicationDevice.SerializeCustom(y);
                         XDocument xmlcd = new XDocument(new XDeclaration("1.0", "utf-8", "yes"), y);
-                        RENBELIXPleaseWaitController.UpdateTextAndProgress("Saving" + saveToName, iPlease++);
+                        RENBELIXPleaseWaitController.UpdateTextAndProgress("Saving" + saveToName, progressStep++);
                         xmlvd.Save(saveToName);
                         // The second name holds the type ID as four hex digits, the version as two
                         // and then the variant. Base name "panel", type 0x1A2, version 3 and

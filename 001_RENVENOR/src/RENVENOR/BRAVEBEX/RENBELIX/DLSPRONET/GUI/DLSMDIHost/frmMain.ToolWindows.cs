@@ -96,7 +96,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 sb.AppendLine(string.Format("Testing {0}:",d.ToString()));
                 // sims includes d itself. Comparing d with itself finds no leftovers, so it adds
                 // nothing to the report.
-                IEnumerable<Device> sims = deviceMap.Keys.Cast<Device>().Where(simDev => simDev.DeviceType == d.DeviceType);
+                IEnumerable<Device> sims = deviceMap.Keys.Where(simDev => simDev.DeviceType == d.DeviceType);
                 foreach(Device sim in sims)
                 {
                     List<Device> leftoverChildren = new List<Device>();
@@ -196,7 +196,6 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         /// </summary>
         private string GetViewVinFileName(string Title)
         {
-            string retVal = "";
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.Title = Title;
             dlg.InitialDirectory = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Archives");
@@ -204,8 +203,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             // Only names that contain "_v" and end in ".vin" are offered.
             dlg.Filter = "Vin Files|*_v*.vin";
             dlg.ShowDialog();
-            retVal = dlg.FileName;
-            return retVal;
+            return dlg.FileName;
         }
         /// <summary>
         /// Compares every .vin file in the baseline's folder that has the same device type and
@@ -378,7 +376,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         /// Each tool-window handler reuses the live window when one exists. Otherwise it builds a
         /// new one and stores an "open" flag so LoadToolWindows can reopen it at the next start.
         /// </summary>
-        private void recentAcToolStripMenuItem_Click(object sender, EventArgs e)
+        private void recentActivityToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (recentActivityForm != null && !recentActivityForm.IsDisposed)
             {
@@ -564,7 +562,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 {
                     if ((bool)pref)
                     {
-                        recentAcToolStripMenuItem_Click(null, null);
+                        recentActivityToolStripMenuItem_Click(null, null);
                     }
                 }
 
@@ -711,9 +709,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         private void ShowSQLiteBackupRestoreMenuItem()
         {
             Authen.GetInstance.GetRENBELIXPrincipal();
-            bool BCPsts = OperatorRoleHelper.SystemMaintenance == OperatorRoleStates.Allowed;
+            bool systemMaintenanceAllowed = OperatorRoleHelper.SystemMaintenance == OperatorRoleStates.Allowed;
 
-            if (BCPsts)
+            if (systemMaintenanceAllowed)
             {
                 if (SQLLiteDbExists())
                 {

@@ -111,10 +111,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             }
             activeCommunicationsToolStripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.ActiveCommunications);
 
-            recentAcToolStripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.RecentAc);
+            recentActivityToolStripMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.RecentAc);
             usersOnlineToolstripMenuItem.Image = ImageFactory.getImage("UserManager.user.png");
             activeCommunicationsToolStripMenuItem.Image = ImageFactory.getImage("Generic.Devices.png");
-            recentAcToolStripMenuItem.Image = ImageFactory.getImage("Generic.OperationsLog.png");
+            recentActivityToolStripMenuItem.Image = ImageFactory.getImage("Generic.OperationsLog.png");
             openAccountsToolstripMenuItem.Image = ImageFactory.getImage("SearchResult.OpenAccount.png");
             dls2002ImportToolstripMenuItem.Image = ImageFactory.getImage("Generic.Import.png");
             recycleBinToolstripMenuItem.Image = ImageFactory.getImage("Generic.Delete.png");
@@ -275,7 +275,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
 				fileToolStripMenuItem.Text = strings[0].ToString();
 				viewToolStripMenuItem.Text = strings[1].ToString();
-				toolsToolStripMenuItem1.Text = strings[2].ToString();
+				toolsToolStripMenuItem.Text = strings[2].ToString();
 				helpToolStripMenuItem.Text = strings[4].ToString();
                 closeAllTabsMenuItem.Text = LanguageController.GetTranslatedPhrase(Phrase.CloseAllOpenTabs);
 
@@ -437,7 +437,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
 		private void notification_Tick(object sender, EventArgs e)
 		{
-            this.notficationTimer.Enabled = false;
+            this.notificationTimer.Enabled = false;
 		}
 
         private void itmFileExit_Click(object sender, EventArgs e)
@@ -622,8 +622,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 					return;
 				}
 
-				var dllsAssembly = Assembly.LoadFrom(analyticsDllPath);
-				if (dllsAssembly == null)
+				var analyticsAssembly = Assembly.LoadFrom(analyticsDllPath);
+				if (analyticsAssembly == null)
 				{
 					Log.Info("DLSAnalytics assembly could not be loaded");
 					return;
@@ -633,8 +633,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
 				// With throwOnError false a missing type yields null. The GetMethod call on the
 				// next line then throws, and the catch below logs it.
-				var dllsApi = dllsAssembly.GetType("DLSAnalytics.ApiGateway", throwOnError: false, ignoreCase: true);
-				var methodPostDataToAnalyticsApi = dllsApi.GetMethod("PostDataToAnalyticsApi", (BindingFlags.Static | BindingFlags.Public));
+				var apiGatewayType = analyticsAssembly.GetType("DLSAnalytics.ApiGateway", throwOnError: false, ignoreCase: true);
+				var methodPostDataToAnalyticsApi = apiGatewayType.GetMethod("PostDataToAnalyticsApi", (BindingFlags.Static | BindingFlags.Public));
 				var analyticsResult = methodPostDataToAnalyticsApi.Invoke(null, new object[] { analyticsData });
 				Log.Info(string.Format("DLSAnalytics data posted successfully. Result - {0}", analyticsResult));
 			}

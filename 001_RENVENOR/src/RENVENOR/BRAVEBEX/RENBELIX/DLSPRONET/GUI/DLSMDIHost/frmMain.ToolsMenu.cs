@@ -32,7 +32,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         /// communication is active (the modem manager, backup and restore, PC-Link auto detect) are
         /// enabled only while none is.
         /// </summary>
-        private void toolsToolStripMenuItem1_DropDownOpening(object sender, EventArgs e)
+        private void toolsToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
         {
             bool communicating = ViewCommunicationsStatusManager.IsAnyCommActive;
             configurePCLinkToolStripMenuItem.Enabled = !communicating;

@@ -47,13 +47,13 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         private ToolStripMenuItem showLastMessageToolStripMenuItem;
         private ToolStripMenuItem helpToolStripMenuItem;
         private ToolStripMenuItem aboutDLSProToolStripMenuItem;
-        private NotifyIcon updateNotifyIcon1;
-        private ToolStrip toolStrip3;
+        private NotifyIcon updateNotifyIcon;
+        private ToolStrip wizardToolStrip;
         private ToolStripButton tbStartPage;
         private ToolStripSeparator toolStripSeparator2;
         private ToolStripComboBox wizards_toolStripComboBox;
         private ToolStripButton wizardgo_toolStripButton1;
-        private ToolStripMenuItem toolsToolStripMenuItem1;
+        private ToolStripMenuItem toolsToolStripMenuItem;
         private ToolStripMenuItem languageManagerToolStripMenuItem;
         private ToolStripMenuItem userManagerToolStripMenuItem;
         private ToolStripMenuItem permissionManagerToolStripMenuItem;
@@ -78,7 +78,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         private bool frmClosing = false;
 
         public int MessageID;
-        public int MessageID2;
+        public int FeedbackMessageID;
 
         private Authen auth;
         private bool serverOnline;
@@ -87,7 +87,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         private QuickLaunchPanel quickController;
         private IContainer components;
         private ImageList ilIcons;
-        private Timer notficationTimer;
+        private Timer notificationTimer;
         private Timer offlineFormTimer;
         private ToolStripButton garbageCollect;
         private ToolStripButton force1024by768;
@@ -124,7 +124,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         private ToolStripMenuItem usersOnlineToolstripMenuItem;
         private ToolStripMenuItem communicationsRoutingTableToolStripMenuItem;
         private ToolStripMenuItem activeCommunicationsToolStripMenuItem;
-        private ToolStripMenuItem recentAcToolStripMenuItem;
+        private ToolStripMenuItem recentActivityToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator4;
         private ToolStripMenuItem settingsToolStripMenuItem;
         private ToolStripMenuItem compareMarketDefaultsToolStripMenuItem;
@@ -201,7 +201,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             InitializeComponent();
             // The wizard toolbar and the debug toolbar start hidden whatever the designer says.
             // Anything that should show them has to set Visible afterwards.
-            this.toolStrip3.Visible = false;           
+            this.wizardToolStrip.Visible = false;           
             this.debugToolStrip.Visible = false;
             setupImages();
             string mutexName = "DLSWebUpdateUI.mutex";                                  // set up unique message names for this instance
@@ -212,7 +212,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             string feedbackMutexName = "FeedbackDLSWebUpdateUI";                        // there is a new mutex to launch the feedback program ("saving to the phone home" program)
             // This is a second, separate message for the feedback helper. It needs a name of its
             // own so its number never matches MessageID.
-            MessageID2 = RegisterWindowMessage(feedbackMutexName);
+            FeedbackMessageID = RegisterWindowMessage(feedbackMutexName);
             // A missing or unparsable setting leaves template programming visible. Only a value
             // that parses as true hides it.
             if (!Boolean.TryParse(ConfigurationManager.AppSettings["HideTemplateProgramming"], out this.hideTemplateProgramming))
