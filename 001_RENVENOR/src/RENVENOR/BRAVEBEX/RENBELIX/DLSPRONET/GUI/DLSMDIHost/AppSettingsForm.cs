@@ -360,8 +360,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			object[] attributes = mainExeAssembly.GetCustomAttributes(typeof( AssemblyCopyrightAttribute ), true); 
 			if ( attributes.Length > 0 ) 
 			{
-				string copyRightText = ((AssemblyCopyrightAttribute)attributes[0]).Copyright;
-				this.title.Text = copyRightText;
+				this.title.Text = ((AssemblyCopyrightAttribute)attributes[0]).Copyright;
 			} 
 			else 
 			{
@@ -383,7 +382,6 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			Renvenor.BRAVEBEX.Common.GUI.ThemeManager.UpdateControlsTheme(this.ok, Renvenor.BRAVEBEX.Common.GUI.ThemeManager.BasicThemeElements.Panel);
 			Renvenor.BRAVEBEX.Common.GUI.ThemeManager.UpdateControlsTheme(this.assemblyVersionsTitle, Renvenor.BRAVEBEX.Common.GUI.ThemeManager.BasicThemeElements.Panel);
 			Renvenor.BRAVEBEX.Common.GUI.ThemeManager.UpdateControlsTheme(this.clipboard, Renvenor.BRAVEBEX.Common.GUI.ThemeManager.BasicThemeElements.Panel);
-			Renvenor.BRAVEBEX.Common.GUI.ThemeManager.UpdateControlsTheme(this.button1, Renvenor.BRAVEBEX.Common.GUI.ThemeManager.BasicThemeElements.Panel);
 			Renvenor.BRAVEBEX.Common.GUI.ThemeManager.UpdateControlsTheme(this.button1, Renvenor.BRAVEBEX.Common.GUI.ThemeManager.BasicThemeElements.Panel);
 			Renvenor.BRAVEBEX.Common.GUI.ThemeManager.UpdateControlsTheme(this.lastUpdate, Renvenor.BRAVEBEX.Common.GUI.ThemeManager.BasicThemeElements.Panel);
 			Renvenor.BRAVEBEX.Common.GUI.ThemeManager.UpdateControlsTheme(this.routineSystemMaintenance, Renvenor.BRAVEBEX.Common.GUI.ThemeManager.BasicThemeElements.Panel);
@@ -512,7 +510,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 				for (int i = 0; i < user.UserExtraInfo.Attributes.Length; i++) 
 				{
 					// Each extra attribute value goes on its own line, after the session lines.
-					tempString.AppendLine(user.UserExtraInfo[user.UserExtraInfo.Attributes[i].Name.ToString()].Value.ToString());
+					tempString.AppendLine(user.UserExtraInfo[user.UserExtraInfo.Attributes[i].Name].Value.ToString());
 				}
 			}
 			this.label2.Text = tempString.ToString();
@@ -539,20 +537,20 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			// Only DLLs directly in the startup folder are listed, not those in subfolders.
 			foreach (System.IO.FileInfo fi in di.GetFiles("*.dll"))
 			{
-				FileVersionInfo myfvi = FileVersionInfo.GetVersionInfo(fi.FullName);
+				FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(fi.FullName);
 				string fileName = fi.Name;
 				
 				try
 				{
 					// An empty or null ProductVersion gets a translated placeholder instead of a
 					// blank cell.
-					if (myfvi.ProductVersion == null || myfvi.ProductVersion == "")
+					if (versionInfo.ProductVersion == null || versionInfo.ProductVersion == "")
 					{
 						retVal.Add(fileName,LanguageController.currentLanguage.GetTranslatedPhrase(GPL.Phrase.Phrase1588));
 					}
 					else
 					{
-						retVal.Add(fileName, myfvi.ProductVersion);
+						retVal.Add(fileName, versionInfo.ProductVersion);
 					}
 				}
 				catch
@@ -571,13 +569,13 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
 			// The executable's row is added first, so it always heads the grid. Rows after it
 			// follow Hashtable key order, which is not sorted.
-			string[] temp1 = {System.Reflection.Assembly.GetExecutingAssembly().GetName().Name.ToString() + ".exe" ,FileVersionInfo.GetVersionInfo(Application.ExecutablePath).ProductVersion};
+			string[] temp1 = {System.Reflection.Assembly.GetExecutingAssembly().GetName().Name + ".exe" ,FileVersionInfo.GetVersionInfo(Application.ExecutablePath).ProductVersion};
 			tempTable.Rows.Add(temp1);
 			
-			Hashtable hst = GetAssemblyAndVersion();
-			foreach(string assembly in hst.Keys)
+			Hashtable versions = GetAssemblyAndVersion();
+			foreach(string assembly in versions.Keys)
 			{
-				string[] temp = {assembly,hst[assembly].ToString()};
+				string[] temp = {assembly,versions[assembly].ToString()};
 				tempTable.Rows.Add(temp);
 			}
 
@@ -599,18 +597,18 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
 		private void clipboard_Click(object sender, EventArgs e)
 		{
-			string input = "Assembly Info:\r\n----------\r\n";
+			string clipboardText = "Assembly Info:\r\n----------\r\n";
 			DataView dv = (DataView)dataGrid2.DataSource;
 			// This reads the underlying table, not the view. The copied text keeps insertion order
 			// whatever sorting or column order the user set in the grid.
 			foreach(DataRow row in dv.Table.Rows)
 			{
-				input = input + "Assembly name: " + row[0].ToString() + 
+				clipboardText = clipboardText + "Assembly name: " + row[0].ToString() + 
 					"\t\tAssembly version: " + row[1].ToString() + "\r\n";
 			}
 			// This replaces the clipboard contents with plain text, one line per row, with the
 			// name and version separated by tabs.
-			Clipboard.SetDataObject(input);
+			Clipboard.SetDataObject(clipboardText);
 		}
 
 		private void button1_Click(object sender, EventArgs e)

@@ -49,8 +49,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 {
                     // The page size is stored as a string. An out-of-range number, such as above
                     // the 1000 maximum, throws and falls back to 100.
-                    int ps = Convert.ToInt32(pageSizePref);
-                    pageSize.Value = ps;
+                    pageSize.Value = Convert.ToInt32(pageSizePref);
                 }
                 else
                 {
@@ -122,43 +121,43 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             }
 
 
-            string minLength;
-            bool useDefaultMinLength;
+            string lookupValue;
+            bool useDefault;
             bool enablePasswordStrength = false;
             // Lookup data takes priority. When the flag says to use the default, the app.config
             // value is used instead, and a missing or unparsable value leaves false. A stored
             // non-default value goes through Parse, so a malformed entry throws and stops the
             // load.
-            ViewAccountManager.GetInstance().RetrieveLookupData("StrongPasswords", out minLength, out useDefaultMinLength);
-            if (useDefaultMinLength)
+            ViewAccountManager.GetInstance().RetrieveLookupData("StrongPasswords", out lookupValue, out useDefault);
+            if (useDefault)
                 Boolean.TryParse(ConfigurationManager.AppSettings["StrongPasswords"], out enablePasswordStrength);
             else
-                enablePasswordStrength = Boolean.Parse(minLength);
+                enablePasswordStrength = Boolean.Parse(lookupValue);
             strongPasswords.Checked = enablePasswordStrength;
             // Called by hand because setting Checked fires the handler only when the value
             // changes. This forces the length box into the right state even when the box already
             // held the loaded value. When the box is checked the handler also overwrites passLen
-            // with 6, and when it is unchecked with 0. So the length read from lookup data is
-            // later overwritten at line 154.
+            // with 6, and when it is unchecked with 0. The stored length assigned to
+            // passwordLength below then replaces that value.
             strongPasswords_CheckedChanged(null, null);
 
             bool visibility = false;
-            ViewAccountManager.GetInstance().RetrieveLookupData("SARolesVisible", out minLength, out useDefaultMinLength);
-            if (useDefaultMinLength)
+            ViewAccountManager.GetInstance().RetrieveLookupData("SARolesVisible", out lookupValue, out useDefault);
+            if (useDefault)
                 Boolean.TryParse(ConfigurationManager.AppSettings["SARolesVisible"], out visibility);
             else
-                visibility = Boolean.Parse(minLength);
+                visibility = Boolean.Parse(lookupValue);
             webSARolesVisibleCheckbox.Checked = visibility;
             // Always hidden. Its value is still loaded and saved back, so the stored setting
             // round-trips unchanged.
             webSARolesVisibleCheckbox.Visible = false;
 
             bool enablePasswordsExpire = false;
-            ViewAccountManager.GetInstance().RetrieveLookupData("PasswordsExpire", out minLength, out useDefaultMinLength);
-            if (useDefaultMinLength)
+            ViewAccountManager.GetInstance().RetrieveLookupData("PasswordsExpire", out lookupValue, out useDefault);
+            if (useDefault)
                 Boolean.TryParse(ConfigurationManager.AppSettings["PasswordsExpire"], out enablePasswordsExpire);
             else
-                enablePasswordsExpire = Boolean.Parse(minLength);
+                enablePasswordsExpire = Boolean.Parse(lookupValue);
             passwordsExpire.Checked = enablePasswordsExpire;
             // Snapshot of the loaded state, so that SaveOptions can tell whether the user toggled
             // expiry. Only a change between load and save triggers the bulk update for all normal
@@ -166,17 +165,17 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             passwordsExpireOriginalValue = enablePasswordsExpire;
 
             int passLen = 0;
-            ViewAccountManager.GetInstance().RetrieveLookupData("PasswordMinLength", out minLength, out useDefaultMinLength);
-            if (useDefaultMinLength)
+            ViewAccountManager.GetInstance().RetrieveLookupData("PasswordMinLength", out lookupValue, out useDefault);
+            if (useDefault)
                 Int32.TryParse(ConfigurationManager.AppSettings["PasswordMinLength"], out passLen);
             else
-                passLen = Int32.Parse(minLength);
+                passLen = Int32.Parse(lookupValue);
             // Maximum is raised before Value is set, because NumericUpDown throws when Value is
             // outside Minimum..Maximum. A stored length above 20 would still throw here. This
             // block has no try/catch, so that exception leaves the rest of LoadOptions unrun.
             passwordLength.Maximum = 20;
-            // This assignment fires the strongPasswords handler and replaces the value it set at
-            // line 127 with the stored length. While strong passwords are on, the field shows the
+            // This assignment fires the strongPasswords handler and replaces the value it set
+            // above with the stored length. While strong passwords are on, the field shows the
             // stored length, not 6, but stays disabled.
             passwordLength.Value = passLen;
 
@@ -200,20 +199,20 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             }
 
             bool autoErrorCheckDisable = false;
-            ViewAccountManager.GetInstance().RetrieveLookupData("DisableAutoErrorCheck", out minLength, out useDefaultMinLength);
-            if (useDefaultMinLength)
+            ViewAccountManager.GetInstance().RetrieveLookupData("DisableAutoErrorCheck", out lookupValue, out useDefault);
+            if (useDefault)
                 Boolean.TryParse(ConfigurationManager.AppSettings["DisableAutoErrorCheck"], out autoErrorCheckDisable);
             else
-                autoErrorCheckDisable = Boolean.Parse(minLength);
+                autoErrorCheckDisable = Boolean.Parse(lookupValue);
             disableAutoErrorCheck.Checked = autoErrorCheckDisable;
 
-            object sectiontoolbarpref;
+            object sectionViewPref;
             try
             {
-                sectiontoolbarpref = Preference.Get("sectionView", typeof(bool), Authen.GetInstance.LocalUserIdentity);
-                if (sectiontoolbarpref != null)
+                sectionViewPref = Preference.Get("sectionView", typeof(bool), Authen.GetInstance.LocalUserIdentity);
+                if (sectionViewPref != null)
                 {
-                    worksheetView.Checked = (bool)sectiontoolbarpref;
+                    worksheetView.Checked = (bool)sectionViewPref;
                 }
                 else
                 {
@@ -229,7 +228,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             try
             {
                 // Any exception thrown here leaves every password control at its designer default
-                // of enabled. The handler at line 127 may already have disabled the length box.
+                // of enabled. The strongPasswords handler called above may already have disabled
+                // the length box.
                 Authen.GetInstance.GetRENBELIXPrincipal();
                 isSASession = OperatorRoleHelper.OperatorMaintenance == OperatorRoleStates.Manage;
                 strongPasswords.Enabled = isSASession;
@@ -238,7 +238,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 // Length is editable only by a session that may manage operators, and only when
                 // strong passwords are off. This repeats the enable rule from
                 // strongPasswords_CheckedChanged, adding the role check on top.
-                passwordLength.Enabled = isSASession && (!strongPasswords.Checked ? true : false);
+                passwordLength.Enabled = isSASession && !strongPasswords.Checked;
                 label6.Enabled = isSASession;
             }
             catch { }
@@ -278,10 +278,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             {
                 try
                 {
-                    object comportpref2 = Preference.Get("autoDetectPCLinkSupported", typeof(bool), Authen.GetInstance.LocalUserIdentity);
-                    if (comportpref2 != null)
+                    object autoDetectPref = Preference.Get("autoDetectPCLinkSupported", typeof(bool), Authen.GetInstance.LocalUserIdentity);
+                    if (autoDetectPref != null)
                     {
-                        autoDetectPanel.Checked = (bool)comportpref2;
+                        autoDetectPanel.Checked = (bool)autoDetectPref;
                     }
                     else
                     {

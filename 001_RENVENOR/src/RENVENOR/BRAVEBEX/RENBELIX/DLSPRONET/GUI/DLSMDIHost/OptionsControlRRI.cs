@@ -323,35 +323,35 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             try
             {
                 {
-                    string retrievedValue = string.Empty;
+                    string selectedText = string.Empty;
                     string numericValue = string.Empty;
 
                     ViewAccountManager accMngr = ViewAccountManager.GetInstance();
 
-                    retrievedValue = (string)cmbArmDisarm.SelectedItem;
+                    selectedText = (string)cmbArmDisarm.SelectedItem;
                     // Only the leading number of the displayed text is stored. For example, "30%"
                     // is stored as "30".
-                    numericValue = ExtractDecimalDigits(retrievedValue);
+                    numericValue = ExtractDecimalDigits(selectedText);
                     accMngr.InsertUpdateLookupData("RRIPartitionArmEventThreshold", numericValue);
 
-                    retrievedValue = (string)cmbBatteryCurrent.SelectedItem;
-                    numericValue = ExtractDecimalDigits(retrievedValue);
+                    selectedText = (string)cmbBatteryCurrent.SelectedItem;
+                    numericValue = ExtractDecimalDigits(selectedText);
                     accMngr.InsertUpdateLookupData("RRIBatteryCurrentWarningTolerance", numericValue);
 
-                    retrievedValue = (string)cmbBatteryVoltage.SelectedItem;
-                    numericValue = ExtractDecimalDigits(retrievedValue);
+                    selectedText = (string)cmbBatteryVoltage.SelectedItem;
+                    numericValue = ExtractDecimalDigits(selectedText);
                     accMngr.InsertUpdateLookupData("RRIBatteryVoltageWarningTolerance", numericValue);
 
-                    retrievedValue = (string)cmbScheduleFrequncy.SelectedItem;
-                    numericValue = ExtractDecimalDigits(retrievedValue);
+                    selectedText = (string)cmbScheduleFrequncy.SelectedItem;
+                    numericValue = ExtractDecimalDigits(selectedText);
                     accMngr.InsertUpdateLookupData("RRIScheduleFrequency", numericValue);
 
-                    retrievedValue = (string)cmbZoneResistence.SelectedItem;
-                    numericValue = ExtractDecimalDigits(retrievedValue);
+                    selectedText = (string)cmbZoneResistence.SelectedItem;
+                    numericValue = ExtractDecimalDigits(selectedText);
                     accMngr.InsertUpdateLookupData("RRIZoneResistanceWarningTolerance", numericValue);
                     
-                    retrievedValue = (string)cmbZoneActivityThreshold.SelectedItem;
-                    numericValue = ExtractDecimalDigits(retrievedValue);
+                    selectedText = (string)cmbZoneActivityThreshold.SelectedItem;
+                    numericValue = ExtractDecimalDigits(selectedText);
                     accMngr.InsertUpdateLookupData("RRIPartitionZoneActivityThreshold", numericValue);
 
                     // Index 1 is stored as "True". LoadOptions maps "true" back to index 1, so the
@@ -396,10 +396,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             if (Environment.OSVersion.Platform == PlatformID.Unix) return false;
             // The service name is lowercased before comparing, so any casing of the installed name
             // matches. A service that is not installed gives null, which counts as not running.
-            var dllsProIntegration = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName.ToLower() == "dlspro integration service");
+            var integrationService = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName.ToLower() == "dlspro integration service");
 
             // Any state other than Running, including StartPending, counts as not running.
-            return dllsProIntegration != null && dllsProIntegration.Status.Equals(ServiceControllerStatus.Running);
+            return integrationService != null && integrationService.Status.Equals(ServiceControllerStatus.Running);
         }
         #endregion
 

@@ -63,7 +63,6 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			ThemeManager.UpdateControlsTheme(lblSubTitle1);
 			ThemeManager.UpdateControlsTheme(lblSubTitle2);
 			ThemeManager.UpdateControlsTheme(cboSmsProvider, ThemeManager.BasicThemeElements.UserInputData);
-			ThemeManager.UpdateControlsTheme(cboSmsProvider, ThemeManager.BasicThemeElements.UserInputData);
 			ThemeManager.UpdateControlsTheme(lblSmsProvider, ThemeManager.BasicThemeElements.UserInputData);
 			ThemeManager.UpdateControlsTheme(txtSmsUsername, ThemeManager.BasicThemeElements.UserInputData);
 			ThemeManager.UpdateControlsTheme(lblSmsUsername, ThemeManager.BasicThemeElements.UserInputData);
@@ -92,10 +91,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
 			int SMSProviderCount = 0;
 			// A missing or non-numeric count becomes 0, which lists no providers.
-			string smsProviderCount = ConfigurationManager.AppSettings["SMSProviderCount"];
-			if (smsProviderCount != null)
+			string providerCountSetting = ConfigurationManager.AppSettings["SMSProviderCount"];
+			if (providerCountSetting != null)
 			{
-				if (!int.TryParse(smsProviderCount, out SMSProviderCount))
+				if (!int.TryParse(providerCountSetting, out SMSProviderCount))
 				{
 					SMSProviderCount = 0;
 				}
@@ -327,7 +326,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
 				// The sign-up link shows only when the selected provider has a sign-up address
 				// configured.
-				lblSignUpSmsProvider.Visible = string.IsNullOrEmpty(Convert.ToString(lblSignUpSmsProvider.Links[0].LinkData)) ? false : true;
+				lblSignUpSmsProvider.Visible = !string.IsNullOrEmpty(Convert.ToString(lblSignUpSmsProvider.Links[0].LinkData));
 			}
 			// Re-runs the Validating handlers so the error icons match the new visibility. Hidden
 			// fields clear their errors here, which keeps IsConfigurationValid from failing on a

@@ -83,14 +83,14 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             lblNotes.Text = LanguageController.GetTranslatedPhrase(Phrase.SYNC_OPTIONS_NOTES);
 
             string value;
-            bool isExist;
+            bool isEmpty;
             int intValue;
 
-            // The stored value is applied only when isExist comes back false. When it is true the
+            // The stored value is applied only when isEmpty comes back false. When it is true the
             // option falls back to the first item.
-            ViewAccountManager.GetInstance().RetrieveLookupData("DACSyncOption", out value, out isExist);
+            ViewAccountManager.GetInstance().RetrieveLookupData("DACSyncOption", out value, out isEmpty);
 
-            if (!isExist)
+            if (!isEmpty)
             {
                 // Only indexes 0 to 2 are accepted, matching the three items added above. A stored
                 // value outside that range or not a number leaves the combo with no selection
@@ -109,9 +109,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             // partition. The same rule is reapplied whenever the selection changes.
             txtDownloadingAccessCode.Enabled = txtDownloadingAccessCode2.Enabled = comboDACSyncOption.SelectedIndex == 1;
 
-            ViewAccountManager.GetInstance().RetrieveLookupData("GlobalDAC1", out value, out isExist);
+            ViewAccountManager.GetInstance().RetrieveLookupData("GlobalDAC1", out value, out isEmpty);
 
-            if (!isExist)
+            if (!isEmpty)
             {
                 this.txtDownloadingAccessCode.Text = value;
             }
@@ -120,9 +120,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             // blocks saving.
             if (ConfigurationHelper.UseGlobalDAC2)
             {
-                ViewAccountManager.GetInstance().RetrieveLookupData("GlobalDAC2", out value, out isExist);
+                ViewAccountManager.GetInstance().RetrieveLookupData("GlobalDAC2", out value, out isEmpty);
 
-                if (!isExist)
+                if (!isEmpty)
                 {
                     this.txtDownloadingAccessCode2.Text = value;
                 }
@@ -132,9 +132,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 lblSecondryGlobalValue.Visible = false;
                 txtDownloadingAccessCode2.Visible = false;
             }
-            ViewAccountManager.GetInstance().RetrieveLookupData("InstallerCodeSyncOption", out value, out isExist);
+            ViewAccountManager.GetInstance().RetrieveLookupData("InstallerCodeSyncOption", out value, out isEmpty);
 
-            if (!isExist)
+            if (!isEmpty)
             {
                 if (int.TryParse(value, out intValue) && intValue > -1 && intValue < 3)
                 {
@@ -148,18 +148,18 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
             txtInstallerCode.Enabled = comboInstallerCodeSyncOption.SelectedIndex == 1;
 
-            ViewAccountManager.GetInstance().RetrieveLookupData("GlobalInstallerCode", out value, out isExist);
+            ViewAccountManager.GetInstance().RetrieveLookupData("GlobalInstallerCode", out value, out isEmpty);
 
-            if (!isExist)
+            if (!isEmpty)
             {
                 this.txtInstallerCode.Text = value;
             }
 
             chkAutoSyncPanelChanges.Enabled = true;
             
-            ViewAccountManager.GetInstance().RetrieveLookupData("AutoSyncDLSAccountWithPanel", out value, out isExist);
+            ViewAccountManager.GetInstance().RetrieveLookupData("AutoSyncDLSAccountWithPanel", out value, out isEmpty);
 
-            if (!isExist)
+            if (!isEmpty)
             {
                 // bool.Parse accepts only "True"/"False" (any case) and throws on anything else.
                 // SaveOptions writes Checked.ToString(), which round-trips.

@@ -20,8 +20,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             : base()
         {
 
-            this.MouseEnter += new EventHandler(l_MouseEnter);
-            this.MouseLeave += new EventHandler(l_MouseLeave);
+            this.MouseEnter += new EventHandler(OptionsGroupLabel_MouseEnter);
+            this.MouseLeave += new EventHandler(OptionsGroupLabel_MouseLeave);
             this.Dock = DockStyle.Top;
             // Both fonts are taken from the label font at construction time, so later font changes
             // do not update them.
@@ -29,7 +29,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             this.normalFont = this.Font;
         }
 
-        void l_MouseLeave(object sender, EventArgs e)
+        void OptionsGroupLabel_MouseLeave(object sender, EventArgs e)
         {
             // Gold marks the selected state, so leaving the label must not clear it.
             if ((sender as Label).BackColor != Color.Gold)
@@ -40,7 +40,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
             }
         }
 
-        void l_MouseEnter(object sender, EventArgs e)
+        void OptionsGroupLabel_MouseEnter(object sender, EventArgs e)
         {
             // Only a transparent label is lit on hover, so a label with any other back colour
             // keeps that colour.

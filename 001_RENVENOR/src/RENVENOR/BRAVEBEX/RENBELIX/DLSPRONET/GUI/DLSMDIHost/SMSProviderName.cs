@@ -27,7 +27,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         {
             // A phrase value of zero means no translation exists, so the stored name is shown
             // unchanged.
-            if(translatedName == 0)
+            if(translatedName == Phrase.None)
             {
                 return name;
             }
