@@ -118,7 +118,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
                         // State has changed, so check the new state
 
-                        if (latestCommrow.CurrentState == 7 || latestCommrow.CurrentState == 6)
+                        if (latestCommrow.CurrentState == (int)CommunicationJobState.Failed || latestCommrow.CurrentState == (int)CommunicationJobState.Completed)
                         {
                             if (latestCommrow.ExceptionHappened)
                             {

@@ -11,7 +11,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
         {
         }
 
-        public DLSProServerOfflineException(string s) : base(s)
+        public DLSProServerOfflineException(string message) : base(message)
         {
 
         }

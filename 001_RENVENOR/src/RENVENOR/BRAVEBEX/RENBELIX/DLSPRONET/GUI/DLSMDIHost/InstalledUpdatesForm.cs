@@ -55,7 +55,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
       InitializeComponent();
     }
 
-    private void AvailableUpdates_Load(object sender, EventArgs e)
+    private void InstalledUpdatesForm_Load(object sender, EventArgs e)
     {
       ThemeManager.UpdateControlsTheme(label1, ThemeManager.BasicThemeElements.LanguageStrings, false);
       ThemeManager.UpdateControlsTheme(ok, ThemeManager.BasicThemeElements.LanguageStrings, false);
@@ -130,11 +130,11 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
       string startupPath = Path.GetFullPath(Application.StartupPath);
       // Updates live in the Updates folder of the startup folder, where the updater installs them.
-      var ourPath = Path.Combine(startupPath, @"Updates");
+      var updatesFolder = Path.Combine(startupPath, @"Updates");
 
-      if (Directory.Exists(ourPath))
+      if (Directory.Exists(updatesFolder))
       {
-        var files = Directory.GetFiles(ourPath, "*.xml");
+        var files = Directory.GetFiles(updatesFolder, "*.xml");
 
         foreach (string s in files)
         {
@@ -143,13 +143,13 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
           if (File.Exists(s + ".log"))
           {
             var fi = new FileInfo(s);
-            var fileNameWithoutExtension = fi.Name.ToUpper();
+            var upperCaseFileName = fi.Name.ToUpper();
 
             //Don't display Filelist update
-            var fileListName = fileNameWithoutExtension.Replace(".XML", "");
+            var nameWithoutExtension = upperCaseFileName.Replace(".XML", "");
             // The comparison ignores case, and the name was already upper-cased, so "filelist.xml"
             // is skipped too.
-            if (!(fileListName.Equals("FILELIST", StringComparison.OrdinalIgnoreCase)))
+            if (!(nameWithoutExtension.Equals("FILELIST", StringComparison.OrdinalIgnoreCase)))
             {
               ParseUpdatePackageInfo(s, dt, File.GetLastWriteTime(s + ".log"));
             }
@@ -199,9 +199,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
     {
       try
       {
-        {
-          Log.Info("InstalledUpdatesForm -  " + log + "\r\n");
-        }
+        Log.Info("InstalledUpdatesForm -  " + log + "\r\n");
       }
       catch (Exception ex)
       {
@@ -305,7 +303,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
       this.ShowInTaskbar = false;
       this.StartPosition = FormStartPosition.CenterParent;
       this.Text = "Form1";
-      this.Load += new EventHandler(this.AvailableUpdates_Load);
+      this.Load += new EventHandler(this.InstalledUpdatesForm_Load);
       ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
       this.ResumeLayout(false);
       this.PerformLayout();

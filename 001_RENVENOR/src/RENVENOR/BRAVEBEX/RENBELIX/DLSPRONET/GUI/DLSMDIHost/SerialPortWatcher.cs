@@ -149,13 +149,13 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                     //To check for any COM port has been removed
                     if (comPortInfos.Count > 0)
                     {
-                        foreach (COMPortInfo existedCOmPortInfo in comPortInfos)
+                        foreach (COMPortInfo storedComPortInfo in comPortInfos)
                         {
-                            if (!latestComportInfos.Contains(existedCOmPortInfo))
+                            if (!latestComportInfos.Contains(storedComPortInfo))
                             {
                                 if (initialized)
                                 {
-                                    EventHandlerHelper.FireSafeEvent(comportRemoved, this, new PortChangedEventArgs(existedCOmPortInfo.ShortName, existedCOmPortInfo.Description, existedCOmPortInfo.Manufacturer));
+                                    EventHandlerHelper.FireSafeEvent(comportRemoved, this, new PortChangedEventArgs(storedComPortInfo.ShortName, storedComPortInfo.Description, storedComPortInfo.Manufacturer));
                                 }
                             }
                         }
@@ -302,11 +302,11 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 {
                     // For any results found format string and set properties
                     string caption = null;
-                    foreach (ManagementObject obja in comPortSearcher.Get())
+                    foreach (ManagementObject device in comPortSearcher.Get())
                     {
-                        if (obja != null)
+                        if (device != null)
                         {
-                            object captionObj = obja["Caption"];
+                            object captionObj = device["Caption"];
                             if (captionObj != null)
                             {
                                 caption = captionObj.ToString();
@@ -314,7 +314,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                                 // (COM3)".
                                 if (caption.Contains("(COM"))
                                 {
-                                    object manufacturerObj = obja["Manufacturer"];
+                                    object manufacturerObj = device["Manufacturer"];
                                     // Devices with no manufacturer value are skipped even when
                                     // filtering is off.
                                     if (manufacturerObj != null)
@@ -339,9 +339,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                                             com_port.Description = caption;
                                             // Throws NullReferenceException if DeviceID or Name is
                                             // missing.
-                                            com_port.DeviceID = obja["DeviceID"].ToString();
-                                            com_port.Name = obja["Name"].ToString();
-                                            com_port.Manufacturer = obja["Manufacturer"].ToString();
+                                            com_port.DeviceID = device["DeviceID"].ToString();
+                                            com_port.Name = device["Name"].ToString();
+                                            com_port.Manufacturer = device["Manufacturer"].ToString();
                                             comPortInfos.Add(com_port);
                                         }
                                     }

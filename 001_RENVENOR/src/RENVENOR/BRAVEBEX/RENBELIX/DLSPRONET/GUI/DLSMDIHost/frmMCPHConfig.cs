@@ -22,10 +22,10 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {
 	public partial class frmMCPHConfig : RENBELIXBaseForm
 	{
-		private readonly Dictionary<string, string> configurationFileInfo = new Dictionary<string, string>();
+		private readonly Dictionary<string, string> modemTypeConfigFiles = new Dictionary<string, string>();
 		private readonly string currentUserConfigPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\RENBELIX\DLSPRO\config";
-		private readonly string defaultModemConfigFiles = Application.StartupPath + @"\Archives";
-		private int lastSelectedModem = -1;
+		private readonly string modemArchivesFolder = Application.StartupPath + @"\Archives";
+		private int lastSelectedIndex = -1;
 		private bool configurationChanged;
 		private SerialPortConfig config;
 		private CMCPHService currentService;
@@ -104,7 +104,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			{
 				// A different type replaces the device being edited with a fresh one built from
 				// that type's archive file.
-				CMCPHService service = MCPHConfig.DeserializeFromString(File.ReadAllText(configurationFileInfo[cboTypes.SelectedItem.ToString()]));
+				CMCPHService service = MCPHConfig.DeserializeFromString(File.ReadAllText(modemTypeConfigFiles[cboTypes.SelectedItem.ToString()]));
 				mcphCommBeingEdited = service.m_mcphCommList.GetCommunicationDevice(cboTypes.Text);
 			}
 			configurationChanged = true;
@@ -137,7 +137,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 				}
 				else
 				{
-					Preference.Set("PCLinkPort", ((MCPHComm)currentService.m_mcphCommList.CMCPHPCLinkComm[0]).m_strCommDeviceName);
+					Preference.Set("PCLinkPort", currentService.m_mcphCommList.CMCPHPCLinkComm[0].m_strCommDeviceName);
 				}
 				Log.Info("Configuration changes to the MCPH service have been saved");
 				// The flag is cleared only after the send and the preference write succeed, so a
@@ -200,10 +200,9 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
 		private void PopulateModemConfigDictionary()
 		{
-			string path = defaultModemConfigFiles;
-			DirectoryInfo directory = new DirectoryInfo(path);
+			DirectoryInfo directory = new DirectoryInfo(modemArchivesFolder);
 			//get all xml configuration files in the archives folder.
-			IEnumerable<FileInfo> configFiles = directory.GetFiles().Cast<FileInfo>().Where(file => file.FullName.ToLower().EndsWith(".mcph.xml"));
+			IEnumerable<FileInfo> configFiles = directory.GetFiles().Where(file => file.FullName.ToLower().EndsWith(".mcph.xml"));
 
 			foreach (FileInfo file in configFiles)
 			{
@@ -215,7 +214,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 				{
 					cboTypes.Items.Add(type.First().type);
 					toolModemTypes.Items.Add(type.First().type);
-					configurationFileInfo.Add(type.First().type, file.FullName);
+					modemTypeConfigFiles.Add(type.First().type, file.FullName);
 				}
 			}
 			// An empty device list or no accepted archive file makes these lines throw; the Load
@@ -224,7 +223,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			// The list handler already ran for index 0 while the type box was still empty, and it
 			// now returns early because that index is unchanged, so the type is set here directly.
 			cboTypes.SelectedItem = ((MCPHComm)lstCommList.SelectedItem).m_strModemType;
-			toolModemTypes.SelectedItem = toolModemTypes.Items[0].ToString();
+			toolModemTypes.SelectedItem = toolModemTypes.Items[0];
 		}
 
 		private bool MCPHReady()
@@ -317,11 +316,11 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 		{
 			// Setting SelectedItem below can raise this event again for the same index;
 			// remembering the last index turns that second call into a no-op.
-			if (lstCommList.SelectedIndex == lastSelectedModem)
+			if (lstCommList.SelectedIndex == lastSelectedIndex)
 			{
 				return;
 			}
-			lastSelectedModem = lstCommList.SelectedIndex;
+			lastSelectedIndex = lstCommList.SelectedIndex;
 			// The index is -1 when nothing is selected, for example after the last device has been
 			// removed.
 			if (lstCommList.SelectedIndex < 0)
@@ -375,7 +374,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 		private void AddModem()
 		{
 
-			CMCPHService service = MCPHConfig.DeserializeFromString(File.ReadAllText(configurationFileInfo[toolModemTypes.Text]));
+			CMCPHService service = MCPHConfig.DeserializeFromString(File.ReadAllText(modemTypeConfigFiles[toolModemTypes.Text]));
 			lstCommList.Items.Add(service.m_mcphCommList.GetCommunicationDevice(toolModemTypes.Text));
 			// Selecting the new entry runs the list handler, which loads it into the editor.
 			lstCommList.SelectedItem = lstCommList.Items[lstCommList.Items.Count - 1];
@@ -387,19 +386,19 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 			// Rules: at most one PC link, and exactly one in stand-alone mode. A stand-alone
 			// single-process setup allows at most one modem. Network mode allows at most 8 modems,
 			// so 9 are rejected, unless the marketing type is TLPro, which has no modem limit.
-			IEnumerable<MCPHComm> PCLink = lstCommList.Items.Cast<MCPHComm>().Where(mcphConfig => mcphConfig is PCLinkMCPHComm);
-			if (PCLink.Count() > 1)
+			IEnumerable<MCPHComm> pcLinks = lstCommList.Items.Cast<MCPHComm>().Where(comm => comm is PCLinkMCPHComm);
+			if (pcLinks.Count() > 1)
 			{
 				RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.tooManyPCLinkModemsConfiguredMessage), 30000, DialogResult.OK);
 				return false;
 			}
-			if (ConfigurationHelper.StandAlone && PCLink.Count() == 0)
+			if (ConfigurationHelper.StandAlone && pcLinks.Count() == 0)
 			{
 				RENBELIXMessageBox.Show(LanguageController.GetTranslatedPhrase(Phrase.connectionFromLocationToDLSPRO), 30000, DialogResult.OK);
 				return false;
 			}
 
-			IEnumerable<MCPHComm> modemConfigs = lstCommList.Items.Cast<MCPHComm>().Where(mcphConfig => mcphConfig is ModemMCPHComm);
+			IEnumerable<MCPHComm> modemConfigs = lstCommList.Items.Cast<MCPHComm>().Where(comm => comm is ModemMCPHComm);
 			if (ConfigurationHelper.StandAlone)
 			{
 				if ((ConfigurationHelper.SingleProcess) && (modemConfigs.Count() > 1))
