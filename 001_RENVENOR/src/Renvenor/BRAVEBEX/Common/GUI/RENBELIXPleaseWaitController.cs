@@ -115,7 +115,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         /// </summary>
         private static void Run(MethodInvoker change, bool needsPanel = true)
         {
-            Control owner = (Control)waitPanel ?? (Control)hostPanel ?? parent;
+            Control owner = waitPanel ?? (Control)hostPanel ?? parent;
             if (owner != null && owner.IsHandleCreated && owner.InvokeRequired)
             {
                 owner.Invoke(new MethodInvoker(delegate { Run(change, needsPanel); }));

@@ -244,12 +244,12 @@ namespace Renvenor.BRAVEBEX.ViewOptions.ViewAccounts
                 account.Contacts.Add(new Contactor { CustomerAccountName = contact[0] as string });
             }
             List<Device> supported = new DeviceManager().GetSupportedDevices();
-            foreach (DataRow device in DLSProDatabase.Query("SELECT DeviceType, DeviceVersion, DeviceVariant FROM AccountDevices WHERE AccountID = @p0 ORDER BY DeviceID", account.AccountID).Rows)
+            foreach (DataRow deviceRow in DLSProDatabase.Query("SELECT DeviceType, DeviceVersion, DeviceVariant FROM AccountDevices WHERE AccountID = @p0 ORDER BY DeviceID", account.AccountID).Rows)
             {
-                Device d = supported.Find(s => s.DeviceType == (string)device[0] && s.DeviceVersion == (string)device[1] && s.DeviceVariant == (string)device[2]);
-                if (d != null)
+                Device device = supported.Find(s => s.DeviceType == (string)deviceRow[0] && s.DeviceVersion == (string)deviceRow[1] && s.DeviceVariant == (string)deviceRow[2]);
+                if (device != null)
                 {
-                    account.AccountDevices.Add(new ViewAccountDevice(d, account));
+                    account.AccountDevices.Add(new ViewAccountDevice(device, account));
                 }
             }
             return account;

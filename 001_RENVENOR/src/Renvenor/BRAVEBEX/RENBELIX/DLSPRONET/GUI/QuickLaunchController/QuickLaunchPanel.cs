@@ -318,17 +318,17 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
             // GetFiles throw, which detectTools catches and logs for that folder alone.
             if (path == null) return;
 
-            string[] dirs = Directory.GetFiles(path, "*.lnk");
+            string[] shortcuts = Directory.GetFiles(path, "*.lnk");
             // The extra 1 skips the directory separator. For example, path "C:\Tools" or
             // "C:\Tools\" (length 8 without the separator) and file "C:\Tools\Calc.lnk" give
             // "Calc.lnk", and removing the last 4 characters leaves "Calc". GetFiles returns full
             // paths beginning with the given path, which this relies on.
-            int plength = path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length + 1;
-            foreach (string dir in dirs)
+            int prefixLength = path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length + 1;
+            foreach (string shortcut in shortcuts)
             {
-                string name = dir.Substring(plength, dir.Length - plength);
+                string name = shortcut.Substring(prefixLength, shortcut.Length - prefixLength);
                 name = name.Remove(name.Length - 4, 4);
-                addTool(name, dir);
+                addTool(name, shortcut);
             }
         }
 
@@ -360,15 +360,15 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
             wizardsPanel.Controls.Add(wizardsCombo);
 
             // Every detected wizard shares image index 0, the single wizard icon added above.
-            ArrayList wzd = WizardController.WizardController.DetectMainWindowWizards();
+            ArrayList wizards = WizardController.WizardController.DetectMainWindowWizards();
 
-            foreach (string str in wzd)
+            foreach (string wizardName in wizards)
             {
                 // The entry to hide is found by comparing against its translated name, so this
                 // only works while the detected names are in the current language.
-                if (hideTemplateProgramming && LanguageController.GetTranslatedPhrase(Phrase.TemplateProgrammingForDLS) == str)
+                if (hideTemplateProgramming && LanguageController.GetTranslatedPhrase(Phrase.TemplateProgrammingForDLS) == wizardName)
                     continue;
-                wizardsCombo.Items.Add(new ImageComboBoxItem(0, str, 0));
+                wizardsCombo.Items.Add(new ImageComboBoxItem(0, wizardName, 0));
             }
 
             // Nothing is selected when no wizard is left in the list, for instance when nothing is
@@ -701,8 +701,8 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
             l.TextAlign = ContentAlignment.MiddleLeft;
             l.Cursor = Cursors.Hand;
             l.BackColor = Color.Transparent;
-            l.MouseEnter += new EventHandler(l_MouseEnter);
-            l.MouseLeave += new EventHandler(l_MouseLeave);
+            l.MouseEnter += new EventHandler(link_MouseEnter);
+            l.MouseLeave += new EventHandler(link_MouseLeave);
 
             l.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
 
@@ -723,20 +723,20 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
         }
 
 
-        private void addRecentFile(int fileid)
+        private void addRecentFile(int accountID)
         {
             string name;
-            int accountType;
-            DateTime dateCreated, lastEditDate;
-            string description, lastEditedBy;
-            bool options;
-            bool templates, viewOptions;
-            DateTime lastAccessed;
-            byte version;
-            ViewAccountManager.GetInstance().GetAccountInformation(fileid, out name, out accountType,
-                out dateCreated, out lastEditDate, out description, out lastEditedBy, out options, out templates, out lastAccessed, out version);
+            int deviceTypeID;
+            DateTime created, lastSave;
+            string createdBy, modifiedBy;
+            bool isActive;
+            bool isLocked;
+            DateTime backUpDate;
+            byte revision;
+            ViewAccountManager.GetInstance().GetAccountInformation(accountID, out name, out deviceTypeID,
+                out created, out lastSave, out createdBy, out modifiedBy, out isActive, out isLocked, out backUpDate, out revision);
 
-            // The account is opened later by this name, not by fileid.
+            // The account is opened later by this name, not by accountID.
             addQuickLaunchLink(recentPanel, name, Color.DarkBlue, new MouseEventHandler(account_click), name);
         }
 
@@ -751,21 +751,21 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
         }
 
         /// <summary>
-        /// Ls the mouse enter.
+        /// Highlights the link under the mouse.
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The <see cref="T:System.EventArgs"/> instance containing the event data.</param>
-        private void l_MouseEnter(object sender, EventArgs e)
+        private void link_MouseEnter(object sender, EventArgs e)
         {
             (sender as Label).BackColor = recentPanel.EndColor;
         }
 
         /// <summary>
-        /// Ls the mouse leave.
+        /// Clears the link's highlight when the mouse leaves.
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The <see cref="T:System.EventArgs"/> instance containing the event data.</param>
-        private void l_MouseLeave(object sender, EventArgs e)
+        private void link_MouseLeave(object sender, EventArgs e)
         {
             (sender as Label).BackColor = Color.Transparent;
         }
@@ -790,7 +790,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
                 try
                 {
                     /* Start the tool process. */
-                    Process.Start((string)l.Tag);
+                    Process.Start(toolPath);
                 }
                 catch (Exception ex)
                 {
@@ -827,7 +827,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.QuickLaunchController
                 return;
 
             /* Retrieve the Dll name for UserManager implementation from the config file*/
-            string typeName = ConfigurationManager.AppSettings["IUserMangerImplementation"]; ;
+            string typeName = ConfigurationManager.AppSettings["IUserMangerImplementation"];
 
             /* Retrieve the type from its name */
             Type t = Type.GetType(typeName);
