@@ -46,10 +46,10 @@ namespace DLSPro.Tests
         internal static void SetAppSetting(string key, string value)
         {
             string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
-            XmlDocument xd = new XmlDocument();
-            xd.Load(file);
-            ((XmlElement)xd.SelectSingleNode("/configuration/appSettings/add[@key='" + key + "']")).SetAttribute("value", value);
-            xd.Save(file);
+            XmlDocument document = new XmlDocument();
+            document.Load(file);
+            ((XmlElement)document.SelectSingleNode("/configuration/appSettings/add[@key='" + key + "']")).SetAttribute("value", value);
+            document.Save(file);
         }
 
         [Fact]
@@ -194,9 +194,9 @@ namespace DLSPro.Tests
             try
             {
                 new DLSPronetSetupInstaller().Install(new Hashtable());
-                XmlDocument xd = new XmlDocument();
-                xd.Load(config);
-                Assert.Equal(HardwareKey.GetHardwareKey(), xd.SelectSingleNode("//add[@key='HardwareKey']/@value").Value);
+                XmlDocument document = new XmlDocument();
+                document.Load(config);
+                Assert.Equal(HardwareKey.GetHardwareKey(), document.SelectSingleNode("//add[@key='HardwareKey']/@value").Value);
                 File.Delete(config);
                 Assert.Throws<InstallException>(() => new DLSPronetSetupInstaller().Install(new Hashtable()));
             }

@@ -24,7 +24,7 @@ namespace DLSPro.Tests
         private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         private readonly string loginConfig = Path.Combine(ConfigurationHelper.CachedFilesFolder, "LoginConfig.bin");
         private readonly byte[] keptLoginConfig;
-        private readonly List<string> boxes = new List<string>();
+        private readonly List<string> boxTexts = new List<string>();
         private readonly Timer closer = new Timer { Interval = 100 };
 
         public LoginTests()
@@ -37,7 +37,7 @@ namespace DLSPro.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
-                    boxes.Add(string.Join(" ", box.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Select(c => c.Text)));
+                    boxTexts.Add(string.Join(" ", box.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Select(c => c.Text)));
                     box.Close();
                 }
             };
@@ -99,7 +99,7 @@ namespace DLSPro.Tests
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
             Assert.Equal("admin", Authen.GetInstance.LocalUserIdentity);
-            Assert.Contains(boxes, text => text.Contains("expire"));
+            Assert.Contains(boxTexts, text => text.Contains("expire"));
             UserName remembered = UserNameList.Deserialize(loginConfig).UserList.Cast<UserName>().Single();
             Assert.Equal("Admin", remembered.User);
             Assert.True(remembered.LastLoggedIn);
@@ -159,7 +159,7 @@ namespace DLSPro.Tests
                 Field<TextBox>(form, "ConfirmPassword").Text = "1234";
                 Field<Button>(form, "Ok").PerformClick();
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
-                Assert.NotEmpty(boxes);
+                Assert.NotEmpty(boxTexts);
             }
             Assert.Equal(AuthenticationResult.Success, Authen.GetInstance.Login("admin", "1234"));
         }
