@@ -155,7 +155,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
                 return;
             }
 
-            if (!SQLLiteDbExists())
+            if (!SQLiteDbExists())
             {
                 if (Log.LogVerbose)
                 {

@@ -18,8 +18,8 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 {
     public partial class frmMain : RENBELIXBaseForm
     {
-        // Method to check if SQLLite Database is available in "Database" folder
-        private bool SQLLiteDbExists()
+        // Method to check if SQLite Database is available in "Database" folder
+        private bool SQLiteDbExists()
         {
             // True only when both the SQLiteUtil.exe tool and dlspronet.db are found; each is
             // looked for in either location, and relative paths resolve against the current

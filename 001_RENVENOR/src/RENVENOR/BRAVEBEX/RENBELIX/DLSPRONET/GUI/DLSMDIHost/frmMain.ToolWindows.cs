@@ -713,7 +713,7 @@ namespace RENVENOR.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSMDIHost
 
             if (systemMaintenanceAllowed)
             {
-                if (SQLLiteDbExists())
+                if (SQLiteDbExists())
                 {
                     // A missing setting means allowed. A value that is present but does not parse
                     // sets the flag to false, because TryParse does that on failure.
